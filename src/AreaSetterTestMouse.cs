@@ -1,0 +1,41 @@
+using UnityEngine;
+using Defines;
+
+public class AreaSetterTestMouse : MonoBehaviour
+{
+    public SpriteRenderer  spriteRenderer;
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Color color = GetColorFromSprite(spriteRenderer.sprite);
+            Debug.Log("Pixel Color: " + color);
+        }
+    }
+
+    Color GetColorFromSprite(Sprite sprite)
+    {
+        Vector2 worldMousePos1 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        if (spriteRenderer.bounds.Contains(worldMousePos1))
+        {
+            Vector2 localMousePos = spriteRenderer.transform.InverseTransformPoint(worldMousePos1);
+
+            Rect textureRect = sprite.textureRect;
+            float pixelsPerUnit = sprite.pixelsPerUnit;
+
+            // Local position is in units from the pivot, so the pivot is taken as the sprite's
+            // centre. Example: 100 pixels per unit, 200-pixel width, local x 0.5 gives 0.5*100 +
+            // 100 = pixel 150.
+            int pixelX = Mathf.FloorToInt(localMousePos.x * pixelsPerUnit + textureRect.width * 0.5f);
+            int pixelY = Mathf.FloorToInt(localMousePos.y * pixelsPerUnit + textureRect.height * 0.5f);
+
+            pixelX = Mathf.Clamp(pixelX, 0, sprite.texture.width);
+            pixelY = Mathf.Clamp(pixelY, 0, sprite.texture.height);
+            return sprite.texture.GetPixel(pixelX, pixelY);
+        }
+        else
+        {
+            return Color.clear;
+        }
+    }
+}

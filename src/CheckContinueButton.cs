@@ -1,0 +1,23 @@
+using System.IO;
+using TMPro;
+using UnityEngine;
+
+public class CheckContinueButton : MonoBehaviour
+{
+    public Color inactiveColor;
+
+    public void InIt()
+    {
+        // The button is enabled only if a "Frostrain" save file exists in persistentDataPath.
+        if (File.Exists(Application.persistentDataPath + "/Frostrain"))
+        {
+            GetComponentInChildren<TMP_Text>().color = Color.white;
+            GetComponent<GUIButton>().CheckInteractable(true);
+        }
+        else
+        {
+            GetComponentInChildren<TMP_Text>().color = inactiveColor;
+            GetComponent<GUIButton>().CheckInteractable(false);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing over ResourceBase.
+/// </summary>
+public class HorizontalResourceBase : ResourceBase
+{
+}

@@ -1,0 +1,36 @@
+using Cinemachine;
+using UnityEngine;
+
+/// <summary>
+/// Placeholder view; every member is empty and the transposer is never assigned.
+/// </summary>
+public class ICinematicView : ICameraView
+{
+    private CinemachineTransposer transposer;
+
+    public void CameraInit()
+    {
+    }
+
+    public void CameraTransition()
+    {
+    }
+
+    public void CameraUpdate()
+    {
+    }
+
+    public void CameraZoomInOutWithStep()
+    {
+    }
+
+    public void SetTargetPosition(Vector2 position)
+    {
+        
+    }
+
+    public void SetTargetPosition(Transform transform)
+    {
+
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+/// <summary>
+/// Explore camera step: completes once the explore view follow offset moves.
+/// </summary>
+public class ITutorialExplore11 : ITutorialStep
+{
+    public TutorialController tutorialController;
+    private GameManager gameManager;
+
+    private Vector3 vectorContainer = Vector3.zero;
+    private float floatContainer = 9999f;
+    private bool isFirst = true;
+
+    public ITutorialExplore11(TutorialController tutorialController)
+    {
+        this.tutorialController = tutorialController;
+        gameManager = Singleton<GameManager>.Instance;
+    }
+    public void StepUpdate()
+    {
+
+        // The first frame only records the offset. Later, an unchanged offset clears the check
+        // again.
+        if (vectorContainer != Vector3.zero && tutorialController.camController.ExploreView.FollowOffset != vectorContainer)
+        {
+            tutorialController.panelController.IsChecked = true;
+        }
+        else
+        {
+            vectorContainer = tutorialController.camController.ExploreView.FollowOffset;
+            tutorialController.panelController.IsChecked = false;
+        }
+
+        // Leaving for the train view clears isTutorialTrainB.
+        if (tutorialController.camController.CurrentState == tutorialController.camController.TrainView)
+        {
+            gameManager.isTutorialTrainB = false;
+        }
+    }
+}

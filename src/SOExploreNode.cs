@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "ScriptableObjects/Explore/ExploreNode", fileName = "New Explore Node")]
+public class SOExploreNode : ScriptableObject
+{
+    public string nodeName;
+}
