@@ -420,9 +420,9 @@ public class DataManager : Singleton<DataManager>
         else
         {
             Debug.Log("Loaded train list is null.");
-            if (SaveManager.Instance.trainDriver != TrainDriver.Raul)
+            if (SaveManager.Instance.trainDriver != ETrainDriver.Lim)
             {
-                // With no saved train, drivers other than Raul lose the car at index 1 of the
+                // With no saved train, drivers other than Lim lose the car at index 1 of the
                 // default list. That list must hold at least two cars.
                 _train.initSOTrainCars.RemoveAt(1);
             }

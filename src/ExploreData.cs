@@ -4,7 +4,7 @@ using UnityEngine;
 public class ExploreData : MonoBehaviour
 {
     [SerializeField] private List<Transform> visitedNodeList = new List<Transform>();
-    [SerializeField] private List<Defines.Environment> visitedEnvironment = new List<Defines.Environment>();
+    [SerializeField] private List<Environment> visitedEnvironment = new List<Environment>();
     public float speed = 0.3f;
     public bool canSave = false;
     public ExploreNode lastNode = null;
@@ -77,7 +77,7 @@ public class ExploreData : MonoBehaviour
             ES3.Save(nameof(speed), speed, setting);
         }
     }
-    public void SaveVisitedEnvironment(Defines.Environment _environment)
+    public void SaveVisitedEnvironment(Environment _environment)
     {
         // As with nodes, each environment is stored only once and only while canSave is true.
         if (canSave && !visitedEnvironment.Contains(_environment))

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
-using Defines;
 
 
 public class ExploreManager : Singleton<ExploreManager>

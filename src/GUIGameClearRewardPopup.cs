@@ -115,6 +115,6 @@ public class GUIGameClearRewardPopup : MonoBehaviour
 			.Append(_panel.DOAnchorPosY(-80f, 0.5f))
 			.Append(_panel.DOAnchorPosY(0f, 0.3f))
 			.SetUpdate(true)
-			.OnComplete(() => rewardSpeedItem.SetInteractable(true));
+			.OnComplete(() => _panel.GetComponent<GUIButton>().SetInteractable(true));
 	}
 }

@@ -127,11 +127,12 @@ public class GameManager : Singleton<GameManager>
     }
     public void GameOverExit()
     {
-        // Removes the save file from the cache location and the key from default storage, so a
-        // lost run cannot be reloaded.
+        // Removes the save from the cache, the key from default storage and the file on disk, so
+        // a lost run cannot be reloaded.
         string key = Singleton<DataManager>.Instance.GetKeyName();
         ES3.DeleteFile(key, new ES3Settings(ES3.Location.Cache));
         ES3.DeleteKey(key);
+        ES3.DeleteFile(key);
         Application.Quit();
     }
     #endregion
@@ -228,7 +229,7 @@ public class GameManager : Singleton<GameManager>
 
     /// <summary>
     /// Only releasing the active level has effect. Time goes back to paused or normal speed,
-    /// following the player's pause, and the level falls to Pause.
+    /// following the player's pause, and the level falls back to Play.
     /// </summary>
     public void OffFastForward(EPlayStatus playStatus)
     {
@@ -239,7 +240,7 @@ public class GameManager : Singleton<GameManager>
             guiDateBGController?.SetButtonToggle(isTimeStoppedByPlayer ? EPlayStatus.Pause : EPlayStatus.Play);
         }
         if (guiDateBGController.curAccelerate == playStatus)
-            guiDateBGController.curAccelerate = EPlayStatus.Pause;
+            guiDateBGController.curAccelerate = EPlayStatus.Play;
         if (isTimeStoppedByPlayer)
         {
             guiDateBGController.SetButtonToggleOff(playStatus);
@@ -289,7 +290,7 @@ public class GameManager : Singleton<GameManager>
     {
         // An empty message writes only a newline. Every call appends to s_logFilePath, so
         // InitializeLog must have set it first.
-        string output = string.IsNullOrEmpty(condition) ? Environment.NewLine : $"[{type}] {DateTime.Now:yyyy-MM-dd hh:mm:ss} {condition} {stacktrace}\n";
+        string output = string.IsNullOrEmpty(condition) ? System.Environment.NewLine : $"[{type}] {DateTime.Now:yyyy-MM-dd hh:mm:ss} {condition} {stacktrace}\n";
 
         File.AppendAllText(s_logFilePath, output);
     }

@@ -1,4 +1,3 @@
-using CCGames.CameraUtilities;
 using Cinemachine;
 using DG.Tweening;
 using UnityEngine;

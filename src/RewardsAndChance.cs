@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Defines;
 
 [System.Serializable]
 public class RewardsAndChance

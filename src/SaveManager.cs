@@ -137,11 +137,11 @@ public class SaveManager : MonoBehaviour
         {
             if (Application.systemLanguage == SystemLanguage.Korean)
             {
-                PlayerPrefs.SetInt(SAVEKEY_LANGUAGE, (int)Language.KOR);
+                PlayerPrefs.SetInt(SAVEKEY_LANGUAGE, (int)ELanguage.Korean);
             }
             else
             {
-                PlayerPrefs.SetInt(SAVEKEY_LANGUAGE, (int)Language.ENG);
+                PlayerPrefs.SetInt(SAVEKEY_LANGUAGE, (int)ELanguage.English);
             }
         }
     }
@@ -157,8 +157,8 @@ public class SaveManager : MonoBehaviour
         }
         else
         {
-            // A missing key falls back to plainsDriver.
-            trainDriver = (ETrainDriver)ES3.Load(SAVEKEY_DRIVER, (int)ETrainDriver.plainsDriver, cacheFile);            
+            // A missing key falls back to Lim.
+            trainDriver = (ETrainDriver)ES3.Load(SAVEKEY_DRIVER, (int)ETrainDriver.Lim, cacheFile);            
         }
     }
 

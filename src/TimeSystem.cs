@@ -106,7 +106,7 @@ public class TimeSystem : MonoBehaviour
     {
         for (int i = 0; i < count; i++)
         {
-            DecreaseValueList.Remove(i);
+            DecreaseValueList.RemoveAt(0);
         }
         // A zero entry shows a blank tile with no icon, so the first day shows no drain.
         DecreaseValueList[0] = 0;

@@ -1,0 +1,7 @@
+using Xunit;
+
+public class BuildTest
+{
+    [Fact]
+    public void StandInsBuild() => Assert.NotNull(typeof(Program));
+}
