@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+// The start's input: one command a line (README.md lists them). Pointer commands call the event
+// handlers of the named object (or of its nearest parent that has one), as the event system does.
+public static class Commands
+{
+    public static void Execute(string line, TextWriter output)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return;
+        int space = line.IndexOf(' ');
+        string verb = space < 0 ? line : line.Substring(0, space);
+        string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+        switch (verb)
+        {
+            case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return;
+            case "key": Input.Press(Key(rest)); Engine.Frame(); return;
+            case "hold": Input.Hold(Key(rest)); Engine.Frame(); return;
+            case "release": Input.Release(Key(rest)); Engine.Frame(); return;
+            case "load": Engine.LoadScene(rest); return;
+            case "show": Show(Find(rest, output), output); return;
+            case "click": Pointer(rest, output, PointerEventData.InputButton.Left, Down, Up, Click); return;
+            case "rclick": Pointer(rest, output, PointerEventData.InputButton.Right, Down, Up, Click); return;
+            case "down": Pointer(rest, output, PointerEventData.InputButton.Left, Down); return;
+            case "up": Pointer(rest, output, PointerEventData.InputButton.Left, Up); return;
+            case "enter": Pointer(rest, output, PointerEventData.InputButton.Left, Enter); return;
+            case "exit": Pointer(rest, output, PointerEventData.InputButton.Left, Exit); return;
+            case "drag": Drag(rest, output); return;
+            default: output.WriteLine("unknown command: " + verb); return;
+        }
+    }
+
+    static KeyCode Key(string name) => Enum.Parse<KeyCode>(name, true);
+
+    static readonly Action<GameObject, PointerEventData> Down = (o, e) => Send<IPointerDownHandler>(o, h => h.OnPointerDown(e));
+    static readonly Action<GameObject, PointerEventData> Up = (o, e) => Send<IPointerUpHandler>(o, h => h.OnPointerUp(e));
+    static readonly Action<GameObject, PointerEventData> Click = (o, e) => Send<IPointerClickHandler>(o, h => h.OnPointerClick(e));
+    static readonly Action<GameObject, PointerEventData> Enter = (o, e) => Send<IPointerEnterHandler>(o, h => h.OnPointerEnter(e));
+    static readonly Action<GameObject, PointerEventData> Exit = (o, e) => Send<IPointerExitHandler>(o, h => h.OnPointerExit(e));
+
+    static GameObject Find(string path, TextWriter output)
+    {
+        GameObject found = Engine.FindByPath(path.Trim('"'));
+        if (found == null) output.WriteLine("no object at " + path);
+        return found;
+    }
+
+    static PointerEventData Event(GameObject target, PointerEventData.InputButton button)
+    {
+        Vector3 position = target.transform.position;
+        Input.SetMousePosition(position);
+        return new PointerEventData(null) { button = button, position = position };
+    }
+
+    static void Pointer(string path, TextWriter output, PointerEventData.InputButton button, params Action<GameObject, PointerEventData>[] steps)
+    {
+        GameObject target = Find(path, output);
+        if (target == null) return;
+        if (!target.activeInHierarchy) { output.WriteLine(path + " is inactive"); return; }
+        PointerEventData data = Event(target, button);
+        foreach (var step in steps) step(target, data);
+        Engine.Frame();
+    }
+
+    // Drags the object at the first path and drops it on the object at the second. Paths with
+    // spaces are quoted.
+    static void Drag(string rest, TextWriter output)
+    {
+        string[] paths = SplitPaths(rest);
+        if (paths.Length != 2) { output.WriteLine("drag takes two paths"); return; }
+        GameObject from = Find(paths[0], output), to = Find(paths[1], output);
+        if (from == null || to == null) return;
+        PointerEventData data = Event(from, PointerEventData.InputButton.Left);
+        data.pointerDrag = from;
+        Down(from, data);
+        Send<IBeginDragHandler>(from, h => h.OnBeginDrag(data));
+        Send<IDragHandler>(from, h => h.OnDrag(data));
+        Engine.Frame();
+        Input.SetMousePosition(to.transform.position);
+        data.position = to.transform.position;
+        Enter(to, data);
+        Send<IDragHandler>(from, h => h.OnDrag(data));
+        Engine.Frame();
+        Send<IDropHandler>(to, h => h.OnDrop(data));
+        Up(from, data);
+        Send<IEndDragHandler>(from, h => h.OnEndDrag(data));
+        Engine.Frame();
+    }
+
+    static string[] SplitPaths(string rest)
+    {
+        if (!rest.Contains('"')) return rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        return rest.Split('"').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+    }
+
+    // Calls the handlers on the object, or else on its nearest parent that has one.
+    static void Send<T>(GameObject target, Action<T> call) where T : class
+    {
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            var handlers = t.GetComponents<MonoBehaviour>().Where(c => c is T && c.isActiveAndEnabled).Cast<T>().ToList();
+            if (handlers.Count == 0) continue;
+            handlers.ForEach(call);
+            return;
+        }
+    }
+
+    public static void Show(GameObject root, TextWriter output, int depth = 0)
+    {
+        if (root == null) return;
+        output.WriteLine(new string(' ', depth * 2) + root.name + (root.activeSelf ? "" : " (inactive)") + Describe(root));
+        foreach (Transform child in root.transform) Show(child.gameObject, output, depth + 1);
+    }
+
+    // The values the components keep, as the start prints them.
+    static string Describe(GameObject obj)
+    {
+        var parts = new List<string>();
+        foreach (Component c in obj.GetComponents<Component>())
+        {
+            switch (c)
+            {
+                case TMP_Text t: parts.Add("text=\"" + t.text + "\""); break;
+                case Slider s: parts.Add("value=" + F(s.value)); break;
+                case Toggle t: parts.Add("on=" + t.isOn); break;
+                case TMP_Dropdown d: parts.Add("option=" + d.value); break;
+                case Image i when i.fillAmount < 1f: parts.Add("fill=" + F(i.fillAmount)); break;
+                case CanvasGroup g: parts.Add("alpha=" + F(g.alpha)); break;
+                case AudioSource a when a.clip != null: parts.Add("clip=" + a.clip.name + (a.isPlaying ? " playing" : "") + " volume=" + F(a.volume)); break;
+                case Behaviour b when !b.enabled: parts.Add(b.GetType().Name + " disabled"); break;
+            }
+        }
+        return parts.Count == 0 ? "" : "  " + string.Join("  ", parts);
+    }
+
+    static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+}
