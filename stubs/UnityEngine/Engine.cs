@@ -157,7 +157,7 @@ namespace UnityEngine
         }
         static void DeactivateTree(GameObject go)
         {
-            foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour b && b.m_On) { Deactivate(b); StopAll(b); }
+            foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour b) { Deactivate(b); StopAll(b); }
             foreach (var ch in go.transform.m_Children.ToArray()) DeactivateTree(ch.gameObject);
         }
         internal static void ActiveChanged(GameObject go, bool was)
@@ -215,7 +215,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (!owner.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
             var c = new Coroutine { m_Owner = owner, m_Routine = routine, m_Method = method };

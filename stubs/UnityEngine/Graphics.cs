@@ -34,7 +34,7 @@ namespace UnityEngine
             m_Width = width; m_Height = height; format = textureFormat;
             mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log2(Math.Max(1, Math.Max(width, height)))) : 1;
             m_Pixels = new Color[width * height];
-            for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = new Color(0.8f, 0.8f, 0.8f, 1f);
+            for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = new Color(0.804f, 0.804f, 0.804f, 0.804f);
         }
         int Index(int x, int y) => Mathf.Clamp(y, 0, m_Height - 1) * m_Width + Mathf.Clamp(x, 0, m_Width - 1);
         public Color GetPixel(int x, int y) => m_Pixels.Length == 0 ? default : m_Pixels[Index(x, y)];
@@ -65,6 +65,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
+        public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
@@ -74,6 +75,7 @@ namespace UnityEngine
         internal static Sprite Blank(string name)
         {
             var t = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = name };
+            t.SetPixels(new Color[16]);
             var s = Create(t, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 100f);
             s.name = name;
             return s;
@@ -139,6 +141,12 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
         public bool flipY { get; set; }
+        Vector2? m_Size;
+        public Vector2 size
+        {
+            get => m_Size ?? (sprite == null ? Vector2.zero : new Vector2(sprite.rect.width, sprite.rect.height) / sprite.pixelsPerUnit);
+            set => m_Size = value;
+        }
         public override Bounds bounds
         {
             get
@@ -282,7 +290,12 @@ namespace UnityEngine
             }
         }
     }
-    public class Collision2D { public Collider2D collider { get; internal set; } public GameObject gameObject => collider?.gameObject; }
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public GameObject gameObject => collider?.gameObject;
+        public Transform transform => collider?.transform;
+    }
 
     public static class Physics2D
     {

@@ -26,6 +26,8 @@ namespace UnityEngine
         }
     }
 
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum SystemLanguage { English = 10, Korean = 23, Unknown = 43 }
 
     public static class Application
@@ -109,7 +111,19 @@ namespace UnityEngine
         static HashSet<KeyCode> s_Prev = new HashSet<KeyCode>(), s_Now = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Once = new HashSet<KeyCode>();
 
+        static float s_Scroll, s_NextScroll;
         public static Vector3 mousePosition { get; private set; }
+        public static Vector2 mouseScrollDelta => new Vector2(0, s_Scroll);
+        // Axes: "Horizontal"/"Vertical" from the arrow and WASD keys, "Mouse ScrollWheel" 0.1 a notch.
+        public static float GetAxis(string axisName) => axisName switch
+        {
+            "Horizontal" => Dir(KeyCode.D, KeyCode.RightArrow) - Dir(KeyCode.A, KeyCode.LeftArrow),
+            "Vertical" => Dir(KeyCode.W, KeyCode.UpArrow) - Dir(KeyCode.S, KeyCode.DownArrow),
+            "Mouse ScrollWheel" => s_Scroll * 0.1f,
+            _ => throw new ArgumentException("Input Axis " + axisName + " is not setup."),
+        };
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
+        static float Dir(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
         public static bool GetKey(KeyCode key) => s_Now.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_Now.Contains(key) && !s_Prev.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_Prev.Contains(key) && !s_Now.Contains(key);
@@ -127,17 +141,19 @@ namespace UnityEngine
         public static void HoldMouse(int button) => Hold(KeyCode.Mouse0 + button);
         public static void ReleaseMouse(int button) => Release(KeyCode.Mouse0 + button);
         public static void SetMousePosition(Vector3 p) => mousePosition = p;
+        public static void SetScroll(float delta) => s_NextScroll = delta;
 
         internal static void NextFrame()
         {
             s_Prev = s_Now;
             s_Now = new HashSet<KeyCode>(s_Held.Concat(s_Once));
             s_Once.Clear();
+            s_Scroll = s_NextScroll; s_NextScroll = 0;
         }
         internal static void Clear()
         {
             s_Prev.Clear(); s_Now.Clear(); s_Held.Clear(); s_Once.Clear();
-            mousePosition = Vector3.zero;
+            mousePosition = Vector3.zero; s_Scroll = s_NextScroll = 0;
         }
     }
 

@@ -229,6 +229,17 @@ namespace UnityEngine.UI
         }
     }
 
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        public TextAnchor childAlignment { get; set; }
+    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing { get; set; }
+    }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
     public static class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
