@@ -80,10 +80,11 @@ namespace UnityEngine
                 root.name = srcGo.name + "(Clone)";
                 foreach (var kv in map)
                     if (kv.Key is Component c && !(c is Transform)) Serialization.CopyFields(c, kv.Value, map);
-                var t = root.transform;
-                t.CopyTransform(srcGo.transform);
-                if (parent != null) t.SetParent(parent, worldStays);
+                Transform t = root.transform, st = srcGo.transform;
+                t.CopyTransform(st);
+                if (parent != null) t.SetParent(parent, false);
                 if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
+                else if (parent == null || worldStays) { t.position = st.position; t.rotation = st.rotation; }
             }
             finally { Engine.s_Suspend--; }
             if (Engine.s_Suspend == 0 && root.activeInHierarchy) Engine.ActivateTree(root);

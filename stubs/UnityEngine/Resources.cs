@@ -79,15 +79,15 @@ namespace UnityEngine
             else if (!s_TextExt.Contains(ext))
             {
                 var t = type == typeof(Object) ? (ext == ".wav" || ext == ".ogg" || ext == ".mp3" ? typeof(AudioClip) : ext == ".mp4" || ext == ".webm" ? typeof(VideoClip) : typeof(Texture2D)) : type;
-                r = Placeholder(t, name);
+                r = Placeholder(t, name, file);
             }
             return r != null && type.IsInstanceOfType(r) ? r : null;
         }
 
-        // A blank stand-in for an asset of type t (one per type and name).
-        static Object Placeholder(Type t, string name)
+        // A blank stand-in for an asset of type t (one per type and key).
+        static Object Placeholder(Type t, string name, string key)
         {
-            var key = "placeholder|" + t.FullName + "|" + name;
+            key = "placeholder|" + t.FullName + "|" + key;
             if (s_Cache.TryGetValue(key, out var o)) return o;
             if (t == typeof(Sprite)) o = Sprite.Blank(name);
             else if (t == typeof(Texture2D) || t == typeof(Texture)) o = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = name };
@@ -128,7 +128,7 @@ namespace UnityEngine
             {
                 var path = e.GetString();
                 if (typeof(ScriptableObject).IsAssignableFrom(t) || t == typeof(TextAsset)) return Load(path, t);
-                return Placeholder(t, path);
+                return Load(path, t) ?? Placeholder(t, path, "json|" + path);
             }
             if (t.IsArray)
             {

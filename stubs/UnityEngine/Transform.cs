@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. The tree keeps its
 // children in order; world values come from the parents' position, rotation and scale.
-// RectTransform: localPosition = anchor reference point in the parent's rect + anchoredPosition;
-// rect size = sizeDelta + parent size * (anchorMax - anchorMin).
+// RectTransform keeps anchoredPosition; localPosition = the anchor reference point in the parent's
+// rect + anchoredPosition; rect size = sizeDelta + parent size * (anchorMax - anchorMin).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -15,14 +15,14 @@ namespace UnityEngine
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Vector3 m_LocalScale = Vector3.one;
 
-        public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
+        public virtual Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
         public Vector3 position
         {
-            get => m_Parent is null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
-            set => m_LocalPosition = m_Parent is null ? value : m_Parent.InverseTransformPoint(value);
+            get => m_Parent is null ? localPosition : m_Parent.TransformPoint(localPosition);
+            set => localPosition = m_Parent is null ? value : m_Parent.InverseTransformPoint(value);
         }
         public Quaternion rotation
         {
@@ -37,13 +37,13 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            var q = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+            var q = localPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
             return m_Parent is null ? q : m_Parent.TransformPoint(q);
         }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (m_Parent is not null) p = m_Parent.InverseTransformPoint(p);
-            var q = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+            var q = Quaternion.Inverse(m_LocalRotation) * (p - localPosition);
             return new Vector3(Div(q.x, m_LocalScale.x), Div(q.y, m_LocalScale.y), Div(q.z, m_LocalScale.z));
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
@@ -117,6 +117,7 @@ namespace UnityEngine
         {
             var r = new RectTransform { m_GameObject = m_GameObject, m_Parent = m_Parent };
             r.CopyTransform(this);
+            r.localPosition = m_LocalPosition;
             foreach (var c in m_Children) { c.m_Parent = r; r.m_Children.Add(c); }
             if (m_Parent is not null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = r;
             var comps = m_GameObject.m_Components;
@@ -129,11 +130,17 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_Pivot = new Vector2(0.5f, 0.5f);
+        Vector2 m_Anchored;
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get => m_AnchorMin; set => KeepAnchored(() => m_AnchorMin = value); }
-        public Vector2 anchorMax { get => m_AnchorMax; set => KeepAnchored(() => m_AnchorMax = value); }
-        public Vector2 pivot { get => m_Pivot; set => KeepAnchored(() => m_Pivot = value); }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchoredPosition { get => m_Anchored; set => m_Anchored = value; }
+        public Vector3 anchoredPosition3D
+        {
+            get => new Vector3(m_Anchored.x, m_Anchored.y, m_LocalPosition.z);
+            set { m_Anchored = value; m_LocalPosition.z = value.z; }
+        }
 
         Rect ParentRect => m_Parent is RectTransform p ? p.rect : default;
         Vector2 AnchorReference
@@ -141,36 +148,28 @@ namespace UnityEngine
             get
             {
                 var pr = ParentRect;
-                var a = m_AnchorMin + Vector2.Scale(m_AnchorMax - m_AnchorMin, m_Pivot);
-                return pr.min + Vector2.Scale(pr.size, a);
+                return pr.min + Vector2.Scale(pr.size, anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot));
             }
         }
-        void KeepAnchored(System.Action set) { var a = anchoredPosition; set(); anchoredPosition = a; }
-
-        public Vector2 anchoredPosition
+        public override Vector3 localPosition
         {
-            get => (Vector2)m_LocalPosition - AnchorReference;
-            set { var p = AnchorReference + value; m_LocalPosition = new Vector3(p.x, p.y, m_LocalPosition.z); }
-        }
-        public Vector3 anchoredPosition3D
-        {
-            get { var a = anchoredPosition; return new Vector3(a.x, a.y, m_LocalPosition.z); }
-            set { anchoredPosition = value; m_LocalPosition.z = value.z; }
+            get { var p = AnchorReference + m_Anchored; return new Vector3(p.x, p.y, m_LocalPosition.z); }
+            set { m_Anchored = (Vector2)value - AnchorReference; m_LocalPosition.z = value.z; }
         }
         public Rect rect
         {
             get
             {
-                var size = sizeDelta + Vector2.Scale(ParentRect.size, m_AnchorMax - m_AnchorMin);
-                return new Rect(-Vector2.Scale(m_Pivot, size), size);
+                var size = sizeDelta + Vector2.Scale(ParentRect.size, anchorMax - anchorMin);
+                return new Rect(-Vector2.Scale(pivot, size), size);
             }
         }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             var d = sizeDelta;
             var parent = ParentRect.size;
-            if (axis == Axis.Horizontal) d.x = size - parent.x * (m_AnchorMax.x - m_AnchorMin.x);
-            else d.y = size - parent.y * (m_AnchorMax.y - m_AnchorMin.y);
+            if (axis == Axis.Horizontal) d.x = size - parent.x * (anchorMax.x - anchorMin.x);
+            else d.y = size - parent.y * (anchorMax.y - anchorMin.y);
             sizeDelta = d;
         }
         public enum Axis { Horizontal, Vertical }
@@ -178,7 +177,7 @@ namespace UnityEngine
         internal override void CopyTransform(Transform src)
         {
             base.CopyTransform(src);
-            if (src is RectTransform r) { m_AnchorMin = r.m_AnchorMin; m_AnchorMax = r.m_AnchorMax; m_Pivot = r.m_Pivot; sizeDelta = r.sizeDelta; }
+            if (src is RectTransform r) { m_Anchored = r.m_Anchored; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; sizeDelta = r.sizeDelta; }
         }
     }
 }
