@@ -47,6 +47,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var r in Roots) if (!r.m_DontDestroy) DestroyNow(r);
+            s_Objects.RemoveAll(g => g.m_Destroyed);
             s_ActiveScene = name;
             if (!s_Builders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder registered"); return; }
             s_Suspend++;

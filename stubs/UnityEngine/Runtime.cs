@@ -32,16 +32,19 @@ namespace UnityEngine
 
     public static class Application
     {
+        static string s_Made;
+        // PERSISTENT_DATA_PATH, read each time, else persistent/ in the working folder; made if missing.
         public static string persistentDataPath
         {
             get
             {
                 var p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(p)) p = Path.Combine(Directory.GetCurrentDirectory(), "persistent");
-                Directory.CreateDirectory(p);
+                if (p != s_Made || !Directory.Exists(p)) { Directory.CreateDirectory(p); s_Made = p; }
                 return p;
             }
         }
+        // Data/ under persistentDataPath, so each data folder keeps its own game files.
         public static string dataPath
         {
             get { var p = Path.Combine(persistentDataPath, "Data"); Directory.CreateDirectory(p); return p; }
