@@ -79,7 +79,11 @@ namespace UnityEngine
                 root = CloneTree(srcGo, map);
                 root.name = srcGo.name + "(Clone)";
                 foreach (var kv in map)
-                    if (kv.Key is Component c && !(c is Transform)) Serialization.CopyFields(c, kv.Value, map);
+                    if (kv.Key is Component c && !(c is Transform))
+                    {
+                        Serialization.CopyFields(c, kv.Value, map);
+                        if (c is Behaviour bh) ((Behaviour)kv.Value).m_Enabled = bh.m_Enabled;
+                    }
                 Transform t = root.transform, st = srcGo.transform;
                 t.CopyTransform(st);
                 if (parent != null) t.SetParent(parent, false);
@@ -234,7 +238,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool m_Enabled = true;
+        internal bool m_Enabled = true;
         public bool enabled
         {
             get => m_Enabled;

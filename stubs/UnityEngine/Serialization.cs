@@ -53,7 +53,7 @@ namespace UnityEngine
             if (v is null) return null;
             if (v is Object o) return map != null && map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || v is decimal) return v;
+            if (t.IsPrimitive || t.IsEnum || v is string || v is decimal || (t.IsValueType && IsStandIn(t))) return v;
             if (depth > 10) return Skip;
             if (v is Array a)
             {
