@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal Sequence parent;
         internal TweenCallback onComplete;
 
+        internal const float Eps = 1e-4f; // float sums of frame times count as reaching a time this close
         internal float Full => loops < 0 ? float.PositiveInfinity : duration * loops;
 
         internal Tween() => TweenRunner.Add(this);
@@ -53,7 +54,8 @@ namespace DG.Tweening
         internal void Update()
         {
             if (!active || !playing || completed || parent != null) return;
-            float t = Math.Min(elapsed + (unscaled ? Time.unscaledDeltaTime : Time.deltaTime), Full);
+            float t = elapsed + (unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
+            if (t > Full - Eps) t = Full;
             Goto(t, 0);
             if (active && t >= Full) Finish();
         }
@@ -185,12 +187,13 @@ namespace DG.Tweening
             foreach (var it in items.ToArray())
             {
                 if (!active) return;
-                if (it.done || cyclePos < it.at) continue;
+                if (it.done || cyclePos < it.at - Eps) continue;
                 if (it.tween == null) { it.done = true; Call(it.callback); continue; }
                 if (!it.tween.active) continue;
-                float local = Math.Min(cyclePos - it.at, it.tween.Full);
+                float local = Math.Max(0, cyclePos - it.at);
+                if (local > it.tween.Full - Eps) local = it.tween.Full;
                 it.tween.Goto(local, increments);
-                if (local >= it.tween.Full) { it.done = true; it.tween.Finish(); }
+                if (local >= it.tween.Full && it.tween.active) { it.done = true; it.tween.Finish(); }
             }
         }
 

@@ -9,8 +9,7 @@ namespace TMPro
 {
     public abstract class TMP_Text : MaskableGraphic
     {
-        [SerializeField] protected string m_text = "";
-        public float fontSize = 36f;
+        private string m_text = "";
 
         public virtual string text { get => m_text; set => m_text = value ?? ""; }
         public float alpha { get => color.a; set { var c = color; c.a = value; color = c; } }
