@@ -23,7 +23,7 @@ public class ExploreMapReservation : MonoBehaviour
 
     private void ReservationUpdate()
     {
-        if (InputData.IsButtonOn(Singleton<PlayerController>.Instance.input.buttonsDown, 4))
+        if (InputData.IsButtonOn(Singleton<PlayerController>.Instance.input.buttonsDown, InputData.eButtons.Shift))
         {
             canReservation = true;
             guiExploreMap.canReservation = true;
@@ -36,7 +36,7 @@ public class ExploreMapReservation : MonoBehaviour
             }
         }
 
-        if (InputData.IsButtonOn(Singleton<PlayerController>.Instance.input.buttonsUp, 4))
+        if (InputData.IsButtonOn(Singleton<PlayerController>.Instance.input.buttonsUp, InputData.eButtons.Shift))
         {
             canReservation = false;
             guiExploreMap.canReservation = false;

@@ -46,7 +46,7 @@ public class GUIExploreEdge : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     bool CanClickEnter()
     {
         bool canClick = false; 
-        if (InputData.IsButtonOn(player.input.buttons, (int)EButton.MouseDrag))
+        if (InputData.IsButtonOn(player.input.buttons, InputData.eButtons.View))
         {
             canClick = true;
         }

@@ -193,8 +193,8 @@ public class GUIExploreNode : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         var buttons = player.input.buttons;
         bool isDrone = false;
 
-        // While SubActionTrigger is held the node cannot be entered or pressed.
-        if (InputData.IsButtonOn(buttons, EPlayerButton.SubActionTrigger))
+        // While the View (pan drag) button is held the node cannot be entered or pressed.
+        if (InputData.IsButtonOn(buttons, InputData.eButtons.View))
         {
             isDrone = true;
         }

@@ -254,7 +254,7 @@ public class GameManager : Singleton<GameManager>
     }
     public void EscapeUpdate()
     {
-        if (InputData.IsButtonOn(PlayerController.Instance.input.buttonsDown, EButtonMask.Esc))
+        if (InputData.IsButtonOn(PlayerController.Instance.input.buttonsDown, InputData.eButtons.Esc))
         {
             // Escape is ignored during the ending, a full inventory or an event pause, so the
             // settings menu cannot open over them.

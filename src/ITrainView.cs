@@ -84,7 +84,7 @@ public class ITrainView : ICameraView
     {
         Mathf.Clamp(currentZoomStep, 0, cameraSettings.cameraZoomSteps.Count - 1);
 
-        if (InputData.IsButtonOn(player.input.buttons, (uint)EButtons.Look))
+        if (InputData.IsButtonOn(player.input.buttons, InputData.eButtons.View))
         {
             // Dragging moves the offset opposite to the pointer, scaled by the speed of the
             // current zoom step.
