@@ -61,14 +61,14 @@ public class GameEventManager : Singleton<GameEventManager>
     }
 
     /// <summary>
-    /// Adds _value to the chance of every table choice that gives a card of that car (matched by
-    /// asset name, as saves keep it); a chance never goes below zero.
+    /// Adds _value to the chance of every table choice that gives a card of that car; a chance
+    /// never goes below zero.
     /// </summary>
     public void ReduceChanceSOTrainCar(SOTrainCar _trainCar, float _value)
     {
         foreach (SORandomRewards table in soRandomRewardsList)
             foreach (RewardsAndChance choice in table.rewards)
-                if (choice.rewards.Exists(r => r is CardReward card && card.trainCar.name == _trainCar.name))
+                if (choice.rewards.Exists(r => r is CardReward card && card.trainCar == _trainCar.name))
                     choice.chance = Mathf.Max(0f, choice.chance + _value);
     }
 
@@ -138,14 +138,13 @@ public class GameEventManager : Singleton<GameEventManager>
     }
 
     /// <summary>
-    /// A table's choices are drawn by chance without repeats; the table is the one of
-    /// soRandomRewardsList with the same name, whose odds are the saved ones.
+    /// Choices of the event's table are drawn by chance, without repeats.
     /// </summary>
     private List<RewardsAndChance> DrawChoices(SOEventData _eventData)
     {
-        if (_eventData.randomRewards == null)
+        SORandomRewards table = soRandomRewardsList.Find(t => t.name == _eventData.randomRewards);
+        if (table == null)
             return _eventData.choices;
-        SORandomRewards table = soRandomRewardsList.Find(t => t.name == _eventData.randomRewards.name) ?? _eventData.randomRewards;
         int count = _eventData.isDroneSupply ? DroneSupplyCount() : _eventData.randomRewardCount;
         List<RewardsAndChance> pool = new List<RewardsAndChance>(table.rewards);
         List<RewardsAndChance> drawn = new List<RewardsAndChance>();

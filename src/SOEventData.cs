@@ -3,8 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// A game event: it waits on the agenda for `time` seconds of game time, then shows its text and
-/// choices. The choices are `choices`, or, with `randomRewards` set, `randomRewardCount` of its
-/// entries drawn by chance (the drone supply draws as many as the driver allows).
+/// choices. The choices are `choices`, or, with `randomRewards` naming a table of
+/// GameEventManager.soRandomRewardsList (a name, so that a saved event keeps it),
+/// `randomRewardCount` of its entries drawn by chance (the drone supply: as many as the driver
+/// allows).
 /// </summary>
 [CreateAssetMenu(fileName = "New Event Data", menuName = "ScriptableObjects/EventData")]
 public class SOEventData : ScriptableObject
@@ -19,7 +21,7 @@ public class SOEventData : ScriptableObject
     /// </summary>
     public int eventCount = 1;
     public List<RewardsAndChance> choices = new List<RewardsAndChance>();
-    public SORandomRewards randomRewards;
+    public string randomRewards;
     public int randomRewardCount = 1;
     public bool isDroneSupply;
 
