@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "New TrainTrait", menuName = "ScriptableObjects/Train/TrainTrait")]
+public class SOTrainTrait : ScriptableObject
+{
+}
