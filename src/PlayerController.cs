@@ -41,13 +41,8 @@ public class PlayerController : Singleton<PlayerController>
 
         input.look = (Input.mousePosition - lastMousePosition) * lookSensitivity;
         lastMousePosition = Input.mousePosition;
-        input.direction = new Vector3(Axis(KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow), 0f, Axis(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow));
+        input.direction = new Vector3(Input.GetAxisRaw("Horizontal"), 0f, Input.GetAxisRaw("Vertical"));
         input.scrollWheel = Input.mouseScrollDelta;
-    }
-
-    private float Axis(KeyCode _plus, KeyCode _plusAlt, KeyCode _minus, KeyCode _minusAlt)
-    {
-        return (Input.GetKey(_plus) || Input.GetKey(_plusAlt) ? 1f : 0f) - (Input.GetKey(_minus) || Input.GetKey(_minusAlt) ? 1f : 0f);
     }
 
     /// <summary>
