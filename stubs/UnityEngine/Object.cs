@@ -79,11 +79,16 @@ namespace UnityEngine
                 root = CloneTree(srcGo, map);
                 root.name = srcGo.name + "(Clone)";
                 foreach (var kv in map)
-                    if (kv.Key is Component c && !(c is Transform)) Serialization.CopyFields(c, kv.Value, map);
-                var t = root.transform;
-                t.CopyTransform(srcGo.transform);
-                if (parent != null) t.SetParent(parent, worldStays);
+                    if (kv.Key is Component c && !(c is Transform))
+                    {
+                        Serialization.CopyFields(c, kv.Value, map);
+                        if (c is Behaviour bh) ((Behaviour)kv.Value).m_Enabled = bh.m_Enabled;
+                    }
+                Transform t = root.transform, st = srcGo.transform;
+                t.CopyTransform(st);
+                if (parent != null) t.SetParent(parent, false);
                 if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
+                else if (parent == null || worldStays) { t.position = st.position; t.rotation = st.rotation; }
             }
             finally { Engine.s_Suspend--; }
             if (Engine.s_Suspend == 0 && root.activeInHierarchy) Engine.ActivateTree(root);
@@ -233,7 +238,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool m_Enabled = true;
+        internal bool m_Enabled = true;
         public bool enabled
         {
             get => m_Enabled;
