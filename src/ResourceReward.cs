@@ -19,7 +19,13 @@ public class ResourceReward : IReward
 
     public void InitReward(IRewardTarget _rewardTarget = null)
     {
-        rewardTarget = _rewardTarget ?? Singleton<ResourceManager>.Instance.resources.Find(r => r.Type == resourceType);
+        ResourceManager resourceManager = Singleton<ResourceManager>.Instance;
+        rewardTarget = _rewardTarget ?? resourceType switch
+        {
+            EResourceType.Happiness => resourceManager.GetHappiness(),
+            EResourceType.Zeal => resourceManager.GetZeal(),
+            _ => (IRewardTarget)resourceManager.GetPopulation()
+        };
         giveReward = () => (rewardTarget as ResourceBase)?.AddValue((int)_value);
     }
 }
