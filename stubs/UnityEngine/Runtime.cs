@@ -113,6 +113,7 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> s_Prev = new HashSet<KeyCode>(), s_Now = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Once = new HashSet<KeyCode>();
+        static HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
 
         static float s_Scroll, s_NextScroll;
         public static Vector3 mousePosition { get; private set; }
@@ -128,13 +129,13 @@ namespace UnityEngine
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         static float Dir(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1f : 0f;
         public static bool GetKey(KeyCode key) => s_Now.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => s_Now.Contains(key) && !s_Prev.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => s_Pressed.Contains(key) || s_Now.Contains(key) && !s_Prev.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_Prev.Contains(key) && !s_Now.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool anyKey => s_Now.Count > 0;
-        public static bool anyKeyDown => s_Now.Any(k => !s_Prev.Contains(k));
+        public static bool anyKeyDown => s_Now.Any(GetKeyDown);
 
         // Stand-in only: the start and the tests press keys for the frames that follow.
         public static void Press(KeyCode key) => s_Once.Add(key);
@@ -150,12 +151,13 @@ namespace UnityEngine
         {
             s_Prev = s_Now;
             s_Now = new HashSet<KeyCode>(s_Held.Concat(s_Once));
+            s_Pressed = new HashSet<KeyCode>(s_Once);
             s_Once.Clear();
             s_Scroll = s_NextScroll; s_NextScroll = 0;
         }
         internal static void Clear()
         {
-            s_Prev.Clear(); s_Now.Clear(); s_Held.Clear(); s_Once.Clear();
+            s_Prev.Clear(); s_Now.Clear(); s_Held.Clear(); s_Once.Clear(); s_Pressed.Clear();
             mousePosition = Vector3.zero; s_Scroll = s_NextScroll = 0;
         }
     }
