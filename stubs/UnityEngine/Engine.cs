@@ -48,6 +48,7 @@ namespace UnityEngine
         {
             foreach (var r in Roots) if (!r.m_DontDestroy) DestroyNow(r);
             s_Objects.RemoveAll(g => g.m_Destroyed);
+            Animator.s_Animated.RemoveAll(a => !a);
             s_ActiveScene = name;
             if (!s_Builders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: no builder registered"); return; }
             s_Suspend++;
@@ -75,6 +76,7 @@ namespace UnityEngine
             foreach (var b in list) if (b.m_On && !b.m_Started) { b.m_Started = true; CallStart(b); }
             foreach (var b in list) if (b.m_On && b.m_Started) Call(b, "FixedUpdate");
             foreach (var b in list) if (b.m_On && b.m_Started) Call(b, "Update");
+            foreach (var a in Animator.s_Animated.ToArray()) a.Tick(s_DeltaTime);
             RunCoroutines(false);
             foreach (var b in list) if (b.m_On && b.m_Started) Call(b, "LateUpdate");
             RunCoroutines(true);
@@ -84,6 +86,7 @@ namespace UnityEngine
                 if (s_Frame >= op.m_StartFrame && op.allowSceneActivation) { s_Loads.Remove(op); s_PendingScene = op.m_Scene; op.m_Done = true; }
             if (s_PendingScene != null) { var s = s_PendingScene; s_PendingScene = null; LoadScene(s); }
             s_Objects.RemoveAll(g => g.m_Destroyed);
+            Animator.s_Animated.RemoveAll(a => !a);
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
@@ -91,7 +94,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in s_Objects) { g.m_Destroyed = true; foreach (var c in g.m_Components) c.m_Destroyed = true; }
-            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_Loads.Clear();
+            s_Objects.Clear(); s_Behaviours.Clear(); Animator.s_Animated.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_Loads.Clear();
             s_PendingScene = null; s_ActiveScene = ""; s_Suspend = 0;
             s_Time = s_Unscaled = 0; s_Frame = 0; s_DeltaTime = FrameTime; Time.timeScale = 1f;
             s_Quit = false;

@@ -221,10 +221,42 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public string stateName { get; private set; } // stand-in only: the state last played
         public IReadOnlyCollection<string> triggers => m_Triggers; // stand-in only: triggers set and not reset
-        public void Play(string stateName) => this.stateName = stateName;
+        public void Play(string stateName) { this.stateName = stateName; StartClip(stateName); }
         public void Play(string stateName, int layer) => Play(stateName);
         public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
-        public void SetTrigger(string name) => m_Triggers.Add(name);
+        public void SetTrigger(string name) { m_Triggers.Add(name); StartClip(name); }
+
+        // Stand-in only: the animation clips' events, as the clip assets hold them. A clip is keyed
+        // by the state played or the trigger that leads to it ("" is the default state, played
+        // each time the animator is enabled); at each event's time (scaled) its method is called
+        // on the animator's object, as an animation event.
+        internal static readonly List<Animator> s_Animated = new List<Animator>();
+        readonly Dictionary<string, (float time, string method)[]> m_Clips = new Dictionary<string, (float, string)[]>();
+        (float time, string method)[] m_Playing;
+        float m_ClipTime;
+        bool m_WasOn;
+        public void AddClip(string state, params (float time, string method)[] events)
+        {
+            m_Clips[state] = events;
+            if (!s_Animated.Contains(this)) s_Animated.Add(this);
+        }
+        void StartClip(string key)
+        {
+            if (m_Clips.TryGetValue(key, out var clip)) { m_Playing = clip; m_ClipTime = -1f; }
+        }
+        internal void Tick(float deltaTime)
+        {
+            bool on = this && enabled && gameObject.activeInHierarchy;
+            if (on && !m_WasOn) StartClip("");
+            m_WasOn = on;
+            if (!on || m_Playing == null) return;
+            var clip = m_Playing;
+            float from = m_ClipTime, to = m_ClipTime = Math.Max(0f, m_ClipTime) + deltaTime * speed;
+            foreach (var (time, method) in clip)
+                if (time > from && time <= to && m_Playing == clip)
+                    foreach (var b in GetComponents<MonoBehaviour>())
+                        if (b.isActiveAndEnabled && Engine.FindMethod(b.GetType(), method) != null) Engine.Call(b, method);
+        }
         public void ResetTrigger(string name) => m_Triggers.Remove(name);
         public void SetBool(string name, bool value) => m_Params[name] = value;
         public bool GetBool(string name) => m_Params.TryGetValue(name, out var v) && v is bool b && b;
