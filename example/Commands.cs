@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Cinemachine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -135,9 +136,16 @@ public static class Commands
                 case Image i when i.fillAmount < 1f: parts.Add("fill=" + F(i.fillAmount)); break;
                 case CanvasGroup g: parts.Add("alpha=" + F(g.alpha)); break;
                 case AudioSource a when a.clip != null: parts.Add("clip=" + a.clip.name + (a.isPlaying ? " playing" : "") + " volume=" + F(a.volume)); break;
+                case TimeSystem s: parts.Add("day=" + s.CurrentDate + " time=" + s.CurrentTime + " timeScale=" + F(Time.timeScale)); break;
+                case CameraController v: parts.Add(v.isExploreMod ? "map view" : "train view"); break;
+                case CinemachineVirtualCamera v: parts.Add("priority=" + v.Priority + " size=" + F(v.m_Lens.OrthographicSize)); break;
+                case CinemachineTransposer t: parts.Add("offset=(" + F(t.m_FollowOffset.x) + ", " + F(t.m_FollowOffset.y) + ")"); break;
+                case TrainCar t: parts.Add("car=" + t.soTrainCar?.name); break;
+                case InventoryCard k: parts.Add("card=" + k.soTrainCar?.name); break;
                 case Behaviour b when !b.enabled: parts.Add(b.GetType().Name + " disabled"); break;
             }
         }
+        if (obj.transform.localScale == Vector3.zero) parts.Add("scale=0");
         return parts.Count == 0 ? "" : "  " + string.Join("  ", parts);
     }
 
