@@ -11,12 +11,12 @@ public class CheckContinueButton : MonoBehaviour
         // The button is enabled only if a "Frostrain" save file exists in persistentDataPath.
         if (File.Exists(Application.persistentDataPath + "/Frostrain"))
         {
-            GetComponentInChildren<TMP_Text>().color = Color.white;
+            GetComponentInChildren<TMP_Text>(true).color = Color.white;
             GetComponent<GUIButton>().CheckInteractable(true);
         }
         else
         {
-            GetComponentInChildren<TMP_Text>().color = inactiveColor;
+            GetComponentInChildren<TMP_Text>(true).color = inactiveColor;
             GetComponent<GUIButton>().CheckInteractable(false);
         }
     }

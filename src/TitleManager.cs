@@ -166,25 +166,25 @@ public class TitleManager : Singleton<TitleManager>
         // GetComponent here, not GetComponentInChildren: the text must sit on the found object
         // itself.
         setting_title = settingPanel.transform.Find("Panel/SettingPanel/Title").GetComponent<TMP_Text>();
-        setting_language = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Language/Language_Banner").GetComponentInChildren<TMP_Text>();
-        setting_Sound = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_MusicSetting/MusicSetting_Banner").GetComponentInChildren<TMP_Text>();
+        setting_language = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Language/Language_Banner").GetComponentInChildren<TMP_Text>(true);
+        setting_Sound = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_MusicSetting/MusicSetting_Banner").GetComponentInChildren<TMP_Text>(true);
 
-        conductor1_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/TitleBG/Name").GetComponentInChildren<TMP_Text>();
-        conductor1_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/Content/Desc1").GetComponentInChildren<TMP_Text>();
-        conductor1_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/HoverBG/Desc2").GetComponentInChildren<TMP_Text>();
-        conductor2_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/TitleBG/Name").GetComponentInChildren<TMP_Text>();
-        conductor2_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/Content/Desc1").GetComponentInChildren<TMP_Text>();
-        conductor2_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/HoverBG/Desc2").GetComponentInChildren<TMP_Text>();
-        conductor3_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/TitleBG/Name").GetComponentInChildren<TMP_Text>();
-        conductor3_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/Content/Desc1").GetComponentInChildren<TMP_Text>();
-        conductor3_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/HoverBG/Desc2").GetComponentInChildren<TMP_Text>();
+        conductor1_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/TitleBG/Name").GetComponentInChildren<TMP_Text>(true);
+        conductor1_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/Content/Desc1").GetComponentInChildren<TMP_Text>(true);
+        conductor1_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_01/HoverBG/Desc2").GetComponentInChildren<TMP_Text>(true);
+        conductor2_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/TitleBG/Name").GetComponentInChildren<TMP_Text>(true);
+        conductor2_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/Content/Desc1").GetComponentInChildren<TMP_Text>(true);
+        conductor2_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_02/HoverBG/Desc2").GetComponentInChildren<TMP_Text>(true);
+        conductor3_title = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/TitleBG/Name").GetComponentInChildren<TMP_Text>(true);
+        conductor3_desc1 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/Content/Desc1").GetComponentInChildren<TMP_Text>(true);
+        conductor3_desc2 = selectDriverCanvas.transform.Find("PanelConductors/DriverPanel_03/HoverBG/Desc2").GetComponentInChildren<TMP_Text>(true);
         tutorial_ask = selectDriverCanvas.transform.Find("PanelTutorial/TutorialAskingPanel/Title(TMP)").GetComponent<TMP_Text>();
-        tutorial_ask_yes = selectDriverCanvas.transform.Find("PanelTutorial/TutorialAskingPanel/ToTutorialButton").GetComponentInChildren<TMP_Text>();
-        tutorial_ask_no = selectDriverCanvas.transform.Find("PanelTutorial/TutorialAskingPanel/ToMainButton").GetComponentInChildren<TMP_Text>();
-        conductor_return = selectDriverCanvas.transform.Find("Exit").GetComponentInChildren<TMP_Text>();
+        tutorial_ask_yes = selectDriverCanvas.transform.Find("PanelTutorial/TutorialAskingPanel/ToTutorialButton").GetComponentInChildren<TMP_Text>(true);
+        tutorial_ask_no = selectDriverCanvas.transform.Find("PanelTutorial/TutorialAskingPanel/ToMainButton").GetComponentInChildren<TMP_Text>(true);
+        conductor_return = selectDriverCanvas.transform.Find("Exit").GetComponentInChildren<TMP_Text>(true);
 
-        setting_Resolution = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Resolution/ScreenSetting_Banner").GetComponentInChildren<TMP_Text>();
-        setting_Resolution_FullScreen = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Resolution/ScreenSettingPanel/ResolutionToggle").GetComponentInChildren<TMP_Text>();
+        setting_Resolution = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Resolution/ScreenSetting_Banner").GetComponentInChildren<TMP_Text>(true);
+        setting_Resolution_FullScreen = settingPanel.transform.Find("Panel/SettingPanel/Setting/Section_Resolution/ScreenSettingPanel/ResolutionToggle").GetComponentInChildren<TMP_Text>(true);
         To_Tutorial = tutorialButton.GetComponentInChildren<TMP_Text>();
     }
 
