@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Cinemachine;
 using TMPro;
 using UnityEngine;
@@ -35,6 +36,7 @@ public static class Commands
             case "enter": Pointer(rest, output, PointerEventData.InputButton.Left, Enter); return;
             case "exit": Pointer(rest, output, PointerEventData.InputButton.Left, Exit); return;
             case "drag": Drag(rest, output); return;
+            case "set": SetValue(rest, output); return;
             default: output.WriteLine("unknown command: " + verb); return;
         }
     }
@@ -96,6 +98,19 @@ public static class Commands
         Engine.Frame();
     }
 
+    // Sets the slider or dropdown at the path to a value, as dragging or picking it does.
+    static void SetValue(string rest, TextWriter output)
+    {
+        int space = rest.LastIndexOf(' ');
+        GameObject target = space < 0 ? null : Find(rest.Substring(0, space), output);
+        if (target == null) return;
+        string value = rest.Substring(space + 1);
+        if (target.TryGetComponent(out Slider s)) s.value = float.Parse(value, CultureInfo.InvariantCulture);
+        else if (target.TryGetComponent(out TMP_Dropdown d)) d.value = int.Parse(value);
+        else output.WriteLine("no slider or dropdown at " + rest.Substring(0, space));
+        Engine.Frame();
+    }
+
     static string[] SplitPaths(string rest)
     {
         if (!rest.Contains('"')) return rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -129,7 +144,7 @@ public static class Commands
         {
             switch (c)
             {
-                case TMP_Text t: parts.Add("text=\"" + t.text + "\""); break;
+                case TMP_Text t: parts.Add("text=\"" + t.text + "\"" + (t.color.a < 1f ? " alpha=" + F(t.color.a) : "")); break;
                 case Slider s: parts.Add("value=" + F(s.value)); break;
                 case Toggle t: parts.Add("on=" + t.isOn); break;
                 case TMP_Dropdown d: parts.Add("option=" + d.value); break;
@@ -142,12 +157,20 @@ public static class Commands
                 case CinemachineTransposer t: parts.Add("offset=(" + F(t.m_FollowOffset.x) + ", " + F(t.m_FollowOffset.y) + ")"); break;
                 case TrainCar t: parts.Add("car=" + t.soTrainCar?.name); break;
                 case InventoryCard k: parts.Add("card=" + k.soTrainCar?.name); break;
+                case GUIButton g when !Field<bool>(g, "interactable") || !Field<bool>(g, "checkedInteractable"): parts.Add("not interactable"); break;
+                case AudioManager a: parts.Add("bgm=" + F(a.GetVolume(AudioManager.EAudioGroupType.BGM)) + " sfx=" + F(a.GetVolume(AudioManager.EAudioGroupType.SFX))); break;
+                case SaveManager m: parts.Add("driver=" + m.trainDriver + " clears=" + m.gameClearCount + (m.isTuto ? " tutorial" : "") + (m.isLoadSavedFile ? " saved run" : "")); break;
+                case ScreenSetting: parts.Add("screen=" + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full" : " windowed")); break;
+                case CreditController r: parts.Add("y=" + F(Field<RectTransform>(r, "creditContents").anchoredPosition.y)); break;
+                case TestEndingTrigger e: parts.Add("fov=" + F(e._camera.fieldOfView) + " storm x=" + F(e._storm.position.x)); break;
                 case Behaviour b when !b.enabled: parts.Add(b.GetType().Name + " disabled"); break;
             }
         }
         if (obj.transform.localScale == Vector3.zero) parts.Add("scale=0");
         return parts.Count == 0 ? "" : "  " + string.Join("  ", parts);
     }
+
+    static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
     static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
 }
