@@ -163,6 +163,14 @@ public static class Commands
                 case ScreenSetting: parts.Add("screen=" + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full" : " windowed")); break;
                 case CreditController r: parts.Add("y=" + F(Field<RectTransform>(r, "creditContents").anchoredPosition.y)); break;
                 case TestEndingTrigger e: parts.Add("fov=" + F(e._camera.fieldOfView) + " storm x=" + F(e._storm.position.x)); break;
+                case GUIExploreNode n when n.canClick: parts.Add("node=\"" + GameManager.GetLocalizingString(n.Data.nodeTitle, n.Data.nodeTitle_eng) + "\" " + n.Data.environment + (n.IsDiscovered ? " discovered" : "") + (n.isVisited ? " visited" : "") + " events=" + n.Data.eventList[0].eventCount); break;
+                case ExploreEdge e when e.isLinked: parts.Add("route " + e.environment + " length=" + F(e.distance) + (e.isStorm ? " storm" : "")); break;
+                case ExploreMapTrainMovement m: parts.Add("at=" + m.currentNode?.name + " next=" + m.nextActiveNode?.name + " destination=" + Field<ExploreNode>(m, "destinationNode")?.name + " speed=" + F(m.GetSpeed()) + " icon=(" + F(m.transform.GetChild(0).position.x) + ", " + F(m.transform.GetChild(0).position.y) + ")"); break;
+                case ExplorePathTime t: parts.Add("route time=" + F(t.pathTime) + " next stop=" + F(t.nextNodeTime)); break;
+                case EnvironmentData d: parts.Add("region=" + Field<global::Environment>(d, "curEnvironment")); break;
+                case StormController s: parts.Add("storm column=" + Field<int>(s, "index") + " x=" + F(s.transform.Find("Graphics").position.x)); break;
+                case FogOfWar f: parts.Add("cleared=" + f.fogOfWarTexture.GetPixels().Count(p => p.a > 0) + "px"); break;
+                case GUIExploreMap g when g.canReservation: parts.Add("reserving"); break;
                 case Behaviour b when !b.enabled: parts.Add(b.GetType().Name + " disabled"); break;
             }
         }
