@@ -27,6 +27,7 @@ public static class Commands
             case "key": Input.Press(Key(rest)); Engine.Frame(); return;
             case "hold": Input.Hold(Key(rest)); Engine.Frame(); return;
             case "release": Input.Release(Key(rest)); Engine.Frame(); return;
+            case "scroll": Input.SetScroll(float.Parse(rest, CultureInfo.InvariantCulture)); Engine.Frame(); return;
             case "load": Engine.LoadScene(rest); return;
             case "show": Show(Find(rest, output), output); return;
             case "click": Pointer(rest, output, PointerEventData.InputButton.Left, Down, Up, Click); return;

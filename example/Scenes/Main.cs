@@ -38,19 +38,21 @@ public static partial class Scenes
         var upper = MainPart.Ui("UpperPanel", canvas);
         var happinessPanel = MainPart.Ui("HappinessPanel", upper);
         MainPart.Ui("ObjectiveIndicatorSystem", canvas, typeof(CanvasGroup));
-        var overlay = MainPart.Ui("MainOverlay", MainPart.Ui("MetaUI", canvas), typeof(Image)).GetComponent<Image>();
+        MainPart.Ui("MainOverlay", MainPart.Ui("MetaUI", canvas), typeof(Image));
         MainPart.Ui("Transition", canvas, typeof(Image));
         MainPart.Ui("Hider", canvas, typeof(Image)).SetActive(false);
         MainPart.Ui("Border", canvas, typeof(Image));
+        // The popups and the menu sit on a canvas of their own, which the tutorial does not hide.
+        var popups = MainPart.Ui("PopupCanvas", null, typeof(Canvas));
 
         MainClock(gameManager, canvas, happinessPanel, prefabs);
-        var happinessText = MainResources(canvas, happinessPanel);
+        MainResources(popups, happinessPanel);
         MainHiddenStats(left);
-        var synergies = MainSynergies(canvas, left, prefabs);
+        MainSynergies(canvas, left, prefabs);
         var levelPanel = MainTrainPanels(under);
-        MainEvents(canvas, agenda, prefabs);
-        gameManager.setting = MainSetting(canvas);
-        var scenario = MainPopups(canvas);
+        MainEvents(popups, agenda, prefabs);
+        gameManager.setting = MainSetting(popups);
+        var scenario = MainPopups(popups);
         var player = MainPlayer(canvas, under, prefabs, scenario);
         gameManager.player = player;
         var camera = MainCamera(canvas, right, player.transform.Find("Train"));
@@ -92,14 +94,14 @@ public static partial class Scenes
     }
 
     // Happiness (its text, gauge fill and hover tooltip of modifiers) and zeal.
-    static GUIResourceText MainResources(GameObject canvas, GameObject happinessPanel)
+    static void MainResources(GameObject popups, GameObject happinessPanel)
     {
         var slot = MainPart.Ui("HappinessSlot_BG", happinessPanel, typeof(ResourcePannelPopUpOpener));
         MainPart.Ui("HappinessSlot_GaugeFill_E62353", MainPart.Ui("HappinessSlot_GaugeBar", slot), typeof(Image));
         var text = Build.Text("Happiness_TMP", slot).gameObject.AddComponent<GUIResourceText>();
         Build.Set(text, "resourceName", "Happiness");
 
-        var popup = MainPart.Ui("HappinessInfoPopUp", canvas).AddComponent<GUIResourceInfoPopUp>();
+        var popup = MainPart.Ui("HappinessInfoPopUp", popups).AddComponent<GUIResourceInfoPopUp>();
         popup.transform.localScale = Vector3.zero;
         var panel = MainPart.Ui("Panel", popup.gameObject);
         Build.Text("TitleTMP", panel);
@@ -114,7 +116,6 @@ public static partial class Scenes
         Build.Set(happiness, "text", text);
         Build.Set(happiness, "type", EResourceType.Happiness);
         Build.Set(resources.AddComponent<Zeal>(), "type", EResourceType.Zeal);
-        return text;
     }
 
     // The hidden stats on the left panel, each with its stat icon (hover: "StatsPopUp").
@@ -149,7 +150,7 @@ public static partial class Scenes
     }
 
     // The synergy panel (one row a synergy text) and the hover info list beside it.
-    static GUISynergyPanel MainSynergies(GameObject canvas, GameObject left, GameObject prefabs)
+    static void MainSynergies(GameObject canvas, GameObject left, GameObject prefabs)
     {
         var scroll = MainPart.Ui("Scroll View", left, typeof(GUIButton));
         var panelObj = MainPart.Ui("GUISynergyPanel", MainPart.Ui("Viewport", scroll));
@@ -171,7 +172,6 @@ public static partial class Scenes
         MainPart.Ui("Highlight", info, typeof(Image));
         var list = MainPart.Ui("TrainCarHoverSynergyInfoList", canvas, typeof(VerticalLayoutGroup));
         Build.Set(list.AddComponent<GUITrainCarHoverSynergyInfo>(), "infoPrefab", info);
-        return panel;
     }
 
     // The under panel: the inventory's drop area, the trash can with its drone supply bar, and the
@@ -208,13 +208,13 @@ public static partial class Scenes
     }
 
     // The agenda (a button a pending event), the event popup with its choice buttons, the notices.
-    static void MainEvents(GameObject canvas, GameObject agenda, GameObject prefabs)
+    static void MainEvents(GameObject popups, GameObject agenda, GameObject prefabs)
     {
         var button = MainPart.Ui("AgendaButton", prefabs, typeof(Image));
         MainPart.Ui("Icon", button, typeof(Image));
         Build.Text("Title", button);
         Build.Text("Time", button);
-        var popup = MainPart.Ui("EventPopup", canvas);
+        var popup = MainPart.Ui("EventPopup", popups);
         Build.Text("Title", popup);
         Build.Text("Context", popup);
         var choices = MainPart.Ui("Choices", popup);
@@ -231,7 +231,7 @@ public static partial class Scenes
         Build.Set(events, "eventPopup", popup);
         events.soRandomRewardsList = Resources.LoadAll<SORandomRewards>("ScriptableObjects/RandomRewards").ToList();
 
-        var notices = MainPart.Ui("NoticeManager", canvas).AddComponent<NoticeManager>();
+        var notices = MainPart.Ui("NoticeManager", popups).AddComponent<NoticeManager>();
         var notice = MainPart.Ui("MainNotice", notices.gameObject, typeof(Animator));
         Build.Text("Text", MainPart.Ui("Background", notice, typeof(Image)));
         Build.Set(notices, "mainNotice", notice.AddComponent<NoticeContext>());
@@ -240,9 +240,9 @@ public static partial class Scenes
     }
 
     // The in-game menu, closed (disabled and scaled to zero) until Escape.
-    static SettingController MainSetting(GameObject canvas)
+    static SettingController MainSetting(GameObject popups)
     {
-        var obj = MainPart.Ui("Setting", canvas);
+        var obj = MainPart.Ui("Setting", popups);
         var settingPanel = MainPart.Ui("SettingPanel", obj);
         var panel = MainPart.Ui("Panel", settingPanel);
         foreach (var name in new[] { "Continue_Button", "GoToTitle_Button", "Quit_Button" })
@@ -260,13 +260,13 @@ public static partial class Scenes
 
     // The game over and game clear popups, the clear reward popup with its speed and driver cards,
     // the stat tooltip and the opening scenario.
-    static ScenarioPanel MainPopups(GameObject canvas)
+    static ScenarioPanel MainPopups(GameObject popups)
     {
         GUIButton Button(string name, GameObject parent) { var b = MainPart.Ui(name, parent, typeof(Image), typeof(GUIButton)); Build.Text("Text", b); return b.GetComponent<GUIButton>(); }
-        var over = MainPart.Ui("Gameover Popup", canvas).AddComponent<GUIGameOverPopup>();
+        var over = MainPart.Ui("Gameover Popup", popups).AddComponent<GUIGameOverPopup>();
         Build.Set(over, "button", Button("Exit_Button", over.gameObject));
 
-        var reward = MainPart.Ui("GameClearRewardPopup", canvas);
+        var reward = MainPart.Ui("GameClearRewardPopup", popups);
         reward.SetActive(false);
         var content = MainPart.Ui("ContentArea", reward);
         content.SetActive(false);
@@ -286,11 +286,11 @@ public static partial class Scenes
         rewardPopup.background = MainPart.Ui("Background", reward, typeof(Image)).GetComponent<Image>();
         rewardPopup.droneTransitionUI = (RectTransform)MainPart.Ui("Drone", reward, typeof(Image)).transform;
         rewardPopup.contentArea = content;
-        var clear = MainPart.Ui("GameClear Popup", canvas).AddComponent<GUIGameOverPopup>();
+        var clear = MainPart.Ui("GameClear Popup", popups).AddComponent<GUIGameOverPopup>();
         Build.Set(clear, "button", Button("Button", clear.gameObject));
         Build.Set(clear, "rewardPopup", rewardPopup);
 
-        var stats = MainPart.Ui("StatsPopUp", canvas);
+        var stats = MainPart.Ui("StatsPopUp", popups);
         var statPanel = MainPart.Ui("Panel", stats);
         Build.Text("StatName_TMP", statPanel);
         var statContent = MainPart.Ui("Content", statPanel, typeof(UIForceRebuildLayout));
@@ -298,7 +298,7 @@ public static partial class Scenes
         Build.Text("StatFlavor_TMP", statContent);
         stats.AddComponent<GUIStatsPopup>();
 
-        var scenarioObj = MainPart.Ui("ScenarioPanel", canvas, typeof(Image), typeof(CanvasGroup));
+        var scenarioObj = MainPart.Ui("ScenarioPanel", popups, typeof(Image), typeof(CanvasGroup));
         var scenario = scenarioObj.AddComponent<ScenarioPanel>();
         scenario.soScenarioSetting = Resources.Load<SOScenarioText>("ScriptableObjects/ScenarioText");
         for (int i = 0; i < scenario.soScenarioSetting.scenarioText.Count; i++)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -9,6 +10,9 @@ public static partial class Scenes
     static void Tutorial()
     {
         Main();
+        // Its train starts with the head car only: the steps give the player the others.
+        var train = Engine.FindByPath("Player/Train").GetComponent<Train>();
+        train.initSOTrainCars = train.initSOTrainCars.Take(1).ToList();
         var obj = Build.Obj("Tutorial", (Transform)null);
         var canvas = MainPart.Ui("Canvas", obj);
         var dark = MainPart.Ui("DarkScreen", canvas, typeof(Image)).GetComponent<Image>();
