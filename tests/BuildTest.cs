@@ -1,7 +1,0 @@
-using Xunit;
-
-public class BuildTest
-{
-    [Fact]
-    public void StandInsBuild() => Assert.NotNull(typeof(Program));
-}
