@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
 using TMPro;
@@ -99,7 +98,6 @@ public static partial class Scenes
         var slot = MainPart.Ui("HappinessSlot_BG", happinessPanel, typeof(ResourcePannelPopUpOpener));
         MainPart.Ui("HappinessSlot_GaugeFill_E62353", MainPart.Ui("HappinessSlot_GaugeBar", slot), typeof(Image));
         var text = Build.Text("Happiness_TMP", slot).gameObject.AddComponent<GUIResourceText>();
-        Build.Set(text, "resourceName", "Happiness");
 
         var popup = MainPart.Ui("HappinessInfoPopUp", popups).AddComponent<GUIResourceInfoPopUp>();
         popup.transform.localScale = Vector3.zero;
@@ -284,7 +282,7 @@ public static partial class Scenes
         rewardPopup.rewardSpeedItem = speed.GetComponent<GUIButton>();
         rewardPopup.rewardDriverItem = driver.GetComponent<GUIButton>();
         rewardPopup.background = MainPart.Ui("Background", reward, typeof(Image)).GetComponent<Image>();
-        rewardPopup.droneTransitionUI = (RectTransform)MainPart.Ui("Drone", reward, typeof(Image)).transform;
+        rewardPopup.droneTransitionUI = (RectTransform)MainPart.Ui("Drone", reward, typeof(Image), typeof(CardDroneMovement)).transform;
         rewardPopup.contentArea = content;
         var clear = MainPart.Ui("GameClear Popup", popups).AddComponent<GUIGameOverPopup>();
         Build.Set(clear, "button", Button("Button", clear.gameObject));
