@@ -32,6 +32,8 @@ public class GameEventManager : Singleton<GameEventManager>
     /// </summary>
     public void RegisterGameEvent(SOEventData _eventData)
     {
+        if (_eventData.eventCount <= 0)
+            return;
         if (agendaEvents.Contains(_eventData))
             _eventData = _eventData.Clone();
         AlarmEventButtonInit(_eventData, _eventData.time);

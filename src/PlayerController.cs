@@ -5,6 +5,8 @@ using UnityEngine;
 /// train cars and cards. Unity sends the drop to its target before the end of the drag, so a
 /// piece that no target took is still selected at EndDrag and goes back.
 /// </summary>
+// Reads the input before the other scripts' Update, which read it in the same frame.
+[DefaultExecutionOrder(-100)]
 public class PlayerController : Singleton<PlayerController>
 {
     public InputData input = new InputData();

@@ -125,6 +125,7 @@ public static partial class Scenes
         stormBackground.SetActive(false);
         var tunnel = Build.Obj("Tunnel", environment.gameObject, typeof(Animator), typeof(Tunnel)).GetComponent<Tunnel>();
         Build.Set(tunnel, "anim", tunnel.GetComponent<Animator>());
+        tunnel.GetComponent<Animator>().AddClip("Enter", (0f, "TrainHorn"), (0.6f, "EnterTunnelCallByAnimation"), (1.8f, "ExitTunnelCallByAnimation"));
         environment.environmentData = backgrounds.GetComponent<EnvironmentData>();
         Build.Set(environment.environmentData, "tunnel", tunnel);
         Build.Set(environment.environmentData, "stormBackground", stormBackground.transform);
@@ -166,9 +167,13 @@ public static partial class Scenes
         manager.stormController = storm;
         manager.fogOfwar = fog;
 
-        // The editor's buttons: lay out the nodes, then the edges between neighbours.
+        // The editor's buttons: lay out the nodes, then the edges between neighbours. What the editor
+        // prints meanwhile goes to its own console, not the game's.
+        var console = System.Console.Out;
+        System.Console.SetOut(System.IO.TextWriter.Null);
         maker.CreateNodeList();
         maker.CreateEdgeList();
+        System.Console.SetOut(console);
         return manager;
     }
 

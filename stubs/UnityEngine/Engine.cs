@@ -72,7 +72,7 @@ namespace UnityEngine
             s_Time += s_DeltaTime;
             s_Unscaled += FrameTime;
             foreach (var op in s_Loads) if (s_Frame >= op.m_StartFrame) op.m_Progress = 0.9f;
-            var list = s_Behaviours.ToArray();
+            var list = s_Behaviours.OrderBy(b => Order(b.GetType())).ToArray();
             foreach (var b in list) if (b.m_On && !b.m_Started) { b.m_Started = true; CallStart(b); }
             foreach (var b in list) if (b.m_On && b.m_Started) Call(b, "FixedUpdate");
             foreach (var b in list) if (b.m_On && b.m_Started) Call(b, "Update");
@@ -90,6 +90,10 @@ namespace UnityEngine
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
+
+        static readonly Dictionary<Type, int> s_Orders = new Dictionary<Type, int>();
+        static int Order(Type type) => s_Orders.TryGetValue(type, out int o) ? o
+            : s_Orders[type] = (type.GetCustomAttributes(typeof(DefaultExecutionOrder), true).FirstOrDefault() as DefaultExecutionOrder)?.order ?? 0;
 
         public static void Reset()
         {
