@@ -30,6 +30,14 @@ public abstract class GameTest : IDisposable
         foreach (string line in commands.Split('\n')) Commands.Execute(line, Output);
     }
 
+    // From the title, a new run with driver 1 to 3 (skipping the tutorial), until Main runs.
+    protected void NewGame(int driver = 1)
+    {
+        Run("load Title\nwait 3\nclick TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_0" + driver
+            + "\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/ToMainButton\nwait 7");
+        Assert.NotNull(At("GameManager"));
+    }
+
     // Reloads the program in the same data folder, as a second start does.
     protected void Restart()
     {
