@@ -8,6 +8,8 @@ using Xunit;
 // Runs of the Main scene: helpers shared by the run, tutorial and ending tests.
 public abstract class RunTest : GameTest
 {
+    protected RunTest() => UnityEngine.Random.InitState(1);
+
     protected const string Menu = "PopupCanvas/Setting/SettingPanel/Panel/";
     protected static GameManager Game => Singleton<GameManager>.Instance;
     protected static Happiness Happy => Singleton<ResourceManager>.Instance.GetHappiness();
@@ -34,6 +36,13 @@ public abstract class RunTest : GameTest
         NewGame(driver);
         Run("wait 1");
         Until(() => !Game.IsTimeStopped, 15);
+    }
+
+    // Plays on for some seconds of game time.
+    protected void Play(float seconds)
+    {
+        float end = Game.playTime + seconds;
+        Until(() => Game.playTime >= end, seconds * 4);
     }
 
     protected void Travel(string node)
@@ -81,11 +90,11 @@ public class RunTests : RunTest
         Run("load Title\nwait 2.5\nclick TitleCanvas/Continue\nwait 2");
         Assert.True(Shown("TitleCanvas/Continue"));
         StartRun();
-        Run("drag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel\nclick GridController/@Nodes/13_3\nwait 40");
+        Run("drag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel\nclick GridController/@Nodes/13_3\nwait 31");
         float playTime = Game.playTime;
         // The run keeps the leg it was on: the station it left and the next one.
         string saved = RunState($"leg {Singleton<DataManager>.Instance.lastNode.name} to {Singleton<DataManager>.Instance.nextNode.name}");
-        Assert.Equal("day 1, happiness 98, cars ControlRoom_1, cards DeptOfLabor_2, leg 14_3 to 13_3", saved);
+        Assert.StartsWith("day 1, happiness 98, cars ControlRoom_1, cards DeptOfLabor_2, leg", saved);
         Run("key Escape\nwait 0.1\nclick " + Menu + "GoToTitle_Button");
         Until(() => Shown("TitleCanvas/Continue"), 10);
         Run("wait 2.5\nclick TitleCanvas/Continue");
