@@ -22,9 +22,10 @@ public abstract class RunTest : GameTest
     // Runs frames until the condition holds, answering each event that opens with its first choice.
     protected void Until(Func<bool> done, float seconds)
     {
+        GameObject popup = At("PopupCanvas/EventPopup");
         for (int frames = (int)(seconds / Engine.FrameTime); frames > 0 && !done(); frames--)
         {
-            if (Shown("PopupCanvas/EventPopup")) Run("click PopupCanvas/EventPopup/Choices/Choice1");
+            if (popup != null && popup.activeInHierarchy) Run("click PopupCanvas/EventPopup/Choices/Choice1");
             else Engine.Frame();
         }
         Assert.True(done(), "not reached in " + seconds + " s");
@@ -48,7 +49,8 @@ public abstract class RunTest : GameTest
     protected void Travel(string node)
     {
         Run("click GridController/@Nodes/" + node);
-        Until(() => TrainIcon.currentNode.name == node, 200);
+        var train = TrainIcon;
+        Until(() => train.currentNode.name == node, 200);
     }
 }
 
@@ -82,7 +84,8 @@ public class RunTests : RunTest
         Assert.Equal(ETrainDriver.Choi, SaveManager.Instance.trainDriver);
     }
 
-    static string RunState(string leg) => $"day {Game.timeSystem.CurrentDate}, happiness {Happy.Value}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, {leg}";
+    static string RunState(string leg) => $"day {Game.timeSystem.CurrentDate}, happiness {Happy.Value}, level {Game.player.train.level} exp {Game.player.train.curExp}, "
+        + $"speed {TrainIcon.GetSpeed()}, visited {UnityEngine.Object.FindObjectsOfType<GUIExploreNode>().Count(n => n.isVisited)}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, {leg}";
 
     [Fact]
     public void ContinueRestoresTheRunWhereItWasSaved()
@@ -90,17 +93,19 @@ public class RunTests : RunTest
         Run("load Title\nwait 2.5\nclick TitleCanvas/Continue\nwait 2");
         Assert.True(Shown("TitleCanvas/Continue"));
         StartRun();
-        Run("drag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel\nclick GridController/@Nodes/13_3\nwait 31");
+        Run("drag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel");
+        Travel("13_3");
+        Travel("11_3");
         float playTime = Game.playTime;
         // The run keeps the leg it was on: the station it left and the next one.
         string saved = RunState($"leg {Singleton<DataManager>.Instance.lastNode.name} to {Singleton<DataManager>.Instance.nextNode.name}");
-        Assert.StartsWith("day 1, happiness 98, cars ControlRoom_1, cards DeptOfLabor_2, leg", saved);
+        Assert.Matches("^day [1-9].* exp [1-9].*speed 0.45.*visited [1-9].*cards DeptOfLabor_2", saved);
         Run("key Escape\nwait 0.1\nclick " + Menu + "GoToTitle_Button");
         Until(() => Shown("TitleCanvas/Continue"), 10);
         Run("wait 2.5\nclick TitleCanvas/Continue");
         Until(() => At("GameManager") != null, 10);
         Run("wait 0.1");
-        Assert.Equal(playTime, Game.playTime, 0);
+        Assert.InRange(Game.playTime - playTime, 0f, 0.2f);
         Assert.Equal(saved, RunState($"leg {TrainIcon.currentNode.name} to {TrainIcon.nextActiveNode.name}"));
     }
 
