@@ -32,6 +32,27 @@ public class EndingTests : RunTest
     }
 
     [Fact]
+    public void HappinessBackInTimeAvoidsGameOverUntilItDropsAgainAfterTheGrace()
+    {
+        StartRun();
+        Happy.AddValue(-1000);
+        Play(5);
+        Run("key Escape\nwait 0.1\nclick " + Menu + "GoToTitle_Button");
+        Until(() => Shown("TitleCanvas/Continue"), 10);
+        Run("wait 2.5\nclick TitleCanvas/Continue");
+        Until(() => At("GameManager") != null, 10);
+        Run("wait 0.1");
+        Assert.InRange(Happy.doomsdayTimer, 5f, 5.3f); // the grace goes on where it was saved
+        Assert.Contains("On the Brink", Agenda);
+        Until(() => Happy.Value > 0, 15);
+        Play(25);
+        Assert.False(Game.isGameOver);
+        Happy.AddValue(-1000);
+        Run("wait 0.1");
+        Assert.True(Game.isGameOver);
+    }
+
+    [Fact]
     public void ClearCountsRewardsACardAndReturnsToTheTitle()
     {
         StartRun();

@@ -125,4 +125,77 @@ public class RunTests : RunTest
         Assert.True(Engine.QuitRequested);
         Assert.True(SavedRun);
     }
+
+    [Fact]
+    public void ClearCountAndDriverAreKeptAcrossRestarts()
+    {
+        PlayerPrefs.SetInt(SaveManager.SAVEKEY_GAMECLEARCOUNT, 2); // where an older version kept it
+        Restart();
+        Run("wait 0.1");
+        Assert.Equal(2, SaveManager.Instance.gameClearCount);
+        Assert.False(PlayerPrefs.HasKey(SaveManager.SAVEKEY_GAMECLEARCOUNT));
+        SaveManager.Instance.gameClearCount = 3;
+        SaveManager.Instance.trainDriver = ETrainDriver.Choi;
+        Application.Quit();
+        Restart();
+        Run("wait 0.1");
+        Assert.Equal(3, SaveManager.Instance.gameClearCount);
+        SaveManager.Instance.LoadDriver();
+        Assert.Equal(ETrainDriver.Choi, SaveManager.Instance.trainDriver);
+        SaveManager.Instance.gameClearCount = 0;
+        SaveManager.Instance.SaveGameClearCount();
+        Assert.Equal(3, SaveManager.Instance.gameClearCount); // a zero never overwrites the count
+        SaveManager.Instance.isTuto = true;
+        SaveManager.Instance.trainDriver = ETrainDriver.Cho;
+        Application.Quit();
+        Restart();
+        Run("wait 0.1");
+        SaveManager.Instance.LoadDriver();
+        Assert.Equal(ETrainDriver.Choi, SaveManager.Instance.trainDriver); // the tutorial saves nothing
+    }
+
+    [Fact]
+    public void ANewRunWipesTheSavedRunButTheTutorialKeepsIt()
+    {
+        StartRun();
+        Until(() => SavedRun, 40);
+        Restart();
+        Run("load Title\nwait 2.5\nclick TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_01"
+            + "\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/ToTutorialButton");
+        Until(() => At("Tutorial") != null, 10);
+        Run("wait 3");
+        Assert.True(SavedRun);
+        Restart();
+        Run("load Title\nwait 2.5\nclick TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_01"
+            + "\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/ToMainButton");
+        Until(() => At("GameManager") != null, 10);
+        Assert.False(SavedRun);
+    }
+
+    [Fact]
+    public void FastForwardKeepsTheHighestLevelAndYieldsToAPause()
+    {
+        StartRun();
+        var date = Get<GUIDateBGController>("Canvas/UpperPanel/HappinessPanel/Date_BG");
+        (float, EPlayStatus) Speed() => (Time.timeScale, date.curAccelerate);
+        Game.OnFastForward(2, EPlayStatus.X2);
+        Game.OnFastForward(5, EPlayStatus.X5);
+        Game.OnFastForward(2, EPlayStatus.X2);
+        Assert.Equal((5f, EPlayStatus.X5), Speed());
+        Game.OffFastForward(EPlayStatus.X2);
+        Assert.Equal((5f, EPlayStatus.X5), Speed());
+        Game.OffFastForward(EPlayStatus.X5);
+        Assert.Equal((1f, EPlayStatus.Play), Speed());
+        Game.TimeStopByPlayer(true);
+        Game.OnFastForward(10, EPlayStatus.X10);
+        Assert.Equal((0f, EPlayStatus.X10), Speed());
+        Game.OffFastForward(EPlayStatus.X10);
+        Assert.Equal((0f, EPlayStatus.Play), Speed());
+        Game.TimeStopByPlayer(false);
+        Assert.Equal((1f, EPlayStatus.Play), Speed());
+        Run("key Escape\nwait 0.1"); // the menu takes the time controls
+        Game.OnFastForward(2, EPlayStatus.X2);
+        Game.TimeStopByPlayer(false);
+        Assert.Equal(0f, Time.timeScale);
+    }
 }
