@@ -62,13 +62,14 @@ public class TitleTests : GameTest
         Assert.Equal("한국어", Label(Sections + "Section_Language/Panel/LangText"));
         Run("set " + Sections + "Section_MusicSetting/BGM_SettingPanel/Slider 0.5\nset " + Sections + "Section_MusicSetting/SFX_SettingPanel/Slider 0.25"
             + "\nset " + Screens + "ResolutionDropdown 2\nclick " + Screens + "ResolutionToggle");
+        Assert.True(Screen.fullScreen);
+        Run("click " + Screens + "ResolutionToggle");
         var audio = Get<AudioManager>("AudioManager");
         Assert.Equal(0.5f, audio.GetVolume(AudioManager.EAudioGroupType.BGM), 3);
         Assert.Equal(0.25f, audio.GetVolume(AudioManager.EAudioGroupType.SFX), 3);
-        Assert.Equal((2560, 1440, true), (Screen.width, Screen.height, Screen.fullScreen));
+        Assert.Equal((2560, 1440, false), (Screen.width, Screen.height, Screen.fullScreen));
 
-        Restart();
-        Screen.SetResolution(1920, 1080, false); // a new program's window
+        Restart(); // the opening sets 1920x1080 full screen
         Run("load Title\nwait 2.5");
         Assert.Equal("새 게임", Label("TitleCanvas/NewGame/Text"));
         audio = Get<AudioManager>("AudioManager");
@@ -76,8 +77,8 @@ public class TitleTests : GameTest
         Assert.Equal(0.25f, audio.GetVolume(AudioManager.EAudioGroupType.SFX), 3);
         Run("click TitleCanvas/Setting");
         Assert.Equal(0.5f, Get<Slider>(Sections + "Section_MusicSetting/BGM_SettingPanel/Slider").value, 3);
-        Assert.True(Get<Toggle>(Screens + "ResolutionToggle").isOn);
-        Assert.Equal((2560, 1440, true), (Screen.width, Screen.height, Screen.fullScreen));
+        Assert.False(Get<Toggle>(Screens + "ResolutionToggle").isOn);
+        Assert.Equal((2560, 1440, false), (Screen.width, Screen.height, Screen.fullScreen));
     }
 
     [Fact]
