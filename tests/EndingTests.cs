@@ -74,6 +74,30 @@ public class EndingTests : RunTest
     }
 
     [Fact]
+    public void ClearRewardFollowsTheClearCount()
+    {
+        const string Content = "PopupCanvas/GameClearRewardPopup/ContentArea/";
+        foreach (var (before, card) in new[] { (1, "Mrs.Choi"), (3, "Cho"), (4, null) })
+        {
+            StartRun();
+            SaveManager.Instance.gameClearCount = before;
+            Singleton<ExploreManager>.Instance.guiExploreMap.PrintGameClearPopup();
+            Run("click PopupCanvas/GameClear Popup/Button\nwait 3");
+            Assert.Equal(before + 1, SaveManager.Instance.gameClearCount);
+            Assert.False(Shown(Content + "SpeedReward"));
+            if (card == null)
+            {
+                Assert.False(Shown(Content + "DriverReward"));
+                Until(() => Shown("TitleCanvas/NewGame"), 10); // past the last reward, straight back
+                continue;
+            }
+            Assert.Contains("<b>" + card + "</b>", Get<TMP_Text>(Content + "DriverReward/Text1").text);
+            Run("click " + Content + "DriverReward");
+            Until(() => Shown("TitleCanvas/NewGame"), 10);
+        }
+    }
+
+    [Fact]
     public void EndingScenePlaysThenOffersRestartAndExit()
     {
         Run("load Ending\nwait 5.1");

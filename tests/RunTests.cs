@@ -76,6 +76,7 @@ public class RunTests : RunTest
         Run("load Title\nwait 2.5");
         SaveManager.Instance.gameClearCount = 2;
         Run("click TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_02");
+        Assert.True(Shown("SelectDriverCanvas/PanelConductors/DriverPanel_03/Lock"));
         Assert.False(Shown("SelectDriverCanvas/PanelTutorial")); // after a clear no tutorial prompt
         Until(() => At("GameManager") != null, 10);
         Run("wait 0.1");
