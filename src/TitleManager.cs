@@ -231,6 +231,7 @@ public class TitleManager : Singleton<TitleManager>
         exitPopupNoButtonText.text = GameManager.GetLocalizingString("아니오", "No");
         conductor_return.text = GameManager.GetLocalizingString("타이틀로 돌아가기", "Back to Title");
         setting_Resolution.text = GameManager.GetLocalizingString("화면", "Screen");
+        setting_Resolution_FullScreen.text = GameManager.GetLocalizingString("전체화면", "FullScreen");
         To_Tutorial.text = GameManager.GetLocalizingString("튜토리얼", "Tutorial");
     }
 
