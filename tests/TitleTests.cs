@@ -60,6 +60,7 @@ public class TitleTests : GameTest
         Run("load Title\nwait 2.5\nclick TitleCanvas/Setting\nclick " + Sections + "Section_Language/Panel/ChangeLangRight");
         Assert.Equal("새 게임", Label("TitleCanvas/NewGame/Text"));
         Assert.Equal("한국어", Label(Sections + "Section_Language/Panel/LangText"));
+        Assert.Equal("전체화면", Label(Screens + "ResolutionToggle/Text"));
         Run("set " + Sections + "Section_MusicSetting/BGM_SettingPanel/Slider 0.5\nset " + Sections + "Section_MusicSetting/SFX_SettingPanel/Slider 0.25"
             + "\nset " + Screens + "ResolutionDropdown 2\nclick " + Screens + "ResolutionToggle");
         Assert.True(Screen.fullScreen);
