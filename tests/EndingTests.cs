@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class EndingTests : RunTest
+public class EndingTests : PlayTest
 {
     static string[] Agenda => At("Canvas/AgendaPanel").GetComponentsInChildren<TMP_Text>().Where(t => t.name == "Title").Select(t => t.text).ToArray();
     static float Scale(string path) => At(path).transform.localScale.x;

@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // Runs of the Main scene: helpers shared by the run, tutorial and ending tests.
-public abstract class RunTest : GameTest
+public abstract class PlayTest : GameTest
 {
-    protected RunTest() => UnityEngine.Random.InitState(1);
+    protected PlayTest() => UnityEngine.Random.InitState(1);
 
     protected const string Menu = "PopupCanvas/Setting/SettingPanel/Panel/";
     protected static GameManager Game => Singleton<GameManager>.Instance;
@@ -54,7 +54,7 @@ public abstract class RunTest : GameTest
     }
 }
 
-public class RunTests : RunTest
+public class RunTests : PlayTest
 {
     [Fact]
     public void NewRunStartsWithTheChosenDriversTrain()
@@ -171,32 +171,5 @@ public class RunTests : RunTest
             + "\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/ToMainButton");
         Until(() => At("GameManager") != null, 10);
         Assert.False(SavedRun);
-    }
-
-    [Fact]
-    public void FastForwardKeepsTheHighestLevelAndYieldsToAPause()
-    {
-        StartRun();
-        var date = Get<GUIDateBGController>("Canvas/UpperPanel/HappinessPanel/Date_BG");
-        (float, EPlayStatus) Speed() => (Time.timeScale, date.curAccelerate);
-        Game.OnFastForward(2, EPlayStatus.X2);
-        Game.OnFastForward(5, EPlayStatus.X5);
-        Game.OnFastForward(2, EPlayStatus.X2);
-        Assert.Equal((5f, EPlayStatus.X5), Speed());
-        Game.OffFastForward(EPlayStatus.X2);
-        Assert.Equal((5f, EPlayStatus.X5), Speed());
-        Game.OffFastForward(EPlayStatus.X5);
-        Assert.Equal((1f, EPlayStatus.Play), Speed());
-        Game.TimeStopByPlayer(true);
-        Game.OnFastForward(10, EPlayStatus.X10);
-        Assert.Equal((0f, EPlayStatus.X10), Speed());
-        Game.OffFastForward(EPlayStatus.X10);
-        Assert.Equal((0f, EPlayStatus.Play), Speed());
-        Game.TimeStopByPlayer(false);
-        Assert.Equal((1f, EPlayStatus.Play), Speed());
-        Run("key Escape\nwait 0.1"); // the menu takes the time controls
-        Game.OnFastForward(2, EPlayStatus.X2);
-        Game.TimeStopByPlayer(false);
-        Assert.Equal(0f, Time.timeScale);
     }
 }

@@ -1,7 +1,7 @@
 using TMPro;
 using Xunit;
 
-public class TutorialTests : RunTest
+public class TutorialTests : PlayTest
 {
     const string Panel = "Tutorial/Canvas/TutorialPanel(Clone)/";
 
