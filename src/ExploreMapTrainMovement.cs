@@ -269,6 +269,7 @@ public class ExploreMapTrainMovement : MonoBehaviour
             if (currentNode == Singleton<ExploreManager>.Instance.gridNodeMaker.landMark_nodes[1] &&  !nodeScript.isVisited)
             {
                 nodeScript.ChangeNodeSpriteOff();
+                isPathChanged = false;
                 return;
                 
             }
