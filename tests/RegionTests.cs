@@ -1,0 +1,60 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RegionTests : RunTest
+{
+    static EnvironmentState Region => ExploreManager.Instance.exploreEnvironment.stateMachine.CurrentState;
+    static bool Shown(string path) => At(path).activeSelf;
+    static string Music => At("AudioManager/BGM").GetComponentsInChildren<AudioSource>().Single(s => s.isPlaying).clip.name;
+
+    [Fact]
+    public void ARegionChangesTheBackgroundAndMusicAndGivesItsEffectAndFirstVisitEvent()
+    {
+        StartRun();
+        Assert.True(Shown("Environment/Backgrounds/Background_plain"));
+        Run("click " + Nodes + "13_3");
+        PlayUntil(() => Region is EnvironmentLake);
+        Assert.True(Shown("Environment/Backgrounds/Background_lake"));
+        Assert.False(Shown("Environment/Backgrounds/Background_plain"));
+        Run("wait 3");
+        Assert.Equal("BGM_Lake", Music);
+        Assert.Contains("Lake", Agenda);
+        PlayUntil(() => Movement.currentNode == Node("13_3"));
+        Assert.Equal(1f, Train.curExp);
+
+        Run("click " + Nodes + "12_5");
+        PlayUntil(() => Region is EnvironmentSeabed);
+        Assert.True(Shown("Environment/Backgrounds/Background_lake"));
+        Run("wait 2");
+        Assert.True(Shown("Environment/Backgrounds/Background_seabed"));
+        Assert.False(Shown("Environment/Backgrounds/Background_lake"));
+        Assert.False(Shown("BlizzardController/Blizzard"));
+        Run("wait 1");
+        Assert.Equal("BGM_Seabed", Music);
+        Assert.Contains("Seabed", Agenda);
+    }
+
+    [Fact]
+    public void TheStormFreezesAColumnAtATimeAndItsRoutesDrainHappiness()
+    {
+        StartRun();
+        float stormX = Get<Transform>("StormController/Graphics").position.x;
+        Run("hold Alpha1");
+        PlayUntil(() => Node("13_1").nodeTitle_eng.EndsWith("(Storm)"));
+        Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_13_2").isStorm);
+        Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_14_2").isStorm);
+        Assert.False(Get<ExploreEdge>("GridController/@Edges/13_2_14_2").isStorm);
+        Assert.False(Node("13_2").nodeTitle_eng.EndsWith("(Storm)"));
+        Run("wait 10");
+        Assert.True(Get<Transform>("StormController/Graphics").position.x > stormX);
+        Run("click " + Nodes + "13_1");
+        PlayUntil(() => Movement.currentEdge != null && Movement.currentEdge.isStorm);
+        Assert.True(Shown("Environment/Backgrounds/Background_Storm"));
+        Assert.Contains(Happiness.ModValue.Mods, m => m.name == "Storm" && m.Value == -1f);
+        Assert.Contains("Storm", Agenda);
+        int happiness = Happiness.Value;
+        Run("release Alpha1\nwait 3");
+        Assert.InRange(Happiness.Value, happiness - 4, happiness - 2);
+    }
+}
