@@ -23,12 +23,12 @@ public class EventTests : RunTest
         Assert.Equal("Drone Supply", Text(Popup + "/Title"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(3, Choices.Distinct().Count());
-        string card = Choices[1].Replace(" card", "").Replace(" ", "");
+        var reward = (CardReward)GameEventManager.Instance.soRandomRewardsList.Single(t => t.name == "RandomRewards_Cards").rewards.Single(r => r.title_eng == Choices[1]).rewards[0];
         Run("click " + Popup + "/Choices/Choice2");
         Assert.False(At(Popup).activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("Drone Supply", Agenda);
-        Assert.Equal(card + "_1", Game.player.inventory.inventoryCards.Single().soTrainCar.name);
+        Assert.Equal(reward.trainCar, Game.player.inventory.inventoryCards.Single().soTrainCar.name);
     }
 
     [Fact]

@@ -23,12 +23,19 @@ public class RegionTests : RunTest
         PlayUntil(() => Movement.currentNode == Node("13_3"));
         Assert.Equal(1f, Train.curExp);
 
+        Run("click " + Nodes + "11_3");
+        PlayUntil(() => Region is EnvironmentRuin);
+        Assert.Equal(0.45f, Movement.GetSpeed(), 0.01f);
+        Assert.Contains("Ruins", Agenda);
+        PlayUntil(() => Movement.currentNode == Node("11_3"));
+        Assert.Contains("ILOVE", Steamworks.SteamUserStats.Achievements);
+
         Run("click " + Nodes + "12_5");
         PlayUntil(() => Region is EnvironmentSeabed);
-        Assert.True(Shown("Environment/Backgrounds/Background_lake"));
+        Assert.Equal(0.3f, Movement.GetSpeed(), 0.01f);
+        Assert.False(Shown("Environment/Backgrounds/Background_seabed"));
         Run("wait 2");
-        Assert.True(Shown("Environment/Backgrounds/Background_seabed"));
-        Assert.False(Shown("Environment/Backgrounds/Background_lake"));
+        Assert.Equal(new[] { "Background_seabed" }, At("Environment/Backgrounds").GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
         Assert.False(Shown("BlizzardController/Blizzard"));
         Run("wait 1");
         Assert.Equal("BGM_Seabed", Music);
@@ -40,7 +47,8 @@ public class RegionTests : RunTest
     {
         StartRun();
         float stormX = Get<Transform>("StormController/Graphics").position.x;
-        Run("hold Alpha1");
+        Run("hold Alpha1\nclick " + Nodes + "13_3");
+        PlayUntil(() => Movement.currentNode == Node("13_3"));
         PlayUntil(() => Node("13_1").nodeTitle_eng.EndsWith("(Storm)"));
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_13_2").isStorm);
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_14_2").isStorm);
@@ -49,7 +57,8 @@ public class RegionTests : RunTest
         Run("wait 10");
         Assert.True(Get<Transform>("StormController/Graphics").position.x > stormX);
         Run("click " + Nodes + "13_1");
-        PlayUntil(() => Movement.currentEdge != null && Movement.currentEdge.isStorm);
+        PlayUntil(() => Game.timeSystem.isStormOn);
+        Assert.True(Movement.currentEdge.isStorm);
         Assert.True(Shown("Environment/Backgrounds/Background_Storm"));
         Assert.Contains(Happiness.ModValue.Mods, m => m.name == "Storm" && m.Value == -1f);
         Assert.Contains("Storm", Agenda);

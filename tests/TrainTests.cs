@@ -102,5 +102,11 @@ public class TrainTests : RunTest
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Assert.Equal(new[] { "Boiler_4", "Boiler_4", "Boiler_4" }, Inventory);
         Assert.True(Game.player.inventory.inventoryCards.All(c => c.cardInfo.image.enabled));
+        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Assert.Equal(4, Cars.Length);
+        Assert.Equal("There is no space for another train car.", Notice);
+        Assert.Equal(new[] { "Boiler_4" }, Inventory);
     }
 }
