@@ -2,7 +2,7 @@ using Cinemachine;
 using UnityEngine;
 using Xunit;
 
-public class CameraTests : RunTest
+public class CameraTests : MainRunTest
 {
     static CameraController Camera => Get<CameraController>("Main Camera");
     static Vector3 Offset(string cam) => Get<CinemachineTransposer>(cam).m_FollowOffset;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ClockTests : RunTest
+public class ClockTests : MainRunTest
 {
     const string Speeds = "Canvas/UpperPanel/HappinessPanel/Date_BG/PlaySpeedControl/";
     static TimeSystem Clock => Get<TimeSystem>("GameManager");
@@ -35,6 +35,7 @@ public class ClockTests : RunTest
         Assert.Equal((int)Game.playTime - 30, Clock.CurrentTime);
         Assert.Equal("Day 1", Text("Canvas/UpperPanel/HappinessPanel/Date_BG/Date_TMP"));
         Assert.Equal(98, Happiness.Value);
+        Assert.Equal(2f / 98f, Get<Image>("Canvas/UpperPanel/HappinessPanel/HappinessSlot_BG/HappinessSlot_GaugeBar/HappinessSlot_GaugeFill_E62353").fillAmount, 3);
         Assert.True(File.Exists(Path.Combine(DataFolder, "Frostrain")));
         Run("hold Alpha1\nwait 1");
         Assert.Equal(2f, Time.timeScale);
@@ -83,7 +84,7 @@ public class ClockTests : RunTest
         Assert.True(On("Pause") && !On("X2"));
         Run("release Alpha1\nwait 1");
         Assert.Equal(0f, Time.timeScale);
-        Run("click " + Speeds + "Play\ndrag Player/Train/TrainCar1 Canvas/UnderPanel/TrashPanel/TrashCan\nclick Canvas/AgendaPanel/AgendaButton(Clone)\nhold Alpha1");
+        Run("click " + Speeds + "Play\ndrag Player/Train/TrainCar1 " + Trash + "\nclick Canvas/AgendaPanel/AgendaButton(Clone)\nhold Alpha1");
         Assert.Equal(0f, Time.timeScale);
         Run("click " + Popup + "/Choices/Choice1\nwait 0.1");
         Assert.Equal(2f, Time.timeScale);

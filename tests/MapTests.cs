@@ -7,9 +7,9 @@ using Xunit;
 
 // A run in the Main scene, with the helpers the clock, map, region, train, event, resource and
 // camera tests share.
-public abstract class RunTest : GameTest
+public abstract class MainRunTest : GameTest
 {
-    protected const string Nodes = "GridController/@Nodes/", Popup = "PopupCanvas/EventPopup";
+    protected const string Nodes = "GridController/@Nodes/", Popup = "PopupCanvas/EventPopup", Trash = "Canvas/UnderPanel/TrashPanel/TrashCan";
     protected static GameManager Game => GameManager.Instance;
     protected static Train Train => Game.player.train;
     protected static ExploreMapTrainMovement Movement => ExploreManager.Instance.exploreMapTrainMovement;
@@ -45,7 +45,7 @@ public abstract class RunTest : GameTest
         (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 }
 
-public class MapTests : RunTest
+public class MapTests : MainRunTest
 {
     static int Cleared() => ExploreManager.Instance.fogOfwar.fogOfWarTexture.GetPixels().Count(p => p.a > 0);
 
@@ -72,7 +72,7 @@ public class MapTests : RunTest
     }
 }
 
-public class MapRuleTests : RunTest
+public class MapRuleTests : MainRunTest
 {
     static string[] Names(System.Collections.Generic.IEnumerable<Component> items) => items.Select(i => i.name).ToArray();
 
@@ -156,7 +156,7 @@ public class MapRuleTests : RunTest
         Assert.Equal(Vector3.one, At("MapCanvas/Popups/Route Popup").transform.localScale);
         Assert.Equal("Snowfield", Text("MapCanvas/Popups/Route Popup/RouteName"));
         Assert.Equal("6Km", Text("MapCanvas/Popups/Route Popup/Distance"));
-        Run("exit GridController/@Edges/15_2_14_3");
+        Run("exit GridController/@Edges/15_2_14_3\nenter GridController/@Edges/10_6_10_7");
         Assert.Equal(Vector3.zero, At("MapCanvas/Popups/Route Popup").transform.localScale);
     }
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RegionTests : RunTest
+public class RegionTests : MainRunTest
 {
     static EnvironmentState Region => ExploreManager.Instance.exploreEnvironment.stateMachine.CurrentState;
     static bool Shown(string path) => At(path).activeSelf;
@@ -54,7 +54,8 @@ public class RegionTests : RunTest
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_14_2").isStorm);
         Assert.False(Get<ExploreEdge>("GridController/@Edges/13_2_14_2").isStorm);
         Assert.False(Node("13_2").nodeTitle_eng.EndsWith("(Storm)"));
-        Run("wait 10");
+        Run("enter GridController/@Edges/13_1_13_2\nwait 10");
+        Assert.Equal("Snowfield(Storm)", Text("MapCanvas/Popups/Route Popup/RouteName"));
         Assert.True(Get<Transform>("StormController/Graphics").position.x > stormX);
         Run("click " + Nodes + "13_1");
         PlayUntil(() => Game.timeSystem.isStormOn);

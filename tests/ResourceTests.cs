@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ResourceTests : RunTest
+public class ResourceTests : MainRunTest
 {
     const string Slot = "Canvas/UpperPanel/HappinessPanel/HappinessSlot_BG", Tooltip = "PopupCanvas/HappinessInfoPopUp";
     const string Stats = "Canvas/LeftPanel/HiddenStats/", Synergies = "Canvas/LeftPanel/Scroll View/Viewport/GUISynergyPanel/";

@@ -2,9 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class TrainTests : RunTest
+public class TrainTests : MainRunTest
 {
-    const string Cards = "Canvas/UnderPanel/TrainPanel/", Trash = "Canvas/UnderPanel/TrashPanel/TrashCan";
+    const string Cards = "Canvas/UnderPanel/TrainPanel/";
     static string[] Cars => Train.trainCars.Select(c => c.soTrainCar.name).ToArray();
     static string[] Inventory => Game.player.inventory.inventoryCards.Select(c => c.soTrainCar.name).ToArray();
     static string Notice => Text("PopupCanvas/NoticeManager/MainNotice/Background/Text");
