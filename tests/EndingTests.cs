@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class EndingTests : PlayTest
+public class EndingTests : MainRunTest
 {
     static string[] Agenda => At("Canvas/AgendaPanel").GetComponentsInChildren<TMP_Text>().Where(t => t.name == "Title").Select(t => t.text).ToArray();
     static float Scale(string path) => At(path).transform.localScale.x;
@@ -14,11 +14,11 @@ public class EndingTests : PlayTest
         StartRun();
         Until(() => SavedRun, 40);
         float zero = Game.playTime;
-        Happy.AddValue(-1000);
+        Happiness.AddValue(-1000);
         Run("wait 0.1");
         Assert.Contains("On the Brink", Agenda);
-        Until(() => Happy.Value > 0, 15); // its first choice gives happiness back
-        Until(() => { Happy.AddValue(-1000); return Game.isGameOver; }, 40);
+        Until(() => Happiness.Value > 0, 15); // its first choice gives happiness back
+        Until(() => { Happiness.AddValue(-1000); return Game.isGameOver; }, 40);
         Assert.InRange(Game.playTime - zero, 30f, 31f);
         Assert.DoesNotContain("On the Brink", Agenda); // one grace event a grace
         Assert.Equal(1f, Scale("PopupCanvas/Gameover Popup"));
@@ -35,19 +35,19 @@ public class EndingTests : PlayTest
     public void HappinessBackInTimeAvoidsGameOverUntilItDropsAgainAfterTheGrace()
     {
         StartRun();
-        Happy.AddValue(-1000);
+        Happiness.AddValue(-1000);
         Play(5);
         Run("key Escape\nwait 0.1\nclick " + Menu + "GoToTitle_Button");
         Until(() => Shown("TitleCanvas/Continue"), 10);
         Run("wait 2.5\nclick TitleCanvas/Continue");
         Until(() => At("GameManager") != null, 10);
         Run("wait 0.1");
-        Assert.InRange(Happy.doomsdayTimer, 5f, 5.3f); // the grace goes on where it was saved
+        Assert.InRange(Happiness.doomsdayTimer, 5f, 5.3f); // the grace goes on where it was saved
         Assert.Contains("On the Brink", Agenda);
-        Until(() => Happy.Value > 0, 15);
+        Until(() => Happiness.Value > 0, 15);
         Play(25);
         Assert.False(Game.isGameOver);
-        Happy.AddValue(-1000);
+        Happiness.AddValue(-1000);
         Run("wait 0.1");
         Assert.True(Game.isGameOver);
     }
@@ -125,7 +125,7 @@ public class EndingTests : PlayTest
         foreach (var node in new[] { "13_3", "11_3", "13_5", "12_6" }) Travel(node);
         Run("release Alpha1");
         Assert.Equal(new[] { "EVIL", "ILOVE", "NOTRAPTURE", "THELASTCONDUCTOR" }, Steamworks.SteamUserStats.Achievements.OrderBy(a => a));
-        Happy.AddValue(1000);
+        Happiness.AddValue(1000);
         Game.playTime = 44 * 30;
         Run("wait 1");
         Assert.DoesNotContain("MINUS4444", Steamworks.SteamUserStats.Achievements);

@@ -5,46 +5,6 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// A run in the Main scene, with the helpers the clock, map, region, train, event, resource and
-// camera tests share.
-public abstract class MainRunTest : GameTest
-{
-    protected const string Nodes = "GridController/@Nodes/", Popup = "PopupCanvas/EventPopup", Trash = "Canvas/UnderPanel/TrashPanel/TrashCan";
-    protected static GameManager Game => GameManager.Instance;
-    protected static Train Train => Game.player.train;
-    protected static ExploreMapTrainMovement Movement => ExploreManager.Instance.exploreMapTrainMovement;
-    protected static Happiness Happiness => ResourceManager.Instance.GetHappiness();
-
-    // A new run with the driver (1 to 3) after the given clears, once the opening story has ended.
-    protected void StartRun(int driver = 1, int clears = 0)
-    {
-        UnityEngine.Random.InitState(1);
-        if (clears > 0) PlayerPrefs.SetInt(SaveManager.SAVEKEY_GAMECLEARCOUNT, clears);
-        NewGame(driver);
-        Run("wait 11");
-        Assert.Equal(1f, Time.timeScale);
-    }
-
-    // Runs the game a second at a time, taking the first choice of each event that opens, until done.
-    protected void PlayUntil(Func<bool> done, int seconds = 300)
-    {
-        for (int t = 0; !done(); t++)
-        {
-            Assert.True(t < seconds, "not done in time; the train is at " + Movement.currentNode.name + " heading for " + Destination?.name);
-            if (At(Popup).activeSelf) Run("click " + Popup + "/Choices/Choice1");
-            Run("wait 1");
-        }
-    }
-
-    protected static ExploreNode Node(string name) => Get<ExploreNode>(Nodes + name);
-    protected static ExploreNode Destination => Field<ExploreNode>(Movement, "destinationNode");
-    protected static string Text(string path) => Get<TMP_Text>(path).text;
-    protected static string[] Agenda => Get<Transform>("Canvas/AgendaPanel").Cast<Transform>().Select(b => b.Find("Title").GetComponent<TMP_Text>().text).ToArray();
-
-    protected static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-}
-
 public class MapTests : MainRunTest
 {
     static int Cleared() => ExploreManager.Instance.fogOfwar.fogOfWarTexture.GetPixels().Count(p => p.a > 0);
@@ -62,7 +22,7 @@ public class MapTests : MainRunTest
         float left = Vector2.Distance(Get<Transform>("TrainIcon/Head").position, first.transform.position);
         float expected = (left + (first.name == "14_3" ? 6f : 12f)) / 0.3f;
         Assert.InRange(Get<ExplorePathTime>("TrainIcon").pathTime, expected - 1f, expected + 1f);
-        PlayUntil(() => Movement.currentNode == Node("13_3"));
+        Until(() => Movement.currentNode == Node("13_3"));
         Assert.True(Get<GUIExploreNode>(Nodes + "13_3").isVisited);
         Assert.True(Get<GUIExploreNode>(Nodes + "12_4").IsDiscovered);
         Assert.True(Cleared() > cleared);
@@ -106,7 +66,7 @@ public class MapRuleTests : MainRunTest
         Run("click " + Nodes + next + "\nclick " + Nodes + next + "\nrelease LeftShift\nexit " + Nodes + next);
         Assert.Equal(Node(next), Destination);
         Assert.Equal(before + 20f, time.pathTime, 0.5f);
-        PlayUntil(() => Movement.currentNode == Node(next));
+        Until(() => Movement.currentNode == Node(next));
         Assert.Equal(0, Node(next).eventList[0].eventCount);
     }
 
@@ -115,17 +75,17 @@ public class MapRuleTests : MainRunTest
     {
         StartRun();
         ExploreNode first = Destination;
-        PlayUntil(() => Movement.currentNode == first);
+        Until(() => Movement.currentNode == first);
         Assert.Contains(Destination, first.connectedNodes);
         Assert.NotEqual(Node("15_2"), Destination);
         Assert.False(Destination.GetComponent<GUIExploreNode>().isVisited);
         Run("click " + Nodes + "13_3");
-        PlayUntil(() => Field<ExploreNode>(Movement, "nextNode") == Node("13_3"));
+        Until(() => Field<ExploreNode>(Movement, "nextNode") == Node("13_3"));
         Run("click " + Nodes + "13_3");
-        PlayUntil(() => Movement.currentNode == Node("13_3"));
+        Until(() => Movement.currentNode == Node("13_3"));
         Run("wait 3\nclick " + Nodes + "14_3");
         Assert.Equal(Node("14_3"), Destination);
-        PlayUntil(() => Movement.currentNode == Node("14_3"));
+        Until(() => Movement.currentNode == Node("14_3"));
         Assert.Contains(Destination, Node("14_3").connectedNodes);
         Assert.NotEqual(Field<ExploreNode>(Movement, "previousDestinationNode"), Destination);
     }
@@ -135,7 +95,7 @@ public class MapRuleTests : MainRunTest
     {
         StartRun();
         var bell = Get<AudioSource>("AudioManager/Bell");
-        PlayUntil(() => bell.isPlaying, 40);
+        Until(() => bell.isPlaying, 40);
         Assert.InRange(Get<ExplorePathTime>("TrainIcon").nextNodeTime, 0f, 10f);
         Assert.Equal("The train is about to arrive! Please set your next destination.", Text("PopupCanvas/NoticeManager/MainNotice/Background/Text"));
         Run("click " + Nodes + "15_2\nwait 1");
@@ -158,24 +118,5 @@ public class MapRuleTests : MainRunTest
         Assert.Equal("6Km", Text("MapCanvas/Popups/Route Popup/Distance"));
         Run("exit GridController/@Edges/15_2_14_3\nenter GridController/@Edges/10_6_10_7");
         Assert.Equal(Vector3.zero, At("MapCanvas/Popups/Route Popup").transform.localScale);
-    }
-
-    [Fact]
-    public void LandmarksOnTheWayGiveTheirAchievementsAndTheEndingNodeClearsTheGame()
-    {
-        StartRun();
-        Movement.SetSpeed(3f);
-        Run("click " + Nodes + "13_3");
-        PlayUntil(() => Movement.currentNode == Node("13_3"));
-        Run("click " + Nodes + "12_5");
-        PlayUntil(() => Movement.currentNode == Node("12_5"));
-        Run("click " + Nodes + "12_6");
-        PlayUntil(() => Movement.currentNode == Node("12_6"));
-        Assert.Contains("EVIL", Steamworks.SteamUserStats.Achievements);
-        Run("click " + Nodes + "10_7");
-        PlayUntil(() => Movement.currentNode == Node("10_7"));
-        Assert.Equal(Vector3.one, At("PopupCanvas/GameClear Popup").transform.localScale);
-        Assert.True(Game.isEnding);
-        Assert.Equal(0f, Time.timeScale);
     }
 }

@@ -14,24 +14,24 @@ public class RegionTests : MainRunTest
         StartRun();
         Assert.True(Shown("Environment/Backgrounds/Background_plain"));
         Run("click " + Nodes + "13_3");
-        PlayUntil(() => Region is EnvironmentLake);
+        Until(() => Region is EnvironmentLake);
         Assert.True(Shown("Environment/Backgrounds/Background_lake"));
         Assert.False(Shown("Environment/Backgrounds/Background_plain"));
         Run("wait 3");
         Assert.Equal("BGM_Lake", Music);
         Assert.Contains("Lake", Agenda);
-        PlayUntil(() => Movement.currentNode == Node("13_3"));
+        Until(() => Movement.currentNode == Node("13_3"));
         Assert.Equal(1f, Train.curExp);
 
         Run("click " + Nodes + "11_3");
-        PlayUntil(() => Region is EnvironmentRuin);
+        Until(() => Region is EnvironmentRuin);
         Assert.Equal(0.45f, Movement.GetSpeed(), 0.01f);
         Assert.Contains("Ruins", Agenda);
-        PlayUntil(() => Movement.currentNode == Node("11_3"));
+        Until(() => Movement.currentNode == Node("11_3"));
         Assert.Contains("ILOVE", Steamworks.SteamUserStats.Achievements);
 
         Run("click " + Nodes + "12_5");
-        PlayUntil(() => Region is EnvironmentSeabed);
+        Until(() => Region is EnvironmentSeabed);
         Assert.Equal(0.3f, Movement.GetSpeed(), 0.01f);
         Assert.False(Shown("Environment/Backgrounds/Background_seabed"));
         Run("wait 2");
@@ -48,8 +48,8 @@ public class RegionTests : MainRunTest
         StartRun();
         float stormX = Get<Transform>("StormController/Graphics").position.x;
         Run("hold Alpha1\nclick " + Nodes + "13_3");
-        PlayUntil(() => Movement.currentNode == Node("13_3"));
-        PlayUntil(() => Node("13_1").nodeTitle_eng.EndsWith("(Storm)"));
+        Until(() => Movement.currentNode == Node("13_3"));
+        Until(() => Node("13_1").nodeTitle_eng.EndsWith("(Storm)"));
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_13_2").isStorm);
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_14_2").isStorm);
         Assert.False(Get<ExploreEdge>("GridController/@Edges/13_2_14_2").isStorm);
@@ -58,7 +58,7 @@ public class RegionTests : MainRunTest
         Assert.Equal("Snowfield(Storm)", Text("MapCanvas/Popups/Route Popup/RouteName"));
         Assert.True(Get<Transform>("StormController/Graphics").position.x > stormX);
         Run("click " + Nodes + "13_1");
-        PlayUntil(() => Game.timeSystem.isStormOn);
+        Until(() => Game.timeSystem.isStormOn);
         Assert.True(Movement.currentEdge.isStorm);
         Assert.True(Shown("Environment/Backgrounds/Background_Storm"));
         Assert.Contains(Happiness.ModValue.Mods, m => m.name == "Storm" && m.Value == -1f);

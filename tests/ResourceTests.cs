@@ -31,9 +31,9 @@ public class ResourceTests : MainRunTest
         Assert.True(At("Canvas/TrainCarHoverSynergyInfoList/TrainPower").activeSelf);
         Assert.Equal("Train Power 1", Text("Canvas/TrainCarHoverSynergyInfoList/TrainPower/Title"));
 
-        PlayUntil(() => Happiness.Value == 0, 60);
+        Until(() => Happiness.Value == 0, 60);
         Assert.Contains("On the Brink", Agenda);
-        PlayUntil(() => Game.isGameOver, 90);
+        Until(() => Game.isGameOver, 90);
         Assert.Equal(Vector3.one, At("PopupCanvas/Gameover Popup").transform.localScale);
         Assert.Equal(0f, Time.timeScale);
     }

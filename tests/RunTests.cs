@@ -5,56 +5,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// Runs of the Main scene: helpers shared by the run, tutorial and ending tests.
-public abstract class PlayTest : GameTest
-{
-    protected PlayTest() => UnityEngine.Random.InitState(1);
-
-    protected const string Menu = "PopupCanvas/Setting/SettingPanel/Panel/";
-    protected static GameManager Game => Singleton<GameManager>.Instance;
-    protected static Happiness Happy => Singleton<ResourceManager>.Instance.GetHappiness();
-    protected static ExploreMapTrainMovement TrainIcon => Get<ExploreMapTrainMovement>("TrainIcon");
-    protected static string[] Cars => Get<Train>("Player/Train").trainCars.Select(c => c.soTrainCar.name).ToArray();
-    protected static string[] Cards => Game.player.inventory.inventoryCards.Where(c => c != null).Select(c => c.soTrainCar.name).ToArray();
-    protected bool SavedRun => File.Exists(Path.Combine(DataFolder, "Frostrain"));
-    protected static bool Shown(string path) => At(path) != null && At(path).activeInHierarchy;
-
-    // Runs frames until the condition holds, answering each event that opens with its first choice.
-    protected void Until(Func<bool> done, float seconds)
-    {
-        GameObject popup = At("PopupCanvas/EventPopup");
-        for (int frames = (int)(seconds / Engine.FrameTime); frames > 0 && !done(); frames--)
-        {
-            if (popup != null && popup.activeInHierarchy) Run("click PopupCanvas/EventPopup/Choices/Choice1");
-            else Engine.Frame();
-        }
-        Assert.True(done(), "not reached in " + seconds + " s");
-    }
-
-    // A new run past its opening story, time running.
-    protected void StartRun(int driver = 1)
-    {
-        NewGame(driver);
-        Run("wait 1");
-        Until(() => !Game.IsTimeStopped, 15);
-    }
-
-    // Plays on for some seconds of game time.
-    protected void Play(float seconds)
-    {
-        float end = Game.playTime + seconds;
-        Until(() => Game.playTime >= end, seconds * 4);
-    }
-
-    protected void Travel(string node)
-    {
-        Run("click GridController/@Nodes/" + node);
-        var train = TrainIcon;
-        Until(() => train.currentNode.name == node, 200);
-    }
-}
-
-public class RunTests : PlayTest
+public class RunTests : MainRunTest
 {
     [Fact]
     public void NewRunStartsWithTheChosenDriversTrain()
@@ -85,8 +36,8 @@ public class RunTests : PlayTest
         Assert.Equal(ETrainDriver.Choi, SaveManager.Instance.trainDriver);
     }
 
-    static string RunState(string leg) => $"day {Game.timeSystem.CurrentDate}, happiness {Happy.Value}, level {Game.player.train.level} exp {Game.player.train.curExp}, "
-        + $"speed {TrainIcon.GetSpeed()}, visited {UnityEngine.Object.FindObjectsOfType<GUIExploreNode>().Count(n => n.isVisited)}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, {leg}";
+    static string RunState(string leg) => $"day {Game.timeSystem.CurrentDate}, happiness {Happiness.Value}, level {Game.player.train.level} exp {Game.player.train.curExp}, "
+        + $"speed {Movement.GetSpeed()}, visited {UnityEngine.Object.FindObjectsOfType<GUIExploreNode>().Count(n => n.isVisited)}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, {leg}";
 
     [Fact]
     public void ContinueRestoresTheRunWhereItWasSaved()
@@ -107,7 +58,7 @@ public class RunTests : PlayTest
         Until(() => At("GameManager") != null, 10);
         Run("wait 0.1");
         Assert.InRange(Game.playTime - playTime, 0f, 0.2f);
-        Assert.Equal(saved, RunState($"leg {TrainIcon.currentNode.name} to {TrainIcon.nextActiveNode.name}"));
+        Assert.Equal(saved, RunState($"leg {Movement.currentNode.name} to {Movement.nextActiveNode.name}"));
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 using TMPro;
 using Xunit;
 
-public class TutorialTests : PlayTest
+public class TutorialTests : MainRunTest
 {
     const string Panel = "Tutorial/Canvas/TutorialPanel(Clone)/";
 
