@@ -5,7 +5,6 @@ using Xunit;
 
 public class EndingTests : MainRunTest
 {
-    static string[] Agenda => At("Canvas/AgendaPanel").GetComponentsInChildren<TMP_Text>().Where(t => t.name == "Title").Select(t => t.text).ToArray();
     static float Scale(string path) => At(path).transform.localScale.x;
 
     [Fact]

@@ -5,7 +5,6 @@ using Xunit;
 public class RegionTests : MainRunTest
 {
     static EnvironmentState Region => ExploreManager.Instance.exploreEnvironment.stateMachine.CurrentState;
-    static bool Shown(string path) => At(path).activeSelf;
     static string Music => At("AudioManager/BGM").GetComponentsInChildren<AudioSource>().Single(s => s.isPlaying).clip.name;
 
     [Fact]

@@ -5,7 +5,6 @@ using Xunit;
 public class TrainTests : MainRunTest
 {
     const string Cards = "Canvas/UnderPanel/TrainPanel/";
-    static string[] Cars => Train.trainCars.Select(c => c.soTrainCar.name).ToArray();
     static string[] Inventory => Game.player.inventory.inventoryCards.Select(c => c.soTrainCar.name).ToArray();
     static string Notice => Text("PopupCanvas/NoticeManager/MainNotice/Background/Text");
     static TrashCan TrashCan => Get<TrashCan>(Trash);
