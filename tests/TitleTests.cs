@@ -23,10 +23,14 @@ public class TitleTests : GameTest
         Assert.Equal("종료하시겠습니까?", Label("ExitPopup/Text"));
         Run("key Escape");
         Assert.False(Shown("ExitPopup"));
+        Run("click TitleCanvas/Exit\nkey Escape");
+        Assert.False(Shown("ExitPopup"));
         Run("click TitleCanvas/Exit\nclick ExitPopup/No");
         Assert.False(Shown("ExitPopup"));
+        Run("key Escape");
+        Assert.True(Shown("ExitPopup"));
         Assert.False(Engine.QuitRequested);
-        Run("click TitleCanvas/Exit\nclick ExitPopup/Yes");
+        Run("click ExitPopup/Yes");
         Assert.True(Engine.QuitRequested);
     }
 
@@ -45,6 +49,9 @@ public class TitleTests : GameTest
         Run("click TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_01");
         Assert.True(Shown("SelectDriverCanvas/PanelTutorial"));
         Run("key Escape");
+        Assert.False(Shown("SelectDriverCanvas/PanelTutorial"));
+        Assert.True(Shown("SelectDriverCanvas"));
+        Run("click SelectDriverCanvas/PanelConductors/DriverPanel_01\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/Close");
         Assert.False(Shown("SelectDriverCanvas/PanelTutorial"));
         Assert.True(Shown("SelectDriverCanvas"));
         Run("key Escape\nwait 3.5");

@@ -46,6 +46,10 @@ public class TrainTests : MainRunTest
         AddCards("IvoryTower_2", "Boiler_3", "DeptOfLabor_4");
         Drag("Player/Train/TrainCar0", Trash);
         Assert.Equal("You can't sell control facilities.", Notice);
+        Run("wait 3");
+        Assert.False(Shown("PopupCanvas/NoticeManager/MainNotice"));
+        Drag("Player/Train/TrainCar0", Trash);
+        Assert.True(Shown("PopupCanvas/NoticeManager/MainNotice"));
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Drag(Cards + "Card0/CardInfo", Trash);
         Assert.Equal((0, 0), (TrashCan.currentDroneCallPoint, TrashCan.droneCallCount));

@@ -18,6 +18,8 @@ public static partial class Scenes
     const float TrainShakeSeconds = 6f;
     const float TrainCarSpacing = 6f;
     const float ForecastTileWidth = 60f;
+    // The notice's "Enter" clip: it hides the notice at its end.
+    const float NoticeSeconds = 3f;
 
     // The Main scene: the train, its cards and panels, the clock, events, camera and menus (this
     // file), the map and exploration (MainMap), then the links between the two.
@@ -231,6 +233,7 @@ public static partial class Scenes
 
         var notices = MainPart.Ui("NoticeManager", popups).AddComponent<NoticeManager>();
         var notice = MainPart.Ui("MainNotice", notices.gameObject, typeof(Animator));
+        notice.GetComponent<Animator>().AddClip("Enter", (NoticeSeconds, "DeactivateSelf"));
         Build.Text("Text", MainPart.Ui("Background", notice, typeof(Image)));
         Build.Set(notices, "mainNotice", notice.AddComponent<NoticeContext>());
         notice.SetActive(false);

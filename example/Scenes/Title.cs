@@ -37,6 +37,7 @@ public static partial class Scenes
         yes.onClicked.AddListener(title.GameExit);
         var no = Button("No", exitPopup);
         no.onClicked.AddListener(() => exitPopup.SetActive(false));
+        no.onClicked.AddListener(() => title.ChangeState(TitleManager.TitleState.Main));
 
         // The settings: language, sound and screen sections.
         var settings = Build.Obj("SettingPanel", (Transform)null, typeof(RectTransform));
@@ -80,6 +81,7 @@ public static partial class Scenes
         Build.Text("Title(TMP)", asking);
         var toTutorial = Button("ToTutorialButton", asking);
         var toMain = Button("ToMainButton", asking);
+        Button("Close", asking).onClicked.AddListener(title.ExitTutorialPaenl);
         var tutorialLoader = Loader(toTutorial, "Tutorial");
         var mainLoader = Loader(toMain, "Main");
         var enters = new TutorialEnterController[3];
@@ -120,6 +122,7 @@ public static partial class Scenes
         creditButton.onClicked.AddListener(title.CreditButton);
         var exit = Button("Exit", menu);
         exit.onClicked.AddListener(() => exitPopup.SetActive(true));
+        exit.onClicked.AddListener(() => title.ChangeState(TitleManager.TitleState.ExitAsking));
         var tutorial = Button("Tutorial", menu);
         tutorial.onClicked.AddListener(enters[0].SetUpTutorial);
         tutorial.onClicked.AddListener(Loader(tutorial, "Tutorial").OnClickSceneChange);
