@@ -19,6 +19,6 @@ public class CardReward : IReward
     public void InitReward(IRewardTarget _rewardTarget = null)
     {
         rewardTarget = _rewardTarget;
-        giveReward = () => GameManager.Instance.player.inventory.AddCard(Resources.Load<SOTrainCar>("ScriptableObjects/TrainCarContent/" + trainCar), false);
+        giveReward = () => GameManager.Instance.player.inventory.AddCard(Resources.Load<SOTrainCar>("ScriptableObjects/TrainCarContent/" + trainCar), true);
     }
 }

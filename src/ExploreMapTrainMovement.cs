@@ -269,7 +269,9 @@ public class ExploreMapTrainMovement : MonoBehaviour
             if (currentNode == Singleton<ExploreManager>.Instance.gridNodeMaker.landMark_nodes[1] &&  !nodeScript.isVisited)
             {
                 nodeScript.ChangeNodeSpriteOff();
+                // No stale route or destination is left, so the next click here is taken.
                 isPathChanged = false;
+                destinationNode = currentNode;
                 return;
                 
             }

@@ -12,19 +12,21 @@ public class Inventory : MonoBehaviour
     [SerializeField] private int maxCardCount = 8;
 
     /// <summary>
-    /// A full inventory takes no card in play and returns null; a loaded card is always added.
+    /// At the cap a car moved from the train is refused (null) with the sell text; a card the game
+    /// gives or loads is kept past the cap.
     /// </summary>
-    public InventoryCard AddCard(SOTrainCar _soTrainCar, bool _isLoad)
+    public InventoryCard AddCard(SOTrainCar _soTrainCar, bool _isGiven)
     {
-        if (!_isLoad && inventoryCards.Count >= maxCardCount)
+        if (!_isGiven && inventoryCards.Count >= maxCardCount)
         {
-            NoticeManager.Instance.PrintMainNotice(GameManager.GetLocalizingString("인벤토리가 가득 찼습니다.", "The inventory is full."));
+            NoticeManager.Instance.ShowSellText();
             return null;
         }
         InventoryCard card = Instantiate(cardPrefab, cardParent);
         card.Init(_soTrainCar);
         inventoryCards.Add(card);
         UpdateOrder();
+        CheckFull();
         return card;
     }
 
@@ -33,6 +35,7 @@ public class Inventory : MonoBehaviour
         inventoryCards.Remove(_card);
         Destroy(_card.gameObject);
         UpdateOrder();
+        CheckFull();
     }
 
     public void MoveCard(InventoryCard _card, int _order)
@@ -40,6 +43,17 @@ public class Inventory : MonoBehaviour
         inventoryCards.Remove(_card);
         inventoryCards.Insert(Mathf.Clamp(_order, 0, inventoryCards.Count), _card);
         UpdateOrder();
+    }
+
+    /// <summary>
+    /// Past the cap the sell text shows and the inventory counts as full (Escape is held off) until
+    /// the cards are back at the cap.
+    /// </summary>
+    private void CheckFull()
+    {
+        Singleton<GameManager>.Instance.isInventoryFull = inventoryCards.Count > maxCardCount;
+        if (Singleton<GameManager>.Instance.isInventoryFull) NoticeManager.Instance.ShowSellText();
+        else NoticeManager.Instance.HideSellText();
     }
 
     private void UpdateOrder()

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Reads the keys and mouse into input each frame, holds the speed keys, and runs the dragging of
-/// train cars and cards. Unity sends the drop to its target before the end of the drag, so a
-/// piece that no target took is still selected at EndDrag and goes back.
+/// Reads the keys and mouse into input each frame, toggles the pause on Space, holds the speed
+/// keys, and runs the dragging of train cars and cards. Unity sends the drop to its target before
+/// the end of the drag, so a piece that no target took is still selected at EndDrag and goes back.
 /// </summary>
 // Reads the input before the other scripts' Update, which read it in the same frame.
 [DefaultExecutionOrder(-100)]
@@ -19,6 +19,7 @@ public class PlayerController : Singleton<PlayerController>
     private void Update()
     {
         ReadInput();
+        if (Input.GetKeyDown(KeyCode.Space)) Singleton<GameManager>.Instance.TimeStopByPlayerToggle();
         SpeedKey(KeyCode.Alpha1, 2, EPlayStatus.X2, 0);
         SpeedKey(KeyCode.Alpha2, 5, EPlayStatus.X5, 1);
         SpeedKey(KeyCode.Alpha3, 10, EPlayStatus.X10, 3);

@@ -64,6 +64,8 @@ public class Train : MonoBehaviour
         {
             levelPanel = Singleton<ExploreManager>.Instance.guiLevelPanel;
             levelPanel.Init();
+            // Each new station gives 1 exp, which the lake doubles.
+            Singleton<ExploreManager>.Instance.guiExploreMap.NewNodeAction += () => AddExp(1);
         }
         foreach (TrainCar car in trainCars)
         {

@@ -26,6 +26,10 @@ public class ClockTests : MainRunTest
         float played = Game.playTime;
         Run("wait 2");
         Assert.Equal(played, Game.playTime);
+        Run("key Space");
+        Assert.True(Time.timeScale == 1f && On("Play") && !On("Pause"));
+        Run("key Space");
+        Assert.True(Time.timeScale == 0f && On("Pause"));
         Run("click " + Speeds + "Play\ndown " + Speeds + "X2");
         Assert.Equal(2f, Time.timeScale);
         Assert.True(On("X2"));
@@ -43,6 +47,11 @@ public class ClockTests : MainRunTest
         Assert.Equal(1f, Time.timeScale);
         Assert.False(At(Speeds + "X5").activeSelf);
         Assert.False(At(Speeds + "X10").activeSelf);
+        Restart();
+        Run("load Title\nwait 2.5\nclick TitleCanvas/Continue");
+        Until(() => At("GameManager") != null, 10);
+        Run("wait 0.1");
+        Assert.Equal(98, Happiness.Value);
     }
 
     [Fact]

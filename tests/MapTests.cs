@@ -81,9 +81,12 @@ public class MapRuleTests : MainRunTest
         Assert.False(Destination.GetComponent<GUIExploreNode>().isVisited);
         Run("click " + Nodes + "13_3");
         Until(() => Field<ExploreNode>(Movement, "nextNode") == Node("13_3"));
-        Run("click " + Nodes + "13_3");
+        Run("click " + Nodes + "13_1");
         Until(() => Movement.currentNode == Node("13_3"));
-        Run("wait 3\nclick " + Nodes + "14_3");
+        Assert.False(Field<bool>(Movement, "isMoving"));
+        Run("wait 3\nclick " + Nodes + "13_1");
+        Assert.True(Field<bool>(Movement, "isMoving"));
+        Run("click " + Popup + "/Choices/Choice1\nwait 0.5\nclick " + Nodes + "14_3");
         Assert.Equal(Node("14_3"), Destination);
         Until(() => Movement.currentNode == Node("14_3"));
         Assert.Contains(Destination, Node("14_3").connectedNodes);

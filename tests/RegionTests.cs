@@ -14,13 +14,14 @@ public class RegionTests : MainRunTest
         Assert.True(Shown("Environment/Backgrounds/Background_plain"));
         Run("click " + Nodes + "13_3");
         Until(() => Region is EnvironmentLake);
+        Assert.Equal(2f, Train.curExp); // a new station outside the lake gives 1
         Assert.True(Shown("Environment/Backgrounds/Background_lake"));
         Assert.False(Shown("Environment/Backgrounds/Background_plain"));
         Run("wait 3");
         Assert.Equal("BGM_Lake", Music);
         Assert.Contains("Lake", Agenda);
         Until(() => Movement.currentNode == Node("13_3"));
-        Assert.Equal(1f, Train.curExp);
+        Assert.Equal((1, 1f), (Train.level, Train.curExp)); // 2 there, past level 1's 3
 
         Run("click " + Nodes + "11_3");
         Until(() => Region is EnvironmentRuin);

@@ -8,6 +8,7 @@ public class TrainTests : MainRunTest
     static string[] Inventory => Game.player.inventory.inventoryCards.Select(c => c.soTrainCar.name).ToArray();
     static string Notice => Text("PopupCanvas/NoticeManager/MainNotice/Background/Text");
     static TrashCan TrashCan => Get<TrashCan>(Trash);
+    static bool SellTextShown => Get<TMPro.TMP_Text>("PopupCanvas/NoticeManager/SellText").color.a > 0f;
 
     static void AddCards(params string[] names)
     {
@@ -28,15 +29,26 @@ public class TrainTests : MainRunTest
         Drag(Cards + "Card0/CardInfo", "Player/Train");
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Assert.Empty(Inventory);
+        AddCards(Enumerable.Repeat("Boiler_1", 8).ToArray());
+        Drag("Player/Train/TrainCar1", Cards.TrimEnd('/'));
+        Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
+        Assert.Equal(8, Inventory.Length);
+        Assert.True(SellTextShown);
         Drag("Player/Train/TrainCar1", Trash);
         Assert.Equal(new[] { "ControlRoom_1" }, Cars);
         Assert.Equal(new[] { "Drone Supply" }, Agenda);
         Assert.Equal("0/15", Text(Trash + "/DroneCallPointBar/DroneCallPoint_TMP"));
         Run("click Canvas/AgendaPanel/AgendaButton(Clone)");
         Assert.Equal(3, At(Popup + "/Choices").GetComponentsInChildren<GUIButton>().Length);
-        Run("click " + Popup + "/Choices/Choice1");
-        Assert.Single(Inventory);
+        Run("click " + Popup + "/Choices/Choice1\nkey Escape");
+        Assert.Equal(9, Inventory.Length);
         Assert.Empty(Agenda);
+        Assert.True(SellTextShown);
+        Assert.False(Game.setting.enabled);
+        Drag(Cards + "Card0/CardInfo", Trash);
+        Run("wait 1\nkey Escape");
+        Assert.False(SellTextShown);
+        Assert.True(Game.setting.enabled);
     }
 
     [Fact]
