@@ -134,8 +134,12 @@ public class ExploreMapTrainMovement : MonoBehaviour
     public void SetDestinationInBroadcaster(ExploreNode _node)
     {
         isPathChanged = false;
-        nextNode = null;
-        currentEdge = null;
+        // A moving train keeps the edge it is on and takes the new route at its end.
+        if (!isMoving)
+        {
+            nextNode = null;
+            currentEdge = null;
+        }
 
         destinationNode = _node;
         destinationNode.GetComponent<GUIExploreNode>().HighlightOn();

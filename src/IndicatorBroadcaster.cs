@@ -8,6 +8,11 @@ public class IndicatorBroadcaster : MonoBehaviour
 {
     [SerializeField] int landmarkID;
 
+    public void SetLandmark(int _landmarkID)
+    {
+        landmarkID = _landmarkID;
+    }
+
     private void Start()
     {
         ExploreManager manager = ExploreManager.Instance;

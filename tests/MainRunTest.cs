@@ -19,6 +19,7 @@ public abstract class MainRunTest : GameTest
     protected static string[] Cards => Game.player.inventory.inventoryCards.Where(c => c != null).Select(c => c.soTrainCar.name).ToArray();
     protected bool SavedRun => File.Exists(Path.Combine(DataFolder, "Frostrain"));
     protected static bool Shown(string path) => At(path) != null && At(path).activeInHierarchy;
+    protected static int Pointer => ExploreManager.Instance.indicatorManager.indicatorControllers.FindIndex(i => i.gameObject.activeSelf);
 
     protected MainRunTest() => UnityEngine.Random.InitState(1);
 

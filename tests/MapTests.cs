@@ -29,6 +29,8 @@ public class MapTests : MainRunTest
         Assert.Contains("Landmark 2", Agenda);
         Run("wait 5");
         Assert.Equal(Node("13_3"), Movement.currentNode);
+        Until(() => Movement.currentNode == Node("12_3"), 40); // its event hands the route on toward 11_3
+        Assert.Equal(2, Pointer);
     }
 }
 

@@ -48,7 +48,7 @@ public class RegionTests : MainRunTest
         StartRun();
         float stormX = Get<Transform>("StormController/Graphics").position.x;
         Run("hold Alpha1\nclick " + Nodes + "13_3");
-        Until(() => Movement.currentNode == Node("13_3"));
+        Until(() => Destination == Node("12_4")); // the landmarks at 13_3 and 11_3 hand the route on
         Until(() => Node("13_1").nodeTitle_eng.EndsWith("(Storm)"));
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_13_2").isStorm);
         Assert.True(Get<ExploreEdge>("GridController/@Edges/13_1_14_2").isStorm);

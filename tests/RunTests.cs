@@ -37,7 +37,7 @@ public class RunTests : MainRunTest
     }
 
     static string RunState(string leg) => $"day {Game.timeSystem.CurrentDate}, happiness {Happiness.Value}, level {Game.player.train.level} exp {Game.player.train.curExp}, "
-        + $"speed {Movement.GetSpeed()}, visited {UnityEngine.Object.FindObjectsOfType<GUIExploreNode>().Count(n => n.isVisited)}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, {leg}";
+        + $"speed {Movement.GetSpeed()}, visited {UnityEngine.Object.FindObjectsOfType<GUIExploreNode>().Count(n => n.isVisited)}, cars {string.Join(" ", Cars)}, cards {string.Join(" ", Cards)}, pointer {Pointer}, {leg}";
 
     [Fact]
     public void ContinueRestoresTheRunWhereItWasSaved()
@@ -48,10 +48,11 @@ public class RunTests : MainRunTest
         Run("drag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel");
         Travel("13_3");
         Travel("11_3");
+        Until(() => Pointer == 3);
         float playTime = Game.playTime;
         // The run keeps the leg it was on: the station it left and the next one.
         string saved = RunState($"leg {Singleton<DataManager>.Instance.lastNode.name} to {Singleton<DataManager>.Instance.nextNode.name}");
-        Assert.Matches("^day [1-9].* exp [1-9].*speed 0.45.*visited [1-9].*cards DeptOfLabor_2", saved);
+        Assert.Matches("^day [1-9].* exp [1-9].*speed 0.45.*visited [1-9].*cards DeptOfLabor_2.*, pointer 3", saved);
         Run("key Escape\nwait 0.1\nclick " + Menu + "GoToTitle_Button");
         Until(() => Shown("TitleCanvas/Continue"), 10);
         Run("wait 2.5\nclick TitleCanvas/Continue");
