@@ -801,6 +801,9 @@ public class DataManager : Singleton<DataManager>
             ES3.Save<List<string>>("InventorySOPath", soInventoryPath, cacheFile);
             ES3.Save<List<int>>("transformOrderCardList", transformOrderCardList, cacheFile);
 
+            // Happiness is read from its resource at save time, so a change this frame (the day's
+            // drain) is kept.
+            SaveHappiness(Singleton<ResourceManager>.Instance.GetHappiness().Value);
             ES3.Save<int>("happiness", happiness, cacheFile);
 
             ES3.Save<float>("exp", exp, cacheFile);

@@ -205,8 +205,6 @@ public class TimeSystem : MonoBehaviour
             AddForecastButtons();
             DecreaseHappiness();
         }
-        // The save takes the happiness after the day's drain.
-        Singleton<DataManager>.Instance.SaveHappiness(Singleton<ResourceManager>.Instance.GetHappiness().Value);
         Singleton<DataManager>.Instance.SaveData();
         
         if (isStormOn)
