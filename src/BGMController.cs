@@ -86,6 +86,11 @@ public class BGMController : MonoBehaviour
         
         other.clip = clips[(int)_next];
 
+        // A change within the transition time ends the previous fades first, so the earlier
+        // fade-out's callback can't stop the source that now plays the new track.
+        current.DOKill();
+        other.DOKill();
+
         // From snaps the outgoing source to 0.6 before fading. Both 3-second fades use unscaled
         // time and cross at 0.3 each after 1.5 seconds.
         current.DOFade(0, TRANSITION_TIME).From(VOLUME_PLAYING).SetUpdate(true)

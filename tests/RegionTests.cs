@@ -43,6 +43,17 @@ public class RegionTests : MainRunTest
     }
 
     [Fact]
+    public void RegionsTwoSecondsApartLeaveTheLastTrackPlaying()
+    {
+        StartRun(1, 3);
+        Run("hold Alpha3\nclick " + Nodes + "11_6"); // at x10 the seabed2 and pollution edges follow each other
+        Until(() => Region is EnvironmentPollution);
+        Run("wait 3");
+        Assert.Equal("BGM_Pollution", Music);
+        Assert.Equal(0.6f, Get<AudioSource>("AudioManager/BGM/Source1").volume + Get<AudioSource>("AudioManager/BGM/Source2").volume, 3);
+    }
+
+    [Fact]
     public void TheStormFreezesAColumnAtATimeAndItsRoutesDrainHappiness()
     {
         StartRun();
