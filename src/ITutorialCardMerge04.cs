@@ -33,8 +33,8 @@ public class ITutorialCardMerge04 : ITutorialStep
 
             if (gameManager.player.train.trainCars.Count < 3)
             {
-                Singleton<GameManager>.Instance.player.train.AddTrainCar(soTrainCar);
-                Singleton<GameManager>.Instance.player.train.RepositionTrainCar(trainCarOne);
+                var trainCarTwo = Singleton<GameManager>.Instance.player.train.AddTrainCar(soTrainCar);
+                Singleton<GameManager>.Instance.player.train.RepositionTrainCar(trainCarTwo);
             }
             isFirst = false;
         }

@@ -27,9 +27,10 @@ public class TutorialTests : MainRunTest
         Step(1, "hold D\nwait 0.5\nrelease D");
         Step(2, "scroll -1\nwait 0.2");
         Step(3, "click Canvas/AgendaPanel/AgendaButton(Clone)\nclick PopupCanvas/EventPopup/Choices/Choice1"
-            + "\ndrag Canvas/UnderPanel/TrainPanel/Card0/CardInfo Player/Train\nwait 0.5");
+            + "\ndrag Canvas/UnderPanel/TrainPanel/Card0/CardInfo Player/Train\nwait 0.5\ndrag Player/Train/TrainCar1 Canvas/UnderPanel/TrainPanel");
+        Assert.True(Get<UnityEngine.Transform>("Player/Train/TrainCar2").localPosition.x < -12f); // step 4 with one car adds two: the second slides in from behind
         Step(4, "drag Player/Train/TrainCar2 Player/Train/TrainCar1\nwait 0.5");
-        Step(5, "drag Player/Train/TrainCar1 Canvas/UnderPanel/TrashPanel/TrashCan\nwait 0.5");
+        Step(5, "drag Player/Train/TrainCar1 " + Trash + "\ndrag Canvas/UnderPanel/TrainPanel/Card0/CardInfo " + Trash + "\nwait 0.5");
         for (int n = 6; n <= 9; n++) Step(n);
         Step(10, "scroll -1\nwait 0.5\nscroll -1\nwait 0.5\nscroll -1\nwait 2");
         Step(11, "hold W\nwait 0.5\nrelease W");
