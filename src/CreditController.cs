@@ -94,8 +94,8 @@ public class CreditController : MonoBehaviour
             yield return null;
         }
 
-        // WaitForSeconds uses scaled time, so it never ends while timeScale is 0.
-        yield return new WaitForSeconds(3f);
+        // Real time, like the scroll, so the pause also ends while timeScale is 0.
+        yield return new WaitForSecondsRealtime(3f);
 
         CompleteCredit();
         

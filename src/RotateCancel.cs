@@ -4,7 +4,8 @@ public class RotateCancel : MonoBehaviour
 {
     void Update()
     {
-        // The quaternion's z component is negated, not an angle in degrees.
-        transform.rotation = Quaternion.Euler(0, 0, transform.parent.rotation.z * -1);
+        // Turns back the parent's z angle (in degrees) locally, so the child stays level however the
+        // parent turns.
+        transform.localRotation = Quaternion.Euler(0, 0, transform.parent.eulerAngles.z * -1);
     }
 }

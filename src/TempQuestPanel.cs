@@ -13,6 +13,7 @@ public class TempQuestPanel : MonoBehaviour
 
     void Start()
     {
+        panelUI = GetComponent<Image>();
         titleUI = transform.Find("Title(TMP)").GetComponent<TMP_Text>();
         descUI = transform.Find("Desc(TMP)").GetComponent<TMP_Text>();
         // GetComponentInChildren returns this object's own Image first if it has one.

@@ -15,8 +15,19 @@ namespace DalreVan.UI
             // NotEqual draws only where the stencil does not match, which inverts the mask.
             material.SetFloat(_stencilComp, (int)UnityEngine.Rendering.CompareFunction.NotEqual);
 
+            // Only the latest copy is in use; the one it replaces is destroyed.
+            if (_material != null) Destroy(_material);
+            _material = material;
+
             return material;
         }
+
+        private void OnDestroy()
+        {
+            if (_material != null) Destroy(_material);
+        }
+
+        private Material _material;
 
         private static readonly int _stencilComp = Shader.PropertyToID("_StencilComp");
     }
