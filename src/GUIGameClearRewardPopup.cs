@@ -62,7 +62,7 @@ public class GUIGameClearRewardPopup : MonoBehaviour
 				// Parks the drone off screen, three screen widths right and one height up, so the
 				// next run starts its fly-in from outside the view.
 				droneTransitionUI.anchoredPosition = new Vector2(3 * widthTransitionOffset, 1 * heighTtransitionOffset);
-				droneTransitionUI.sizeDelta = Vector2.one;
+				droneTransitionUI.localScale = Vector3.one;
 				ShowReward();
 			});
 	}

@@ -18,9 +18,7 @@ public class GUISynergy : MonoBehaviour
 
     public void InitGUISynergy()
     {
-        // This check is reversed from the others, so an assigned bgImage gets looked up again and
-        // a missing one stays null.
-        if (bgImage != null)
+        if (bgImage == null)
         {
             bgImage = transform.Find("background").GetComponent<Image>();
         }

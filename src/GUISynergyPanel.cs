@@ -16,13 +16,16 @@ public class GUISynergyPanel : MonoBehaviour
     #region CompareForSynergySorting
     public int CompareForSynergySorting(GUISynergy guiSynergy1, GUISynergy guiSynergy2)
     {
-        // Orders rows by the color of their current level, highest cast value first; the comparer
-        // never returns 0, so equal colors end in an unspecified order.
+        // Orders rows by the color of their current level, highest cast value first; equal colors
+        // compare as equal.
         if ((int)guiSynergy1.soTrainSynergyText.levelColorList[guiSynergy1.level] >
             (int)guiSynergy2.soTrainSynergyText.levelColorList[guiSynergy2.level])
         {
             return -1;
         }
+        else if (guiSynergy1.soTrainSynergyText.levelColorList[guiSynergy1.level] ==
+                 guiSynergy2.soTrainSynergyText.levelColorList[guiSynergy2.level])
+            return 0;
         else
             return 1;
     }

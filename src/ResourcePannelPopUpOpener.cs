@@ -39,7 +39,7 @@ public class ResourcePannelPopUpOpener : MonoBehaviour, IPointerEnterHandler, IP
 
     private void OnDestroy()
     {
-        guiResourcePopUp.DOKill();
+        if (guiResourcePopUp != null) guiResourcePopUp.GetComponent<RectTransform>().DOKill();
     }
 
 }

@@ -58,7 +58,7 @@ public class ScenarioPanel : MonoBehaviour
     {
        
        
-        var seq = DOTween.Sequence();
+        var seq = showSequence = DOTween.Sequence();
         // Timeline: 2 s wait, then each line fades in for 1.5 s in turn, 1 s hold, a 2.5 s
         // fade-out of all lines together, and a 0.5 s panel fade. With 3 lines that is
         // 2+4.5+1+2.5+0.5 = 10.5 s.

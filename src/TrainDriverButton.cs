@@ -46,6 +46,7 @@ public class TrainDriverButton : MonoBehaviour
         hover.SetActive(false);
 
         button.SetInteractable(false);
+        button.onClicked.RemoveListener(SetTrainDriver);
 
         int totalClear = SaveManager.Instance.gameClearCount;
         // Each driver step needs two clears: a driver whose enum value is 3 unlocks at 6 clears,

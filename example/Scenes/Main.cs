@@ -159,6 +159,7 @@ public static partial class Scenes
         foreach (var text in panel.soTrainSynergyTexts)
         {
             var row = MainPart.Ui(text.carTag.ToString(), panelObj, typeof(MouseAction));
+            MainPart.Ui("background", row, typeof(Image));
             MainPart.Ui("Icon", row, typeof(Image));
             Build.Text("text_CarTagCount", row);
             Build.Text("text_SynergyName", row);
