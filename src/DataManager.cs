@@ -444,9 +444,10 @@ public class DataManager : Singleton<DataManager>
 
 
         // Cards are added in ascending transformOrder. Outer i is the slot and inner j finds the
-        // saved card whose order is i. For example, orders [2,0,1] add card 1, then 2, then 0. An
-        // order of Count or above is never added, and a repeated order adds each matching card.
-        for (int i = 0; i < _tempSO.Count; i++)
+        // saved card whose order is i. For example, orders [2,0,1] add card 1, then 2, then 0. The
+        // slots run up to the highest saved order, so a card behind an empty slot is added too, and
+        // a repeated order adds each matching card.
+        for (int i = 0; i <= Mathf.Max(_tempTransformOrder.ToArray()); i++)
         {
             for (int j = 0; j < _tempTransformOrder.Count; j++)
             {
