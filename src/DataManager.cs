@@ -401,7 +401,7 @@ public class DataManager : Singleton<DataManager>
             _train.curCapacityTrainCars = 0;
             // Traits are read only when a saved train exists. The train's current traits are the
             // default.
-            List<SOTrainTrait> _temp = ES3.Load<List<SOTrainTrait>>("TrainTraitsTest", _train.soTrainTraits, cacheFile);
+            _train.soTrainTraits = ES3.Load<List<SOTrainTrait>>("TrainTraitsTest", _train.soTrainTraits, cacheFile);
             for (int i = 0; i < _tempSO.Count; i++)
             {
                 // The lists are matched by index, so TrainSOPath must be at least as long as

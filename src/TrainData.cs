@@ -46,7 +46,7 @@ public class TrainData : MonoBehaviour
                 train.curCapacityTrainCars = 0;
                 // The current trait list is passed as the default and is used when the key is
                 // absent.
-                ES3.Load<List<SOTrainTrait>>("TrainTraitsTest", train.soTrainTraits);
+                train.soTrainTraits = ES3.Load<List<SOTrainTrait>>("TrainTraitsTest", train.soTrainTraits);
 
                 for (int i = 0; i < tempListTrainCar.Count; i++)
                 {
