@@ -136,6 +136,8 @@ public class Happiness : ResourceModBase
         if (currentValue <= 0)
         {
             isGameOverBufferTime = false;
+            // No new grace once the game is over, so the buffer event is not registered again.
+            gameOverBuffer = false;
             DataManager.Instance.SaveIsGameOverBufferTImeData(isGameOverBufferTime);
 
             GameManager.Instance.PrintGameOverPopup();

@@ -49,6 +49,7 @@ public class EndingTests : MainRunTest
         Happiness.AddValue(-1000);
         Run("wait 0.1");
         Assert.True(Game.isGameOver);
+        Assert.DoesNotContain("On the Brink", Agenda); // no new grace after the game over
     }
 
     [Fact]
