@@ -96,6 +96,7 @@ public class SaveManager : MonoBehaviour
 
     private void Start()
     {
+        if (_instance != this) return;
         LoadLanguage();
         LoadGameClearCount();
     }
@@ -189,16 +190,18 @@ public class SaveManager : MonoBehaviour
 
     /// <summary>
     /// OnDestroy, OnDisable and OnApplicationQuit each save and shut Steam down, so one shutdown
-    /// can save more than once.
+    /// can save more than once. A destroyed duplicate does neither.
     /// </summary>
     private void OnDestroy()
     {
+        if (_instance != this) return;
         SaveFile();
         Steamworks.SteamClient.Shutdown();
     }
     
     private void OnDisable()
     {
+        if (_instance != this) return;
         SaveFile();
         Steamworks.SteamClient.Shutdown();
     }

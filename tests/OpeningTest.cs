@@ -20,5 +20,7 @@ public class OpeningTest : GameTest
         Assert.Null(At("Opening"));
         Assert.NotNull(At("TitleCanvas"));
         Assert.NotNull(At("SaveManager"));
+        Run("load Opening\nwait 0.1"); // its second SaveManager is destroyed at once
+        Assert.DoesNotContain("Exception", Output.ToString());
     }
 }
