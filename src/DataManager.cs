@@ -662,13 +662,14 @@ public class DataManager : Singleton<DataManager>
     public void LoadTrainingData()
     {
         curTotalTrainingData = 0f;
+        // The train's needTrainingEvaluation is the default, in the tutorial and when the key is
+        // missing.
+        trainingEvaluationCountData = Singleton<GameManager>.Instance.player.train.needTrainingEvaluation;
         if (SaveManager.Instance.isTuto == false)
         {
             curTotalTrainingData = ES3.Load<float>("curTotalTrainingData", 0f, cacheFile);
+            trainingEvaluationCountData = ES3.Load<int>("trainingEvaluationCount", trainingEvaluationCountData, cacheFile);
         }
-        // This key is read even in the tutorial. The train's needTrainingEvaluation is the default
-        // when the key is missing.
-        trainingEvaluationCountData = ES3.Load<int>("trainingEvaluationCount", Singleton<GameManager>.Instance.player.train.needTrainingEvaluation, cacheFile);
         Singleton<GameManager>.Instance.player.train.curTotalTraining = curTotalTrainingData;
         Singleton<GameManager>.Instance.player.train.trainingEvaluationCount = trainingEvaluationCountData;
         // The training total is cast to int for the hidden stat, so the fraction is dropped. For
