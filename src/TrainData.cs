@@ -9,7 +9,7 @@ using Sirenix.Serialization;
 public class TrainData : MonoBehaviour
 {
     Train train;
-    private bool canSave = false;
+    private bool canSave = true;
 
     public void SaveTrain()
     {
