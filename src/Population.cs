@@ -5,7 +5,10 @@ public class Population : ResourceBase
 {
     protected override void Update()
     {
-        // GUI Text Update
-        text.UpdateValue(currentValue);
+        if (text)
+        {
+            // GUI Text Update
+            text.UpdateValue(currentValue);
+        }
     }    
 }
