@@ -132,12 +132,12 @@ public class IndicatorController : MonoBehaviour
     private void HideIndicator()
     {
         // isHidden lets the fade start once per change instead of every frame. DOKill first stops
-        // a fade that is still running.
+        // a fade that is still running; the arrow's punch from Init starts over.
         if (isHidden == false)
         {
             isHidden = true;
             canvasGroup.DOKill();
-            arrowRectTransform.DOPunchAnchorPos(new Vector2(5, 0), 0.5f, 10, 1f, false).SetLoops(-1).SetUpdate(true);
+            arrowRectTransform.DORestart();
             canvasGroup.DOFade(0, 0.25f).SetUpdate(true);
         }
     }
@@ -148,7 +148,7 @@ public class IndicatorController : MonoBehaviour
         {
             isHidden = false;
             canvasGroup.DOKill();
-            arrowRectTransform.DOPunchAnchorPos(new Vector2(5, 0), 0.5f, 10, 1f, false).SetLoops(-1).SetUpdate(true);
+            arrowRectTransform.DORestart();
             canvasGroup.DOFade(1, 0.25f).SetUpdate(true);
         }
     }

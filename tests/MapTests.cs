@@ -32,6 +32,19 @@ public class MapTests : MainRunTest
         Until(() => Movement.currentNode == Node("12_3"), 40); // its event hands the route on toward 11_3
         Assert.Equal(2, Pointer);
     }
+
+    [Fact]
+    public void ALandmarkIndicatorKeepsOneArrowPunchAsItsNodeGoesOnAndOffScreen()
+    {
+        StartRun();
+        Travel("13_3");
+        Run("scroll -1\nwait 1\nscroll -1\nwait 1\nscroll -1\nwait 2");
+        var arrow = ExploreManager.Instance.indicatorManager.indicatorControllers[Pointer].arrowRectTransform;
+        for (int i = 0; i < 4; i++) Run("hold A\nwait 4\nrelease A\nhold D\nwait 4\nrelease D");
+        float swing = 0;
+        for (int f = 0; f < 30; f++, Engine.Frame()) swing = Math.Max(swing, Math.Abs(arrow.anchoredPosition.x));
+        Assert.InRange(swing, 1f, 5.01f);
+    }
 }
 
 public class MapRuleTests : MainRunTest

@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the shortcut tweens on engine and TextMeshPro objects that the
-// game calls, and kill/complete by target.
+// game calls, and kill/complete/restart by target.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -81,6 +81,13 @@ namespace DG.Tweening
         {
             int n = 0;
             foreach (var t in TweenRunner.ByTarget(target)) if (!t.completed && t.loops >= 0) { t.CompleteNow(); n++; }
+            return n;
+        }
+
+        public static int DORestart(this Component target, bool includeDelay = true)
+        {
+            int n = 0;
+            foreach (var t in TweenRunner.ByTarget(target)) { t.Restart(); n++; }
             return n;
         }
 
