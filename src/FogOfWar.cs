@@ -190,9 +190,9 @@ public class FogOfWar : MonoBehaviour
             UpdateTextureInstance(reusableTexture, fogOfWarTexture);
         }
 
-        Sprite fowCurrentSprite = Sprite.Create(reusableTexture, new Rect(0, 0, reusableTexture.width, reusableTexture.height), Vector2.one * 0.5f, 100);
-
-        spriteMask.sprite = fowCurrentSprite;
+        // One sprite on the reused texture serves every later hole.
+        if (spriteMask.sprite == null || spriteMask.sprite.texture != reusableTexture)
+            spriteMask.sprite = Sprite.Create(reusableTexture, new Rect(0, 0, reusableTexture.width, reusableTexture.height), Vector2.one * 0.5f, 100);
         
         foreach (var fogImage in fogImageList)
         {
@@ -206,7 +206,7 @@ public class FogOfWar : MonoBehaviour
                 {
                     // CopyTexture needs both textures to match in size and format.
                     Graphics.CopyTexture(fogOfWarTexture, fogOfWarPrevTexture);
-                    fogImage.material.SetTexture("_MainTexture", CreateTextureInstance(fogOfWarTexture));
+                    fogImage.material.SetTexture("_MainTexture", fogOfWarPrevTexture);
                 });
 
         }

@@ -27,10 +27,13 @@ public class MapTests : MainRunTest
         Assert.True(Get<GUIExploreNode>(Nodes + "12_4").IsDiscovered);
         Assert.True(Cleared() > cleared);
         Assert.Contains("Landmark 2", Agenda);
+        Material fog = Get<SpriteRenderer>("FogOfWar/FogImage(Clone)").material;
+        Texture shown = fog.GetTexture("_MainTexture");
         Run("wait 5");
         Assert.Equal(Node("13_3"), Movement.currentNode);
         Until(() => Movement.currentNode == Node("12_3"), 40); // its event hands the route on toward 11_3
         Assert.Equal(2, Pointer);
+        Assert.Same(shown, fog.GetTexture("_MainTexture")); // each fade's end reuses one texture
     }
 
     [Fact]
