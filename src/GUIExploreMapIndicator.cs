@@ -63,14 +63,15 @@ public class GUIExploreMapIndicator : MonoBehaviour
     }
 
     /// <summary>
-    /// async void: the follow-up text also runs after a cancel or an Erase, because SetTimeText
-    /// swallows the cancellation exception.
+    /// async void: SetTimeText swallows the cancellation exception, so the follow-up text checks
+    /// its own token and is skipped after a cancel or an Erase, leaving the flag to the new Print.
     /// </summary>
     private async void TimeStart(float _time, ExploreNode _data)
     {
-        cancellationTokenSource = new CancellationTokenSource();
+        var source = cancellationTokenSource = new CancellationTokenSource();
         
-        await SetTimeText(_time, _data, cancellationTokenSource.Token);
+        await SetTimeText(_time, _data, source.Token);
+        if (source.IsCancellationRequested) return;
         
         indicatorText.text = "목적지를 선택해주세요";
         indicatorText.color = Color.red;
