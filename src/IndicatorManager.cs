@@ -65,12 +65,10 @@ public class IndicatorManager : MonoBehaviour
             IndicatorController indicatorController =
                 Instantiate(indicatorPrefab, transform).GetComponent<IndicatorController>();
             nodeTransform.TryGetComponent(out GUIExploreNode tmpNode);
-            if (tmpNode != null)
-            {
-                indicatorController.Init(nodeTransform, borderSize, nodeTransform.GetComponentInChildren<SpriteRenderer>().sprite, tmpNode);
-                indicatorController.gameObject.SetActive(false);
-                indicatorControllers.Add(indicatorController);
-            }
+            // A node without GUIExploreNode gets an indicator that follows it, so indices keep the node order.
+            indicatorController.Init(nodeTransform, borderSize, nodeTransform.GetComponentInChildren<SpriteRenderer>().sprite, tmpNode);
+            indicatorController.gameObject.SetActive(false);
+            indicatorControllers.Add(indicatorController);
         }
 
         // 폭풍
