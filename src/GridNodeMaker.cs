@@ -119,28 +119,29 @@ public class GridNodeMaker : SerializedMonoBehaviour
 
     public void DeleteNodeList()
     {
-        foreach (Transform aNode in NodesParentObject)
+        // From the last child back, since each DestroyImmediate shifts the later children down.
+        for (int i = NodesParentObject.childCount - 1; i >= 0; i--)
         {
-            DestroyImmediate(aNode.gameObject);
+            DestroyImmediate(NodesParentObject.GetChild(i).gameObject);
         }
     }
 
     /// <summary>
-    /// Both loops stop one short so every +1 name exists. The diagonal link alternates with the
-    /// parity of the first index to fit the staggered rows.
+    /// Each link is made only where its +1 name exists, so the last row and column keep their own
+    /// links. The diagonal link alternates with the parity of the first index to fit the staggered rows.
     /// </summary>
     public void CreateEdgeList()
     {
-        for (int i = 0; i < y - 1; i++)
+        for (int i = 0; i < y; i++)
         {
-            for (int j = 0; j < x - 1; j++)
+            for (int j = 0; j < x; j++)
             {
-                if (j < x) CreateEdge(j, i, j + 1, i);
-                if (i < y)
+                if (j < x - 1) CreateEdge(j, i, j + 1, i);
+                if (i < y - 1)
                 {
                     CreateEdge(j, i, j, i + 1);
-                    if (j % 2 == 0) CreateEdge(j + 1, i, j, i + 1);
-                    else if (i < y - 1) CreateEdge(j, i, j + 1, i + 1);
+                    if (j < x - 1 && j % 2 == 0) CreateEdge(j + 1, i, j, i + 1);
+                    else if (j < x - 1) CreateEdge(j, i, j + 1, i + 1);
                 }
             }
         }

@@ -59,6 +59,8 @@ public class MapRuleTests : MainRunTest
     {
         Run("load Main\nwait 0.5");
         Assert.False(Get<ExploreEdge>("GridController/@Edges/14_2_14_3").isLinked);
+        Assert.NotNull(At("GridController/@Edges/15_0_15_1")); // the last row and column have their links too
+        Assert.NotNull(At("GridController/@Edges/0_7_1_7"));
         var path = FindExplorePath.FindShortestPath(Node("14_2"), Node("14_3"), null);
         Assert.Equal(new[] { "14_2", "15_2", "14_3" }, Names(path.nodePath));
         Assert.Equal(new[] { "14_2_15_2", "15_2_14_3" }, Names(path.edgePath));
