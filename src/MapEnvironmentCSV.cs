@@ -8,9 +8,9 @@ public class MapEnvironmentCSV : MonoBehaviour
     private List<int[]> MapEnvironmentList = new List<int[]>();
     public void GetEnvironmentFromCSV()
     {
-        // Path is relative to the working directory, so it resolves only when that is the project
-        // folder.
-        string[] lines = File.ReadAllLines("Assets/Resources/CSV/MapEnvironment.csv");
+        // Loaded as a resource, so it is found in a built player too; a CRLF line keeps its '\r',
+        // which int.Parse takes as trailing white space.
+        string[] lines = (Resources.Load("CSV/MapEnvironment") as TextAsset).text.Split('\n', StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < lines.Length; i++)
         {
             string[] parts = lines[i].Split(new char[] { ',' }, StringSplitOptions.None);
