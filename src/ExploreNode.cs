@@ -31,13 +31,13 @@ public class ExploreNode : MonoBehaviour
     {
         nodeName = transform.name;
 
-        // Removing inside a forward loop skips the entry after each removed null, so adjacent
-        // nulls can survive.
+        // After a removal the same index is checked again, so adjacent nulls all go.
         for (int i = 0; i < connectedEdges.Count; i++)
         {
             if (connectedEdges[i] == null)
             {
                 connectedEdges.Remove(connectedEdges[i]);
+                i--;
             }
         }
     }
