@@ -17,6 +17,7 @@ public class EditorNodeEnabler : MonoBehaviour
     {
         exploreNode.canClick = true;
         transform.Find("Circle").localScale = Vector3.one;
+        transform.GetChild(0).gameObject.SetActive(true);
     }
 
     public void clickOff()
