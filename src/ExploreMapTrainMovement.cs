@@ -273,9 +273,11 @@ public class ExploreMapTrainMovement : MonoBehaviour
             if (currentNode == Singleton<ExploreManager>.Instance.gridNodeMaker.landMark_nodes[1] &&  !nodeScript.isVisited)
             {
                 nodeScript.ChangeNodeSpriteOff();
-                // No stale route or destination is left, so the next click here is taken.
+                // No stale route, destination or edge is left, so the next click here is taken and
+                // arrival times count no edge in progress.
                 isPathChanged = false;
                 destinationNode = currentNode;
+                currentEdge = null;
                 return;
                 
             }
@@ -296,6 +298,7 @@ public class ExploreMapTrainMovement : MonoBehaviour
             else if (currentNode == Singleton<ExploreManager>.Instance.gridNodeMaker.landMark_nodes[7])
             {
                 nodeScript.ChangeNodeSpriteOff();
+                currentEdge = null;
                 Singleton<ExploreManager>.Instance.guiExploreMap.PrintGameClearPopup();
                 return;
             }
