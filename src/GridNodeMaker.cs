@@ -377,8 +377,8 @@ public class GridNodeMaker : SerializedMonoBehaviour
     private Color GetColorFromSpriteAtObjectPosition(SpriteRenderer spriteRenderer, Vector3 worldPosition)
     {
         // Pixels are counted from the rect centre, so this mapping fits a centred pivot. Example:
-        // at 100 ppu with a 256-wide rect, local x 0.5 gives pixel 178. GetPixel needs a readable
-        // texture.
+        // at 100 ppu with a 256-wide rect, local x 0.5 gives pixel 178, past the rect's own offset
+        // in an atlas; the last pixel is rect max - 1. GetPixel needs a readable texture.
         if (spriteRenderer.bounds.Contains(worldPosition))
         {
             Vector2 localPosition = spriteRenderer.transform.InverseTransformPoint(worldPosition);
@@ -386,11 +386,11 @@ public class GridNodeMaker : SerializedMonoBehaviour
             Rect rect = spriteRenderer.sprite.textureRect;
             float pixelsPerUnit = spriteRenderer.sprite.pixelsPerUnit;
  
-            int pixelPosX = Mathf.FloorToInt(localPosition.x * pixelsPerUnit + rect.width * 0.5f);
-            int pixelPosY = Mathf.FloorToInt(localPosition.y * pixelsPerUnit + rect.height * 0.5f);
+            int pixelPosX = Mathf.FloorToInt(rect.x + localPosition.x * pixelsPerUnit + rect.width * 0.5f);
+            int pixelPosY = Mathf.FloorToInt(rect.y + localPosition.y * pixelsPerUnit + rect.height * 0.5f);
  
-            pixelPosX = Mathf.Clamp(pixelPosX, 0, spriteRenderer.sprite.texture.width);
-            pixelPosY = Mathf.Clamp(pixelPosY, 0, spriteRenderer.sprite.texture.height);
+            pixelPosX = Mathf.Clamp(pixelPosX, (int)rect.xMin, (int)rect.xMax - 1);
+            pixelPosY = Mathf.Clamp(pixelPosY, (int)rect.yMin, (int)rect.yMax - 1);
  
             return spriteRenderer.sprite.texture.GetPixel(pixelPosX, pixelPosY);
         }
