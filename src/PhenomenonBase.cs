@@ -51,6 +51,7 @@ public class PhenomenonBase : MonoBehaviour
 
     protected virtual void Appearing()
     {
+        image.DOKill();
         image.DOFade(1f, 1f);
         col.enabled = true;
     }
@@ -91,6 +92,8 @@ public class PhenomenonBase : MonoBehaviour
         {
             if (coolDownTime < 0)
             {
+                // A blink still playing ends first, so it frees its own spawn point, not the new one.
+                image.DOComplete();
                 transform.position = GetRandomPosition();
                 Appearing();
                 appearingTime = UnityEngine.Random.Range(appearingTimeMin, appearingTimeMax);
