@@ -121,8 +121,12 @@ public class GameManager : Singleton<GameManager>
     }
     public void Exit()
     {
-        // Saves before quitting so the run can be resumed, unlike GoToMain and GameOverExit.
-        Singleton<DataManager>.Instance.SaveData(); // 저장
+        // Outside the tutorial, saves before quitting so the run can be resumed, unlike GoToMain
+        // and GameOverExit.
+        if (!SaveManager.Instance.isTuto)
+        {
+            Singleton<DataManager>.Instance.SaveData(); // 저장
+        }
         Application.Quit();
     }
     public void GameOverExit()

@@ -118,6 +118,12 @@ public class RunTests : MainRunTest
         Until(() => At("Tutorial") != null, 10);
         Run("wait 3");
         Assert.True(SavedRun);
+        Run("key Escape\nwait 0.1\nclick " + Menu + "Quit_Button"); // the tutorial's Exit saves nothing
+        Restart();
+        Run("load Title\nwait 2.5\nclick TitleCanvas/Continue");
+        Until(() => At("GameManager") != null, 10);
+        Run("wait 0.1");
+        Assert.Equal(1, Game.timeSystem.CurrentDate);
         Restart();
         Run("load Title\nwait 2.5\nclick TitleCanvas/NewGame\nwait 4\nclick SelectDriverCanvas/PanelConductors/DriverPanel_01"
             + "\nclick SelectDriverCanvas/PanelTutorial/TutorialAskingPanel/ToMainButton");
