@@ -4,7 +4,7 @@ using Xunit;
 
 public class TrainTests : MainRunTest
 {
-    const string Cards = "Canvas/UnderPanel/TrainPanel/";
+    const string CardPanel = "Canvas/UnderPanel/TrainPanel/";
     static string[] Inventory => Game.player.inventory.inventoryCards.Select(c => c.soTrainCar.name).ToArray();
     static string Notice => Text("PopupCanvas/NoticeManager/MainNotice/Background/Text");
     static TrashCan TrashCan => Get<TrashCan>(Trash);
@@ -23,14 +23,14 @@ public class TrainTests : MainRunTest
     {
         StartRun();
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
-        Drag("Player/Train/TrainCar1", Cards.TrimEnd('/'));
+        Drag("Player/Train/TrainCar1", CardPanel.TrimEnd('/'));
         Assert.Equal(new[] { "ControlRoom_1" }, Cars);
         Assert.Equal(new[] { "DeptOfLabor_2" }, Inventory);
-        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train");
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Assert.Empty(Inventory);
         AddCards(Enumerable.Repeat("Boiler_1", 8).ToArray());
-        Drag("Player/Train/TrainCar1", Cards.TrimEnd('/'));
+        Drag("Player/Train/TrainCar1", CardPanel.TrimEnd('/'));
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Assert.Equal(8, Inventory.Length);
         Assert.True(SellTextShown);
@@ -45,7 +45,7 @@ public class TrainTests : MainRunTest
         Assert.Empty(Agenda);
         Assert.True(SellTextShown);
         Assert.False(Game.setting.enabled);
-        Drag(Cards + "Card0/CardInfo", Trash);
+        Drag(CardPanel + "Card0/CardInfo", Trash);
         Run("wait 1\nkey Escape");
         Assert.False(SellTextShown);
         Assert.True(Game.setting.enabled);
@@ -63,11 +63,11 @@ public class TrainTests : MainRunTest
         Drag("Player/Train/TrainCar0", Trash);
         Assert.True(Shown("PopupCanvas/NoticeManager/MainNotice"));
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
-        Drag(Cards + "Card0/CardInfo", Trash);
+        Drag(CardPanel + "Card0/CardInfo", Trash);
         Assert.Equal((0, 0), (TrashCan.currentDroneCallPoint, TrashCan.droneCallCount));
-        Drag(Cards + "Card0/CardInfo", Trash);
+        Drag(CardPanel + "Card0/CardInfo", Trash);
         Assert.Equal((6, 1), (TrashCan.currentDroneCallPoint, TrashCan.droneCallCount));
-        Drag(Cards + "Card0/CardInfo", Trash);
+        Drag(CardPanel + "Card0/CardInfo", Trash);
         Assert.Equal((9, 3), (TrashCan.currentDroneCallPoint, TrashCan.droneCallCount));
         Assert.Equal("9/25", Text(Trash + "/DroneCallPointBar/DroneCallPoint_TMP"));
         Assert.Equal(new[] { "Drone Supply", "Drone Supply", "Drone Supply" }, Agenda);
@@ -99,27 +99,27 @@ public class TrainTests : MainRunTest
     {
         StartRun();
         AddCards("Boiler_1", "Boiler_1", "Boiler_2", "Boiler_4", "Boiler_4", "Boiler_3");
-        Drag(Cards + "Card1/CardInfo", Cards + "Card0/CardInfo");
+        Drag(CardPanel + "Card1/CardInfo", CardPanel + "Card0/CardInfo");
         Assert.Equal(new[] { "Boiler_2", "Boiler_2", "Boiler_4", "Boiler_4", "Boiler_3" }, Inventory);
-        Drag(Cards + "Card3/CardInfo", Cards + "Card2/CardInfo");
+        Drag(CardPanel + "Card3/CardInfo", CardPanel + "Card2/CardInfo");
         Assert.Equal(new[] { "Boiler_2", "Boiler_2", "Boiler_4", "Boiler_4", "Boiler_3" }, Inventory);
-        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train");
         Drag("Player/Train/TrainCar1", "Player/Train/TrainCar2");
         Assert.Equal(new[] { "ControlRoom_1", "Boiler_2", "DeptOfLabor_2" }, Cars);
-        Drag(Cards + "Card0/CardInfo", "Player/Train/TrainCar1");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train/TrainCar1");
         Assert.Equal(new[] { "ControlRoom_1", "Boiler_3", "DeptOfLabor_2" }, Cars);
         Assert.Equal(new[] { "Boiler_4", "Boiler_4", "Boiler_3" }, Inventory);
-        Drag("Player/Train/TrainCar2", Cards + "Card0/CardInfo");
+        Drag("Player/Train/TrainCar2", CardPanel + "Card0/CardInfo");
         Drag("Player/Train/TrainCar2", "Canvas/UpperPanel");
         Assert.Equal(new[] { "ControlRoom_1", "Boiler_3", "DeptOfLabor_2" }, Cars);
         Assert.True(Train.trainCars.All(c => c.GetComponent<SpriteRenderer>().enabled));
-        Drag("Player/Train/TrainCar1", Cards + "Card2/CardInfo");
+        Drag("Player/Train/TrainCar1", CardPanel + "Card2/CardInfo");
         Assert.Equal(new[] { "ControlRoom_1", "DeptOfLabor_2" }, Cars);
         Assert.Equal(new[] { "Boiler_4", "Boiler_4", "Boiler_4" }, Inventory);
         Assert.True(Game.player.inventory.inventoryCards.All(c => c.cardInfo.image.enabled));
-        Drag(Cards + "Card0/CardInfo", "Player/Train");
-        Drag(Cards + "Card0/CardInfo", "Player/Train");
-        Drag(Cards + "Card0/CardInfo", "Player/Train");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train");
+        Drag(CardPanel + "Card0/CardInfo", "Player/Train");
         Assert.Equal(4, Cars.Length);
         Assert.Equal("There is no space for another train car.", Notice);
         Assert.Equal(new[] { "Boiler_4" }, Inventory);
