@@ -14,10 +14,10 @@ public class AreaSetterTestMouse : MonoBehaviour
 
     Color GetColorFromSprite(Sprite sprite)
     {
-        Vector2 worldMousePos1 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        if (spriteRenderer.bounds.Contains(worldMousePos1))
+        Vector2 worldMousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        if (spriteRenderer.bounds.Contains(worldMousePos))
         {
-            Vector2 localMousePos = spriteRenderer.transform.InverseTransformPoint(worldMousePos1);
+            Vector2 localMousePos = spriteRenderer.transform.InverseTransformPoint(worldMousePos);
 
             Rect textureRect = sprite.textureRect;
             float pixelsPerUnit = sprite.pixelsPerUnit;
