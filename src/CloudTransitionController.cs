@@ -19,7 +19,6 @@ public class CloudTransitionController : MonoBehaviour
             // Each run first resets the cloud to its saved start, so repeated transitions all
             // travel the same path.
             trnasition.transform.localPosition = pos;
-            var img = trnasition.GetComponent<UnityEngine.UIElements.Image>();
             float targetX = trnasition.localPosition.x;
             // Slides from x to -x, then snaps back to the saved position when the tween completes.
             trnasition.DOLocalMoveX(-targetX, transitionTime).SetEase(Ease.OutExpo).OnComplete(() => trnasition.transform.localPosition = pos);

@@ -32,7 +32,6 @@ public class ExploreEdge : MonoBehaviour
     }
     private void DrawEdge(ExploreNode _nodeA, ExploreNode _nodeB, float _distance)
     {
-        Vector2 originSize = transform.localScale;
         // The edge sits at the midpoint, rotated along the B-to-A direction. Example: A at (2,0)
         // and B at (0,0) give position (1,0) and angle 0.
         transform.position = (_nodeA.transform.position + _nodeB.transform.position) / 2;
