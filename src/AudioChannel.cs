@@ -4,7 +4,6 @@ using UnityEngine;
 public class AudioChannel : MonoBehaviour
 {
     private AudioSource source;
-    private AudioReverbFilter reverbFilter;
 
     /// <summary>
     /// Must run before any other call, because source stays null until then.
@@ -12,7 +11,6 @@ public class AudioChannel : MonoBehaviour
     public void Initialize()
     {
         TryGetComponent(out source);
-        TryGetComponent(out reverbFilter);
     }
 
     public void Play()

@@ -10,7 +10,6 @@ public class CameraController : MonoBehaviour
 	public bool isExploreMod = false;
 	public SOCameraSettings cameraSettings;
 
-	private CinemachineBrain brain;
 	public CinemachineVirtualCamera trainVirtualCam;
 	public CinemachineVirtualCamera exploreVirtualCam;
 
@@ -28,7 +27,6 @@ public class CameraController : MonoBehaviour
 	public float cameraMaxXOffset = 10f;
 	private IExploreView exploreView;
 	private ITrainView trainView;
-	private ICinematicView cinematicView;
 
 
 	public ITrainView TrainView
@@ -54,7 +52,6 @@ public class CameraController : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		brain = GetComponent<CinemachineBrain>();
 		// Expects the overlay camera to be the first child of this object.
 		overlayCamera = transform.GetChild(0).GetComponent<Camera>();
 		Singleton<GameManager>.Instance.cameraController = this;

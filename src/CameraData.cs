@@ -15,7 +15,6 @@ public class CameraData
 	public float minXoffset;
 	public float maxXoffset;
 	public float minYoffset;
-	private float maxYoffset;
 
 	public CameraData(int currentZoomStep, CinemachineVirtualCamera virtualCam, List<float> cameraZoomSteps, List<float> cameraYOffsetSteps, List<float> cameraSpeed)
 	{

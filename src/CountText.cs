@@ -7,7 +7,6 @@ using UnityEngine.UI;
 /// </summary>
 public class CountText : MonoBehaviour
 {
-    private Animator anim;
     private TextMeshPro text;
 
     private static Color32 colorPlus = new Color32(157, 250, 135, 255);
@@ -15,7 +14,6 @@ public class CountText : MonoBehaviour
 
     public void Initialize()
     {
-        TryGetComponent(out anim);
         transform.Find("Text").TryGetComponent(out text);
     }
 

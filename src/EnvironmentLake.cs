@@ -8,8 +8,6 @@ public class EnvironmentLake : EnvironmentState
     [SerializeField]
     private SOEventData visitEvent;
 
-    SOEnvironment soEnvironment;
-
     public EnvironmentLake(ExploreEnvironment exploreEnvironment) : base(exploreEnvironment) { }
 
     public override void OnEnterState()
