@@ -93,9 +93,9 @@ public class BGMController : MonoBehaviour
 
         // From snaps the outgoing source to 0.6 before fading. Both 3-second fades use unscaled
         // time and cross at 0.3 each after 1.5 seconds.
-        current.DOFade(0, TRANSITION_TIME).From(VOLUME_PLAYING).SetUpdate(true)
+        current.DOFade(VOLUME_STOPPED, TRANSITION_TIME).From(VOLUME_PLAYING).SetUpdate(true)
             .OnComplete(() => { willBeStopped.Stop(); });
-        other.DOFade(VOLUME_PLAYING, TRANSITION_TIME).From(0).SetUpdate(true);
+        other.DOFade(VOLUME_PLAYING, TRANSITION_TIME).From(VOLUME_STOPPED).SetUpdate(true);
         other.Play();
 
         // Swaps after starting, so the next change fades out the track that just began.

@@ -28,9 +28,9 @@ public class CreditController : MonoBehaviour
     private void OnEnable()
     {
         _titleManager.ChangeState(TitleManager.TitleState.Credits);
-        // The default is 1 when no language is stored. Any value other than Korean or English
+        // The default is English when no language is stored. Any value other than Korean or English
         // leaves creditContents as it was last set.
-        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, 1))
+        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, (int)ELanguage.English))
         {
             case ELanguage.Korean:
                 creditContents = creditContentsKOR;
