@@ -31,23 +31,23 @@ public class FindExplorePath : MonoBehaviour
         // must not start between the two.
         previousNodes = new Dictionary<ExploreNode, ExploreNode>();
 
-        List<ExploreNode> endNode_nodes = Singleton<ExploreManager>.Instance.gridController.allNodes;
+        List<ExploreNode> allNodes = Singleton<ExploreManager>.Instance.gridController.allNodes;
 
-        PriorityQueue<ExploreNode> priority_node = new PriorityQueue<ExploreNode>();
+        PriorityQueue<ExploreNode> nodeQueue = new PriorityQueue<ExploreNode>();
         PathInformation pathInformation = new PathInformation(0, null, null);
 
-        foreach (var _node in endNode_nodes)
+        foreach (var _node in allNodes)
         {
             distances[_node] = float.MaxValue;
             previousNodes[_node] = null;
         }
 
         distances[startNode] = 0;
-        priority_node.Enqueue(startNode, 0);
+        nodeQueue.Enqueue(startNode, 0);
 
-        while (priority_node.Count > 0)
+        while (nodeQueue.Count > 0)
         {
-            ExploreNode _priorityNode = priority_node.Dequeue();
+            ExploreNode _priorityNode = nodeQueue.Dequeue();
 
             // Stops once the target is dequeued, because its distance is final by then.
             if (_priorityNode == targetNode)
@@ -88,7 +88,7 @@ public class FindExplorePath : MonoBehaviour
                     previousNodes[neighbor] = _priorityNode;
                     // The old, worse entry stays in the queue and is expanded again later. That is
                     // harmless because it cannot improve any distance.
-                    priority_node.Enqueue(neighbor, newDist);
+                    nodeQueue.Enqueue(neighbor, newDist);
                 }
             }
         }

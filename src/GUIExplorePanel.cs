@@ -25,8 +25,8 @@ public class GUIExplorePanel : MonoBehaviour
     public ExploreNode nextNode;
     [SerializeField] private bool isPathSelectionNeeded;
     [SerializeField] private float arrivalAlarmTime;
-    private Sequence blinkSequence1;
-    private Sequence blinkSequence2; // Time
+    private Sequence buttonBlinkSequence;
+    private Sequence timeBlinkSequence; // Time
 
     [Header("Gauge")]
     public RectTransform depart;
@@ -51,22 +51,22 @@ public class GUIExplorePanel : MonoBehaviour
         this.explorePathTime = explorePathTime;
 
         // 경로 선택 알림 효과 주기
-        blinkSequence1 = DOTween.Sequence().SetAutoKill(false).Pause();
-        blinkSequence1.Append(
+        buttonBlinkSequence = DOTween.Sequence().SetAutoKill(false).Pause();
+        buttonBlinkSequence.Append(
             explore_Btn_image.DOColor(new Color(0.902f, 0.137f, 0.325f), 0.5f)
         );
-        blinkSequence1.Append(
+        buttonBlinkSequence.Append(
             explore_Btn_image.DOColor(Color.white, 0.5f)
         );
         // With -1 the sequence loops forever until TurnAlarmOff pauses it.
-        blinkSequence1.SetLoops(-1);
+        buttonBlinkSequence.SetLoops(-1);
 
-        blinkSequence2 = DOTween.Sequence().SetAutoKill(false).Pause();
-        blinkSequence2.Append(
+        timeBlinkSequence = DOTween.Sequence().SetAutoKill(false).Pause();
+        timeBlinkSequence.Append(
             timeTMP.DOColor(new Color(0.902f, 0.137f, 0.325f), 0.5f)
         );
-        blinkSequence2.SetLoops(-1);
-        blinkSequence2.Append(
+        timeBlinkSequence.SetLoops(-1);
+        timeBlinkSequence.Append(
             timeTMP.DOColor(Color.white, 0.5f)
         );
 
@@ -126,10 +126,10 @@ public class GUIExplorePanel : MonoBehaviour
 
     public void TurnAlarmOff()
     {
-        blinkSequence1.Pause();
+        buttonBlinkSequence.Pause();
         // Pausing can freeze the color mid-blink, so it fades back to white.
         explore_Btn_image.DOColor(Color.white, 0.5f);
-        blinkSequence2.Pause();
+        timeBlinkSequence.Pause();
         timeTMP.DOColor(Color.white, 0.5f);
         isPathSelectionNeeded = true;
 
@@ -139,8 +139,8 @@ public class GUIExplorePanel : MonoBehaviour
     public void ArrivalAlarm()
     {
         // Restart begins the blink from its first step.
-        blinkSequence1.Restart();
-        blinkSequence2.Restart();
+        buttonBlinkSequence.Restart();
+        timeBlinkSequence.Restart();
         Singleton<AudioManager>.Instance.PlayBellAlarm();
 
         // 목적지에겐 알림 안겹치게

@@ -55,7 +55,7 @@ public class GUIResourceInfoPopUp : MonoBehaviour
         string modsText = "";
         float sumValue = 0;
         string ResourceName = GameManager.GetLocalizingString("행복", "Happiness");
-        string time = GameManager.GetLocalizingString("초", "sec");
+        string secondsLabel = GameManager.GetLocalizingString("초", "sec");
         string localizeSum = GameManager.GetLocalizingString("변화량 총합 : ", "Total : ");
         titleUI.text = ResourceName;
         for (int i = 0; i < modsList.Count; i++)
@@ -64,7 +64,7 @@ public class GUIResourceInfoPopUp : MonoBehaviour
             // Values are shown to one decimal, e.g. 2.35 becomes 23.5, rounds to 24 and shows 2.4.
             // Zero counts as non-negative and shows as "+0".
             modsText = modsText + mod.name + " : " + ((mod.Value < 0) ? "<color=#D7725B>" : "<color=white>+") + "<b>" + (Mathf.Round(mod.Value * 10f) / 10f).ToString() + 
-                ((mod.time > 0) ? "(" + ((int)mod.remainingTime).ToString() + time + ")" : "") + "\n";
+                ((mod.time > 0) ? "(" + ((int)mod.remainingTime).ToString() + secondsLabel + ")" : "") + "\n";
             // The total adds the unrounded values, so it can differ from the sum of the rounded
             // lines.
             sumValue += mod.Value;
