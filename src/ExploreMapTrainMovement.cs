@@ -27,7 +27,6 @@ public class ExploreMapTrainMovement : MonoBehaviour
     public Vector2 trainOriginPos;
 
     private bool isMoving;
-    private float elapsedTime;
     private float curDistance;
 
     private List<Transform> pathList = new List<Transform>();
@@ -340,7 +339,6 @@ public class ExploreMapTrainMovement : MonoBehaviour
         // Progress is measured in edge distance units; for example a distance of 3 at speed 0.3
         // takes about 10 seconds.
         float distance = currentEdge.distance;
-        elapsedTime = 0;
         
         // curDistance is not reset at the start, so an arrival time read mid-edge can subtract the
         // distance already covered.
@@ -349,7 +347,6 @@ public class ExploreMapTrainMovement : MonoBehaviour
             if(trainIcons[0] == null)
                 break;
             trainIcons[0].transform.position = Vector3.Lerp(start, target, curDistance / distance);
-            elapsedTime += Time.deltaTime;
             curDistance += Time.deltaTime * trainSpeed;
             // Tied to this object's destroy token so the loop stops when the object is destroyed.
             await UniTask.DelayFrame(1, PlayerLoopTiming.Update, this.GetCancellationTokenOnDestroy());
@@ -357,7 +354,6 @@ public class ExploreMapTrainMovement : MonoBehaviour
         }
         if(trainIcons[0] != null)
             trainIcons[0].transform.position = target;
-        elapsedTime = 0;
         // Reset so that stopped-train arrival times count no edge progress.
         curDistance = 0;
     }

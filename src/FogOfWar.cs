@@ -14,8 +14,6 @@ public class FogOfWar : MonoBehaviour
     private Vector2 worldScale;
     private Vector2Int pixelScale;
     private CameraController cameraController;
-    private PolygonCollider2D polygonCollider;
-    private Texture2D fogLoadTexture;
     // Dbug
     public SpriteRenderer fowTestSprite;
     public float radius = 1.2f;
@@ -30,17 +28,13 @@ public class FogOfWar : MonoBehaviour
     public float fogScale = 1f;
     public float fogSpeed = 1f;
     public Material fogMaterial;
-    private float transitionTime;
 
     [SerializeField]
     private Texture testShaderTexture;
 
     [Header("Save")]
-    private ES3Settings cacheFile;
     private string savedFileName = "fogOfWar.png";
 
-    private SpriteRenderer currentFogSprite;
-    private SpriteRenderer transitionalFogSprite;
     private Texture2D reusableTexture;
 
 

@@ -39,7 +39,6 @@ public class GUIExploreMap : MonoBehaviour
     public void Init(ExploreMapTrainMovement exploreMapTrainMovement, ExplorePathTime explorePathTime)
     {
         this.exploreMapTrainMovement = exploreMapTrainMovement;
-        this.explorePathTime = explorePathTime;
         
         edgePopup = GameObject.Find("Route Popup").transform.GetComponent<GUIExploreEdgePopup>();
         nodePopup = GameObject.Find("Node Popup").transform.GetComponent<GUIExploreNodePopup>();
@@ -124,7 +123,6 @@ public class GUIExploreMap : MonoBehaviour
     }
 
     private ExploreMapTrainMovement exploreMapTrainMovement;
-    private ExplorePathTime explorePathTime;
 
     public void PrintAlarm()
     {

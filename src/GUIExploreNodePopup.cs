@@ -11,7 +11,6 @@ public class GUIExploreNodePopup : MonoBehaviour
     [SerializeField] private TextMeshProUGUI arrivalTimeText;
     private ExploreNode node;
     [SerializeField] private bool isTimeStart;
-    private Camera cam;
 
     [Header("Timer")]
     private float time;
@@ -21,7 +20,6 @@ public class GUIExploreNodePopup : MonoBehaviour
 
     public void Initialize()
     {
-        cam = Camera.main;
         isTimeStart = false;
     }
 

@@ -13,8 +13,6 @@ public class GUIRegionPopUp : MonoBehaviour, IPointerDownHandler, IPointerUpHand
     [SerializeField] private TextMeshProUGUI environmentInfoText;
 
     [SerializeField] private EnvironmentState environmentState;
-
-    private bool isPrint;
     
     public void Initialize()
     {

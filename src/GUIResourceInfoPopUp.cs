@@ -15,9 +15,7 @@ public class GUIResourceInfoPopUp : MonoBehaviour
     
     public ResourceModBase resourceModBase;
 
-    UIForceRebuildLayout forceLayout;
     List<ModValueModifier> modsList;
-    RectTransform rectTransform;
     Transform contentTransform;
 
     TMP_Text modDisplayer;
@@ -27,7 +25,6 @@ public class GUIResourceInfoPopUp : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        rectTransform = GetComponent<RectTransform>();
         contentTransform = transform.Find("Panel/Content");
         titleUI = transform.Find("Panel/TitleTMP").GetComponent<TMP_Text>();
         

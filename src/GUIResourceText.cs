@@ -9,7 +9,6 @@ public class GUIResourceText : MonoBehaviour
     [SerializeField]
     private string resourceName;
     TextMeshProUGUI text;
-    RectTransform rectTransform;
 
 
     public GUIResourceInfoPopUp guiResourcePopUp;
@@ -57,6 +56,5 @@ public class GUIResourceText : MonoBehaviour
     private void Awake()
     {
         TryGetComponent(out text);
-        rectTransform = GetComponent<RectTransform>();
     }
 }

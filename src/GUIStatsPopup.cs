@@ -8,7 +8,6 @@ public class GUIStatsPopup : MonoBehaviour
     private TextMeshProUGUI statNameTMP;
     private TextMeshProUGUI statInformationTMP;
     private TextMeshProUGUI statFlavorTMP;
-    private Image statIcon;
 
     /// <summary>
     /// The texts change at once while the scale tweens over 0.1s. SetUpdate(true) keeps the tween
