@@ -26,21 +26,21 @@ public class GUIDateBGController : MonoBehaviour
 
             switch (i)
             {
-                case 0:
+                case (int)EPlayStatus.Pause:
                     mouseAction.onClickLeft += (eventData) => 
                     { 
                         Singleton<GameManager>.Instance.TimeStopByPlayer(true); 
                     };
                     break;
 
-                case 1:
+                case (int)EPlayStatus.Play:
                     mouseAction.onClickLeft += (eventData) =>
                     {
                         Singleton<GameManager>.Instance.TimeStopByPlayer(false);
                     };
                     break;
 
-                case 2:
+                case (int)EPlayStatus.X2:
                     // Fast forward holds only while the button is pressed; releasing it calls
                     // OffFastForward.
                     mouseAction.onMouseDownLeft += (eventData) => 
@@ -54,7 +54,7 @@ public class GUIDateBGController : MonoBehaviour
                     };
                     break;
 
-                case 3:
+                case (int)EPlayStatus.X5:
                     // x5 unlocks after one clear; until then the toggle is hidden and gets no
                     // handlers.
                     if(SaveManager.Instance.gameClearCount < 1)
@@ -74,7 +74,7 @@ public class GUIDateBGController : MonoBehaviour
                     };
                     break;
 
-                case 4:
+                case (int)EPlayStatus.X10:
                     // x10 needs three or more clears.
                     if (SaveManager.Instance.gameClearCount < 3)
                     {
