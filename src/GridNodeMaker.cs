@@ -52,7 +52,6 @@ public class GridNodeMaker : SerializedMonoBehaviour
     private GUIExploreMap guiExploreMap;
 
     private GridController gridController;
-    private IndicatorManager indicatorManager;
 
     [Header("Event")] 
     List<ExploreNode> active_nodes = new();
@@ -72,7 +71,6 @@ public class GridNodeMaker : SerializedMonoBehaviour
         this.trainTransform = trainTransform;
         this.guiExploreMap = guiExploreMap;
         this.gridController = gridController;
-        this.indicatorManager = indicatorManager;
         
         nodeSprite = guiExploreMap.nodeIconUnvisitedSprite;
         edgeSprite = guiExploreMap.edgeSprite;

@@ -2,12 +2,10 @@ using Cinemachine;
 using UnityEngine;
 
 /// <summary>
-/// Placeholder view; every member is empty and the transposer is never assigned.
+/// Placeholder view; every member is empty.
 /// </summary>
 public class ICinematicView : ICameraView
 {
-    private CinemachineTransposer transposer;
-
     public void CameraInit()
     {
     }

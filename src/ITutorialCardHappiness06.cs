@@ -9,8 +9,6 @@ public class ITutorialCardHappiness06 : ITutorialStep
     public VideoClip videoSource;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialCardHappiness06(TutorialController tutorialController)

@@ -5,8 +5,6 @@ public class ITutorialCardMerge04 : ITutorialStep
     private GameManager gameManager;
     private SOTrainCar soTrainCar;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialCardMerge04(TutorialController tutorialController, SOTrainCar trainCar)

@@ -9,8 +9,6 @@ public class ITutorialCardShow03 : ITutorialStep
     private GameManager gameManager;
     private SOEventData eventData;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialCardShow03(TutorialController tutorialController, SOEventData eventData)

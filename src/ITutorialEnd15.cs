@@ -4,10 +4,6 @@ public class ITutorialEnd15 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
-    private bool isFirst = true;
-
     public ITutorialEnd15(TutorialController tutorialController)
     {
         this.tutorialController = tutorialController;

@@ -7,8 +7,6 @@ public class ITutorialExplore10 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialExplore10(TutorialController tutorialController)

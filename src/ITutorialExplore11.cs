@@ -8,8 +8,6 @@ public class ITutorialExplore11 : ITutorialStep
     private GameManager gameManager;
 
     private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
-    private bool isFirst = true;
 
     public ITutorialExplore11(TutorialController tutorialController)
     {

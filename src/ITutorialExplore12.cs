@@ -10,8 +10,6 @@ public class ITutorialExplore12 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialExplore12(TutorialController tutorialController)

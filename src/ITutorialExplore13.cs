@@ -4,10 +4,6 @@ public class ITutorialExplore13 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
-    private bool isFirst = true;
-
     public ITutorialExplore13(TutorialController tutorialController)
     {
         this.tutorialController = tutorialController;

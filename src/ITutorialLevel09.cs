@@ -8,8 +8,6 @@ public class ITutorialLevel09 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialLevel09(TutorialController tutorialController)

@@ -11,8 +11,6 @@ public class ITutorialSynerge08 : ITutorialStep
     private GameManager gameManager;
     private SOTrainCar soTrainCar;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialSynerge08(TutorialController tutorialController, SOTrainCar soTrainCar)

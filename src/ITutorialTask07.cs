@@ -9,8 +9,6 @@ public class ITutorialTask07 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialTask07(TutorialController tutorialController)

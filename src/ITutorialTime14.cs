@@ -5,8 +5,6 @@ public class ITutorialTime14 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialTime14(TutorialController tutorialController)

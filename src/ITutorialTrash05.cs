@@ -4,8 +4,6 @@ public class ITutorialTrash05 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
-    private float floatContainer = 9999f;
     private bool isFirst = true;
 
     public ITutorialTrash05(TutorialController tutorialController)

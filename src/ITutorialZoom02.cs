@@ -8,7 +8,6 @@ public class ITutorialZoom02 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
     private float floatContainer = 9999f;
 
     public ITutorialZoom02(TutorialController tutorialController)
