@@ -7,7 +7,7 @@ public class ITutorialExplore11 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private Vector3 vectorContainer = Vector3.zero;
+    private Vector3 recordedFollowOffset = Vector3.zero;
 
     public ITutorialExplore11(TutorialController tutorialController)
     {
@@ -19,13 +19,13 @@ public class ITutorialExplore11 : ITutorialStep
 
         // The first frame only records the offset. Later, an unchanged offset clears the check
         // again.
-        if (vectorContainer != Vector3.zero && tutorialController.camController.ExploreView.FollowOffset != vectorContainer)
+        if (recordedFollowOffset != Vector3.zero && tutorialController.camController.ExploreView.FollowOffset != recordedFollowOffset)
         {
             tutorialController.panelController.IsChecked = true;
         }
         else
         {
-            vectorContainer = tutorialController.camController.ExploreView.FollowOffset;
+            recordedFollowOffset = tutorialController.camController.ExploreView.FollowOffset;
             tutorialController.panelController.IsChecked = false;
         }
 

@@ -7,7 +7,7 @@ public class ITutorialMovement01 : ITutorialStep
 {
     public TutorialController tutorialController;
 
-    private Vector3 vectorContainer = Vector3.zero;
+    private Vector3 recordedFollowOffset = Vector3.zero;
     private bool isFirst = true;
 
     public ITutorialMovement01(TutorialController tutorialController)
@@ -33,13 +33,13 @@ public class ITutorialMovement01 : ITutorialStep
 
         // The first frame only records the offset. Any later change checks the step, while an
         // unchanged offset keeps it unchecked.
-        if (vectorContainer != Vector3.zero && tutorialController.camController.TrainView.FollowOffset != vectorContainer)
+        if (recordedFollowOffset != Vector3.zero && tutorialController.camController.TrainView.FollowOffset != recordedFollowOffset)
         {
             tutorialController.panelController.IsChecked = true;
         }
         else
         {
-            vectorContainer = tutorialController.camController.TrainView.FollowOffset;
+            recordedFollowOffset = tutorialController.camController.TrainView.FollowOffset;
             tutorialController.panelController.IsChecked = false;
         }
     }

@@ -8,7 +8,7 @@ public class ITutorialZoom02 : ITutorialStep
     public TutorialController tutorialController;
     private GameManager gameManager;
 
-    private float floatContainer = 9999f;
+    private float recordedOrthoSize = 9999f;
 
     public ITutorialZoom02(TutorialController tutorialController)
     {
@@ -22,15 +22,15 @@ public class ITutorialZoom02 : ITutorialStep
 
         // The first frame stores the size, and any later change checks the step. Nothing here
         // unchecks it afterwards.
-        if (floatContainer != 9999 && tutorialController.camController.TrainView.FollowOrthoSize != floatContainer)
+        if (recordedOrthoSize != 9999 && tutorialController.camController.TrainView.FollowOrthoSize != recordedOrthoSize)
         {
             tutorialController.panelController.IsChecked = true;
         }
         else
         {
-            floatContainer = tutorialController.camController.TrainView.FollowOrthoSize;
+            recordedOrthoSize = tutorialController.camController.TrainView.FollowOrthoSize;
 
-            if (floatContainer == 9999)
+            if (recordedOrthoSize == 9999)
                 tutorialController.panelController.IsChecked = false;
         }
 
