@@ -142,9 +142,9 @@ public class GameManager : Singleton<GameManager>
     #endregion
     public static string GetLocalizingString(string korString, string engString)
     {
-        // Reads the language from PlayerPrefs, falling back to 1 when nothing is stored. A value
+        // Reads the language from PlayerPrefs, falling back to English when nothing is stored. A value
         // that is neither Korean nor English returns null.
-        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, 1))
+        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, (int)ELanguage.English))
         {
             case ELanguage.Korean:
                 return korString;
