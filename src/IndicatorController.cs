@@ -66,13 +66,13 @@ public class IndicatorController : MonoBehaviour
         float angle = Mathf.Atan2(toPosDir.y, toPosDir.x) * Mathf.Rad2Deg % 360;
         this.pointerRectTransform.localEulerAngles = new Vector3(0f, 0f, angle);
         
-        Vector2 v1 = WorldToCanvasPosition(Singleton<MainCanvasController>.Instance.transform as RectTransform, Camera.main, targetPosition);
+        Vector2 canvasPosition = WorldToCanvasPosition(Singleton<MainCanvasController>.Instance.transform as RectTransform, Camera.main, targetPosition);
         // The unclamped position is kept so DistanceCheck can tell whether the clamp moved the
         // pointer.
-        this.originalPos = v1;
-        this.pointerRectTransform.anchoredPosition = v1;
+        this.originalPos = canvasPosition;
+        this.pointerRectTransform.anchoredPosition = canvasPosition;
 
-        ScreenMovement(v1);
+        ScreenMovement(canvasPosition);
         
     }
 
@@ -81,12 +81,12 @@ public class IndicatorController : MonoBehaviour
     /// Example: a 1920x1080 canvas with pivot 0.5 maps viewport (1,1) to (960,540).
     /// </summary>
     private Vector2 WorldToCanvasPosition (RectTransform canvas, Camera camera, Vector3 position) {
-        Vector2 num1 = (Vector2) camera.WorldToViewportPoint(position);
-        num1.x *= canvas.sizeDelta.x;
-        num1.y *= canvas.sizeDelta.y;
-        num1.x -= canvas.sizeDelta.x * canvas.pivot.x;
-        num1.y -= canvas.sizeDelta.y * canvas.pivot.y;
-        return num1;
+        Vector2 canvasPosition = (Vector2) camera.WorldToViewportPoint(position);
+        canvasPosition.x *= canvas.sizeDelta.x;
+        canvasPosition.y *= canvas.sizeDelta.y;
+        canvasPosition.x -= canvas.sizeDelta.x * canvas.pivot.x;
+        canvasPosition.y -= canvas.sizeDelta.y * canvas.pivot.y;
+        return canvasPosition;
     }
 
     private void ScreenMovement(Vector2 targetPositionScreenPoint)

@@ -64,9 +64,9 @@ public class IndicatorManager : MonoBehaviour
             Transform nodeTransform = node.transform;
             IndicatorController indicatorController =
                 Instantiate(indicatorPrefab, transform).GetComponent<IndicatorController>();
-            nodeTransform.TryGetComponent(out GUIExploreNode tmpNode);
+            nodeTransform.TryGetComponent(out GUIExploreNode guiExploreNode);
             // A node without GUIExploreNode gets an indicator that follows it, so indices keep the node order.
-            indicatorController.Init(nodeTransform, borderSize, nodeTransform.GetComponentInChildren<SpriteRenderer>().sprite, tmpNode);
+            indicatorController.Init(nodeTransform, borderSize, nodeTransform.GetComponentInChildren<SpriteRenderer>().sprite, guiExploreNode);
             indicatorController.gameObject.SetActive(false);
             indicatorControllers.Add(indicatorController);
         }

@@ -22,9 +22,9 @@ public class LineUpdate : MonoBehaviour
         isShiftHover = _isShiftHover;
     }
 
-    public void RemovePoints(Transform _points)
+    public void RemovePoints(Transform _point)
     {
-        points.Remove(_points);
+        points.Remove(_point);
     }
 
     public List<Transform> GetPoints()

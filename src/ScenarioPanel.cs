@@ -54,7 +54,7 @@ public class ScenarioPanel : MonoBehaviour
             unityAction.Invoke();
         }
     }
-    void ShowAndColse(UnityAction unityEvent)
+    void ShowAndColse(UnityAction unityAction)
     {
        
        
@@ -89,7 +89,7 @@ public class ScenarioPanel : MonoBehaviour
         seq.Append(scenarioFade).SetUpdate(true).OnComplete(() => {
             AudioManager.Instance.PlayAmbience();
             GameManager.Instance.isTutorialTrainA = false;
-            unityEvent.Invoke();
+            unityAction.Invoke();
         });
         seq.Play();
     }
