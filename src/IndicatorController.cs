@@ -81,7 +81,7 @@ public class IndicatorController : MonoBehaviour
     /// Example: a 1920x1080 canvas with pivot 0.5 maps viewport (1,1) to (960,540).
     /// </summary>
     private Vector2 WorldToCanvasPosition (RectTransform canvas, Camera camera, Vector3 position) {
-        Vector2 canvasPosition = (Vector2) camera.WorldToViewportPoint(position);
+        Vector2 canvasPosition = camera.WorldToViewportPoint(position);
         canvasPosition.x *= canvas.sizeDelta.x;
         canvasPosition.y *= canvas.sizeDelta.y;
         canvasPosition.x -= canvas.sizeDelta.x * canvas.pivot.x;
