@@ -14,7 +14,6 @@ public class IndicatorController : MonoBehaviour
     public RectTransform   arrowRectTransform;
 
     private RectTransform pointerRectTransform;
-    private float         borderSize;
     private CanvasGroup   canvasGroup;
     private bool          isHidden;
     private Vector2       originalPos;
@@ -28,7 +27,6 @@ public class IndicatorController : MonoBehaviour
     /// </summary>
     public void Init(Transform targetTransform, float borderSize, Sprite sprite, GUIExploreNode gUIExploreNode)
     {
-        this.borderSize = borderSize;
         this.targetTransform = targetTransform;
         targetPosition = targetTransform.position;
         pointerRectTransform = GetComponent<RectTransform>();

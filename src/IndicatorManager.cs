@@ -17,7 +17,6 @@ public class IndicatorManager : MonoBehaviour
     public List<IndicatorController> indicatorControllers = new List<IndicatorController>();
 
     [SerializeField] private float borderSize = 10;
-    private                  int   curNum     = 1;
     public                   Transform stormTransform;
 
     /// <summary>
@@ -26,7 +25,6 @@ public class IndicatorManager : MonoBehaviour
     /// </summary>
     public void toggleDestination(int num)
     {
-        curNum = num;
         Singleton<DataManager>.Instance.SaveIndicatorNum(num);
         if (num < indicatorControllers.Count - 1)
         {
@@ -43,7 +41,6 @@ public class IndicatorManager : MonoBehaviour
     /// </summary>
     public void turnOnDestination(int num)
     {
-        curNum = num;
         Singleton<DataManager>.Instance.SaveIndicatorNum(num);
         if (num < indicatorControllers.Count)
         {
@@ -53,7 +50,6 @@ public class IndicatorManager : MonoBehaviour
 
     public void SetIndicatorNum(int num)
     {
-        curNum = num;
         toggleDestination(num);
     }
 

@@ -16,16 +16,10 @@ public class InfiniteBackground : MonoBehaviour
 
     private List<GameObject> backgrounds = new List<GameObject>();
 
-    private SpriteRenderer sr;
-    private Camera mainCam;
-
     public void Initialize()
     {
         // set up landscapes
         landscape = transform.Find("Landscape").gameObject;
-        landscape.TryGetComponent(out sr);
-
-        mainCam = Camera.main;
 
         // Copies sit at -width and +width around the original so the screen is covered while one
         // tile wraps.

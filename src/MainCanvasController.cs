@@ -12,7 +12,6 @@ public class MainCanvasController : Singleton<MainCanvasController>
     private RectTransform leftCanvasUI;
     private RectTransform rightCanvasUI; 
     private RectTransform agendaPanelUI;
-    private RectTransform droneTransitionUI;
     private RectTransform explorePanelUI;
     private RectTransform indicatorUI; 
     [SerializeField]
@@ -20,7 +19,6 @@ public class MainCanvasController : Singleton<MainCanvasController>
     [SerializeField]
     private Image mainOverlay;
     private RectTransform transitionUI;
-    private float agendaPos;
     private Image canvasOverlayUI;
     [SerializeField]
     private bool isMoving;
@@ -35,7 +33,6 @@ public class MainCanvasController : Singleton<MainCanvasController>
     GUITrainCarHoverSynergyInfo trainCarHoverSynergyInfoUI;
 
     private float overlayImagealpha;
-    private float explorePositionRate;
 
     public GUISynergyPanel guiSynergyPanel => synergyPanelUI;
     public GUITrainCarHoverSynergyInfo guiTrainCarHoverSynergyInfo => trainCarHoverSynergyInfoUI;

@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class NodesAllignment : MonoBehaviour
 {
-    private List<GameObject> nodes = new List<GameObject>();
-
     /// <summary>
     /// Only the direct children are visited.
     /// </summary>

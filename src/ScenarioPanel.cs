@@ -11,13 +11,10 @@ public class ScenarioPanel : MonoBehaviour
     public List<TMP_Text> scenarioText = new();
     public bool scenarioOn = true;
     public SOScenarioText soScenarioSetting;
-    private Image imageComponenet;
     private CanvasGroup canvasGroup;
-    private bool isColsing;
     private Sequence showSequence;
     private void Awake()
     {
-        imageComponenet = GetComponent<Image>();
         canvasGroup = GetComponent<CanvasGroup>();
         canvasGroup = GetComponent<CanvasGroup>();
 
