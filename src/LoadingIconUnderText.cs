@@ -17,9 +17,9 @@ public class LoadingIconUnderText : MonoBehaviour
     private void Start()
     {
         text.text = "";
-        // The language defaults to 1 when no value is saved; for any other language str stays null
+        // The language defaults to English when no value is saved; for any other language str stays null
         // and the typing loop throws.
-        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, 1))
+        switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, (int)ELanguage.English))
         {
             case ELanguage.Korean:
                 str = "로딩 중...";

@@ -54,7 +54,7 @@ public class LoadingText : MonoBehaviour
         {
             // For a language other than these two the pool stays empty, and clone[rand] throws on
             // index 0.
-            switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, 1))
+            switch ((ELanguage)PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, (int)ELanguage.English))
             {
                 case ELanguage.Korean:
                     clone = soLoadingText.LoadingText_kor.ToList<string>();
