@@ -22,7 +22,6 @@ public class StormController : MonoBehaviour
 
     [SerializeField] private int index;
     private int xOffset;
-    private int yOffset;
 
     private Dictionary<string, ExploreNode> nodesDictionary = new Dictionary<string, ExploreNode>();
 
@@ -31,7 +30,6 @@ public class StormController : MonoBehaviour
         stormGraphics = transform.Find("Graphics");
         
         xOffset = exploreManager.gridNodeMaker.X;
-        yOffset = exploreManager.gridNodeMaker.Y;
 
         nodesDictionary = gridController.nodesDictionary;
 

@@ -27,8 +27,6 @@ public class TimeSystem : MonoBehaviour
     [SerializeField]
     private float lastForecastPos;
 
-    List<RectTransform> forecastList = new List<RectTransform>();
-
     [SerializeField]
     private int showingIndex = 10;
 

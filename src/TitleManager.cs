@@ -76,7 +76,6 @@ public class TitleManager : Singleton<TitleManager>
     TMP_Text tutorial_ask_no;
 
     TMP_Text To_Tutorial;
-    GameObject currentCreditCanvas;
 
     TitleState currentState;
     CreditController creditController;

@@ -49,8 +49,6 @@ public class TrashCan : Singleton<TrashCan>
     [SerializeField]
     public int droneCallCount;
 
-    private EState state;
-
     /// <summary>
     /// Points per tier, looked up by tier 1 to 4.
     /// </summary>
@@ -109,21 +107,18 @@ public class TrashCan : Singleton<TrashCan>
 
     private void StateIdle()
     {
-        state = EState.Idle;
         SetRenderIdle();
         anim.SetBool("bounce", false);
     }
 
     private void StateActivated()
     {
-        state = EState.Activated;
         SetRenderActivated();
         anim.SetBool("bounce", false);
     }
 
     private void StateSomethingCatched()
     {
-        state = EState.SomethingCatched;
         anim.SetBool("bounce", true);
         SetRenderSomethingCatched();
     }
@@ -220,7 +215,6 @@ public class TrashCan : Singleton<TrashCan>
         {
             if (PlayerController.Instance.selectedCard != null)
             {
-                var data = PlayerController.Instance.selectedCard;
                 droneCallText.text = "(+" + CalculateRewardDroneCallPoint(PlayerController.Instance.selectedCard.soTrainCar).ToString() + ")";
                 droneCallPretendedSlider.gameObject.SetActive(true);
                 droneCallPretendedSlider.value = Mathf.Clamp01((float)(currentDroneCallPoint + CalculateRewardDroneCallPoint(PlayerController.Instance.selectedCard.soTrainCar)) / (float)droneCallPoint);

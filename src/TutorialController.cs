@@ -27,7 +27,6 @@ public class TutorialController : MonoBehaviour
 
     List<string> titleText = new List<string>();
     List<string> descText = new List<string>();
-    List<UnityAction> targetActionList = new List<UnityAction>();
 
     List<ITutorialStep> listState = new List<ITutorialStep>();
     public GameManager gameManager;
