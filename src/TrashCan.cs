@@ -168,7 +168,7 @@ public class TrashCan : Singleton<TrashCan>
                 EffectDragObjectDisappear();
                 // The value passed is -2^(level-1), so level 3 gives -4.
                 GameEventManager.Instance.ReduceChanceSOTrainCar(PlayerController.Instance.selectedTrainCar.soTrainCar, -Mathf.Pow(2, PlayerController.Instance.selectedTrainCar.soTrainCar.level - 1));
-                GameManager.Instance.player.train.DeleteTrainCar(PlayerController.Instance.selectedTrainCar as TrainCar);
+                GameManager.Instance.player.train.DeleteTrainCar(PlayerController.Instance.selectedTrainCar);
                 // Reads soTrainCar after the car is deleted, so this must run before the selection
                 // is cleared.
                 AddDroneCallPoint(PlayerController.Instance.selectedTrainCar.soTrainCar);
