@@ -21,7 +21,7 @@ public class StormController : MonoBehaviour
     [SerializeField] private bool isOn;
 
     [SerializeField] private int index;
-    private int xOffset;
+    private int rowCount;
 
     private Dictionary<string, ExploreNode> nodesDictionary = new Dictionary<string, ExploreNode>();
 
@@ -29,7 +29,7 @@ public class StormController : MonoBehaviour
     {
         stormGraphics = transform.Find("Graphics");
         
-        xOffset = exploreManager.gridNodeMaker.X;
+        rowCount = exploreManager.gridNodeMaker.X;
 
         nodesDictionary = gridController.nodesDictionary;
 
@@ -124,8 +124,8 @@ public class StormController : MonoBehaviour
     {
         ExploreNode node = null;
 
-        // xOffset is the grid's X count and bounds the first key part.
-        for (int i = 0; i < xOffset; i++)
+        // rowCount is the grid's X count and bounds the first key part.
+        for (int i = 0; i < rowCount; i++)
         {
             // Targets the column after index, matching the loaded columns 1 to index.
             nodesDictionary.TryGetValue(new StringBuilder(i + "_" + (index + 1)).ToString(), out node);
@@ -157,7 +157,7 @@ public class StormController : MonoBehaviour
     {
         for (int j = 0; j < index; j++)
         {
-            for (int i = 0; i < xOffset; i++)
+            for (int i = 0; i < rowCount; i++)
             {
                 nodesDictionary.TryGetValue(new StringBuilder(i + "_" + (j + 1)).ToString(), out ExploreNode node);
 
