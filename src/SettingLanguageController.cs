@@ -26,7 +26,7 @@ public class SettingLanguageController : MonoBehaviour
 
     private void OnClickLangButton()
     {
-        int curLanguage = PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, 1);
+        int curLanguage = PlayerPrefs.GetInt(SaveManager.SAVEKEY_LANGUAGE, (int)ELanguage.English);
         // (curLanguage + 1) % 2 flips 0 and 1; an unsaved key reads as 1 and becomes 0.
         PlayerPrefs.SetInt(SaveManager.SAVEKEY_LANGUAGE, (curLanguage + 1) % 2);
         langString.text = GameManager.GetLocalizingString("한국어", "English");
