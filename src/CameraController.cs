@@ -69,7 +69,7 @@ public class CameraController : MonoBehaviour
 		TrainView.CameraInit();
 
 		// The explore camera always opens at its first zoom step.
-		exploreVirtualCam.GetComponent<CinemachineVirtualCamera>().m_Lens.OrthographicSize = cameraSettings.exploreCameraZoomSteps[0];
+		exploreVirtualCam.m_Lens.OrthographicSize = cameraSettings.exploreCameraZoomSteps[0];
 
 		exploreView = new IExploreView(this, player, cameraSettings);
 

@@ -32,7 +32,7 @@ public class CloudTransitionController : MonoBehaviour
     {
         foreach (RectTransform child in transform)
         {
-            transitionsTarget.Add(child.GetComponent<RectTransform>());
+            transitionsTarget.Add(child);
             originalPos.Add(child.localPosition);
         }
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -109,7 +108,7 @@ public class StormController : MonoBehaviour
             index++;
             stormTimer = 0;
 
-            nodesDictionary.TryGetValue(new StringBuilder("0_" + index).ToString(), out ExploreNode node);
+            nodesDictionary.TryGetValue("0_" + index, out ExploreNode node);
 
             if (node != null)
             {
@@ -128,7 +127,7 @@ public class StormController : MonoBehaviour
         for (int i = 0; i < rowCount; i++)
         {
             // Targets the column after index, matching the loaded columns 1 to index.
-            nodesDictionary.TryGetValue(new StringBuilder(i + "_" + (index + 1)).ToString(), out node);
+            nodesDictionary.TryGetValue(i + "_" + (index + 1), out node);
 
             if (node != null)
             {
@@ -159,7 +158,7 @@ public class StormController : MonoBehaviour
         {
             for (int i = 0; i < rowCount; i++)
             {
-                nodesDictionary.TryGetValue(new StringBuilder(i + "_" + (j + 1)).ToString(), out ExploreNode node);
+                nodesDictionary.TryGetValue(i + "_" + (j + 1), out ExploreNode node);
 
                 // Columns are counted from 1, and column 0 is never stormed on load.
                 if (node != null && node.GetComponent<GUIExploreNode>().canClick)

@@ -256,7 +256,7 @@ public class TrashCan : Singleton<TrashCan>
         PlayerController.Instance.dragObject.transform.DOScale(0f, 0.2f).SetEase(Ease.InBack).SetUpdate(true).OnComplete(() =>
         {
             PlayerController.Instance.dragObject.TurnOffDragObject();
-            PlayerController.Instance.dragObject.transform.gameObject.transform.DOKill();
+            PlayerController.Instance.dragObject.transform.DOKill();
             // Scale is restored after hiding, so the drag object shows at full size on its next
             // use.
             PlayerController.Instance.dragObject.transform.localScale = Vector3.one;
