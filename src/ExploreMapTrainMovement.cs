@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -500,8 +499,6 @@ public class ExploreMapTrainMovement : MonoBehaviour
         // last node of the path.
         pathInformation.nodePath.AddRange(path.nodePath.GetRange(1,path.nodePath.Count-1));
         pathInformation.edgePath.AddRange(path.edgePath);
-        String.Join(", ", pathInformation.nodePath);
-        String.Join(", ", pathInformation.edgePath);
         AddTrainPath(path.nodePath.GetRange(1,path.nodePath.Count-1));
         float eachArrivalTime = path.distance / trainSpeed; 
         explorePathTime.StartReservationPathTime(eachArrivalTime);

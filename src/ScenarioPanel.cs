@@ -16,7 +16,6 @@ public class ScenarioPanel : MonoBehaviour
     private void Awake()
     {
         canvasGroup = GetComponent<CanvasGroup>();
-        canvasGroup = GetComponent<CanvasGroup>();
 
         // Each text entry is indexed into both scenario string lists, so each list needs at least
         // as many entries as scenarioText.
