@@ -261,12 +261,12 @@ public class TimeSystem : MonoBehaviour
             }
             
             // The achievements are checked only during a crisis and only on these exact days.
-            if(currentDate == 45)
+            if(currentDate == AchievementData.ACHIEVEMENT_INT_4444)
             {
                 SaveManager.Instance?.TriggerAchievement("MINUS4444");
 
             }
-            if(currentDate == 49)
+            if(currentDate == AchievementData.ACHIEVEMENT_INT_6666)
             {
                 SaveManager.Instance?.TriggerAchievement("MINUS6666");
             }
